@@ -1,0 +1,32 @@
+namespace OrionNPMWeb {
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.CustomMarshalers;
+    using Microsoft.VisualBasic;
+    
+    
+    /// <summary>
+    /// Group limiter coclass; it also implements _NetflowLimiter so it works wherever the base
+    /// limiter is expected.
+    /// </summary>
+    [Guid("BABC73A5-4CB9-4CC0-B8F2-69EBECD9529D")]
+    [TypeLibType(((short)(2)))]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComImport()]
+    public class NetflowGroupLimiterClass : _NetflowGroupLimiter, NetflowGroupLimiter, _NetflowLimiter {
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [SpecialName()]
+        public virtual extern string get_LimiterID();
+        
+        /// <summary>
+        /// The LimiterID value is passed by reference as a BSTR and may be rewritten.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [SpecialName()]
+        public virtual extern void set_LimiterID([In()] [Out()] [MarshalAs(UnmanagedType.BStr)] ref string p0);
+    }
+}
