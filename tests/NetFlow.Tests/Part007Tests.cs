@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ValteMex.Orion.Core.Discovery;
+using ValteMex.Orion.Core.Discovery.BL;
+using ValteMex.Orion.Core.Discovery.DAL;
+using ValteMex.Orion.Core.Discovery.DataAccess;
+using ValteMex.Orion.Core.Discovery.PolledEntities;
+using ValteMex.Orion.Core.Models.Discovery;
+using ValteMex.Orion.Core.Models.OldDiscoveryModels;
+using ValteMex.Orion.Discovery.Contract.DiscoveryPlugin;
+using Xunit;
+
+namespace NetFlow.Tests
+{
+    public class Part007Tests : IDisposable
+    {
+        private class OldResult : DiscoveryPluginResultBase { }
+        private class NewResult : DiscoveryPluginResultBase { }
+
+        private class Plugin : IDiscoveryPlugin, IScheduledResultConvertor, IResultManagement
+        {
+            public readonly List<int> Deleted = new List<int>();
+            public bool Fail;
+
+            public DiscoveryPluginResultBase CreatePluginResultFromOldDiscoveryResult(DiscoveryResult result) { return new NewResult(); }
+
+            public void DeleteResultsForProfile(int profileID)
+            {
+                if (Fail) throw new InvalidOperationException("plug-in down");
+                Deleted.Add(profileID);
+            }
+        }
+
+        private readonly Plugin _plugin = new Plugin();
+
+        public Part007Tests()
+        {
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x");
+            DiscoveryHelper.Plugins.Add(_plugin);
+        }
+
+        public void Dispose()
+        {
+            DiscoveryHelper.Plugins.Remove(_plugin);
+        }
+
+        [Fact]
+        public void ProfileCreateRejectsAnExistingIdAndOtherwiseReachesTheDatabase()
+        {
+            var dal = new DiscoveryProfileDAL();
+            List<int> credentials;
+            Assert.Throws<ArgumentException>(() => dal.CreateNewConfiguration(new DiscoveryConfiguration { ProfileID = 3 }, out credentials));
+            Assert.Throws<ArgumentNullException>(() => dal.StoreDiscoveryConfiguration(new DiscoveryConfiguration()));
+            Assert.ThrowsAny<System.Data.SqlClient.SqlException>(() => dal.CreateNewConfiguration(new DiscoveryConfiguration { Name = "lab" }, out credentials));
+        }
+
+        [Fact]
+        public void ProfileDeleteClearsPluginResultsAndSurvivesAFailingPlugin()
+        {
+            DiscoveryDatabase.DeleteResultsByProfile(7);
+            Assert.Equal(new[] { 7 }, _plugin.Deleted);
+
+            _plugin.Fail = true;
+            DiscoveryDatabase.DeleteResultsByProfile(8);
+            Assert.Throws<ArgumentNullException>(() => DiscoveryDatabase.DeleteProfile(null));
+        }
+
+        [Fact]
+        public void IgnoreUpdateReachesTheDatabase()
+        {
+            Assert.ThrowsAny<System.Data.SqlClient.SqlException>(() => DiscoveryIgnoredDAL.UpdateIgnoreInformationForProfile(5));
+        }
+
+        [Fact]
+        public void ScheduledResultsGetOneResultPerConvertorStampedWithTheProfile()
+        {
+            var result = new DiscoveryResult(12);
+            result.PluginResults.Add(new OldResult());
+            result.PluginResults.Add(new NewResult { PluginTypeName = "stale" });
+            var results = new List<DiscoveryResult> { result };
+
+            Assert.Same(results, new ScheduledDiscoveryResultConvertor().ConvertScheduledDiscoveryResults(results));
+
+            Assert.Equal(new[] { typeof(OldResult), typeof(NewResult) }, result.PluginResults.Select(r => r.GetType()));
+            Assert.Equal(typeof(Plugin).FullName, result.PluginResults[1].PluginTypeName);
+            Assert.All(result.PluginResults, r => Assert.Equal(12, r.ProfileId));
+        }
+
+        [Fact]
+        public void InterfaceComparisonFollowsTheInterfaceFeature()
+        {
+            // The licensing stand-in refuses the interface feature; the flag is a public field, set here as the
+            // class would read it with the feature licensed.
+            Assert.Contains("WHERE 1=2", DiscoveryInterfaceCompare.SqlManagedInterfaceIdForDiscoveryInterface);
+            bool allowed = DiscoveryInterfaceCompare._isInterfaceAllowed;
+            try
+            {
+                DiscoveryInterfaceCompare._isInterfaceAllowed = false;
+                Assert.StartsWith("0 AS NewInterfacesCount", DiscoveryInterfaceCompare.SqlNewInterfacesCountForNode);
+                DiscoveryInterfaceCompare._isInterfaceAllowed = true;
+                Assert.Contains("AS TotalInterfacesCount", DiscoveryInterfaceCompare.IgnoredInterfacesCountForNode);
+                Assert.Contains("NOT IN", DiscoveryInterfaceCompare.SqlNewInterfacesCountForNode);
+            }
+            finally
+            {
+                DiscoveryInterfaceCompare._isInterfaceAllowed = allowed;
+            }
+        }
+
+        [Fact]
+        public void PolledNodesMatchTheirPollerTypes()
+        {
+            Assert.True(new PolledSnmpNode().IsPolledBy("N.Details.Snmp.Generic"));
+            Assert.False(new PolledSnmpNode().IsPolledBy("N.Details.Wmi.Generic"));
+            Assert.True(new PolledWmiNode().IsPolledBy("N.Status.Wmi.Native"));
+        }
+    }
+}
