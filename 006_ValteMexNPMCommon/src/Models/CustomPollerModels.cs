@@ -31,6 +31,7 @@ namespace ValteMex.NPM.Common.Models
         Counter,
         Rate,
         RawValue,
-        Calculation
+        Calculation,
+        Gauge
     }
 }
