@@ -51,10 +51,10 @@ namespace OrionNPMWeb
         /// Property getter and setter share one DispId, as COM dispatch does for propget/propput.
         /// The setter's In, Out marshaling lets the callee hand back a different interface pointer.
         /// </summary>
-        [DispId(0x68030010)]
-        public virtual extern View CurrentView { [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030010)] get; [param: In, Out, MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030010)] set; }
-        [DispId(0x6803000e)]
-        public virtual extern Resource CurrentResource { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x6803000e), MethodImpl(MethodImplOptions.InternalCall)] get; [param: In, Out, MarshalAs(UnmanagedType.Interface)] [DispId(0x6803000e), MethodImpl(MethodImplOptions.InternalCall)] set; }
+        [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030010)] public virtual extern View get_CurrentView();
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x68030010)] public virtual extern void set_CurrentView([In, Out, MarshalAs(UnmanagedType.Interface)] ref View value);
+        [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x6803000e), MethodImpl(MethodImplOptions.InternalCall)] public virtual extern Resource get_CurrentResource();
+        [DispId(0x6803000e), MethodImpl(MethodImplOptions.InternalCall)] public virtual extern void set_CurrentResource([In, Out, MarshalAs(UnmanagedType.Interface)] ref Resource value);
         /// <summary>
         /// The C# default of an empty string is applied at the call site. Callers that omit
         /// MenuName pass an empty BSTR, not a missing argument.

@@ -64,5 +64,8 @@ namespace OrionNPMWeb
         [MethodImpl(MethodImplOptions.InternalCall)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public virtual extern string DeviceType();
+        public virtual extern int InterfaceID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string Name { [return: MarshalAs(UnmanagedType.BStr)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern Node Node { [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 }

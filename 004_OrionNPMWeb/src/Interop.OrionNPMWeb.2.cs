@@ -147,38 +147,14 @@ namespace OrionNPMWeb
         /// AlertID and DeviceType are VARIANTs, so they take any boxed value; GroupBy is typed as a
         /// BSTR string.
         /// </summary>
-        [DispId(0x68030002)]
-        public extern virtual object AlertID
-        {
-            [return: MarshalAs(UnmanagedType.Struct)]
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            get;
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            [param: MarshalAs(UnmanagedType.Struct)]
-            set;
-        }
+        [DispId(0x68030002)] [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.InternalCall)] public virtual extern object get_AlertID();
+        [DispId(0x68030002)] [MethodImpl(MethodImplOptions.InternalCall)] public virtual extern void set_AlertID([MarshalAs(UnmanagedType.Struct)] ref object value);
 
-        [DispId(0x68030001)]
-        public extern virtual object DeviceType
-        {
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            [return: MarshalAs(UnmanagedType.Struct)]
-            get;
-            [param: MarshalAs(UnmanagedType.Struct)]
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            set;
-        }
+        [DispId(0x68030001)] [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Struct)] public virtual extern object get_DeviceType();
+        [DispId(0x68030001)] [MethodImpl(MethodImplOptions.InternalCall)] public virtual extern void set_DeviceType([MarshalAs(UnmanagedType.Struct)] ref object value);
 
-        [DispId(0x68030000)]
-        public extern virtual string GroupBy
-        {
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            [return: MarshalAs(UnmanagedType.BStr)]
-            get;
-            [MethodImpl(MethodImplOptions.InternalCall)]
-            [param: MarshalAs(UnmanagedType.BStr)]
-            set;
-        }
+        [DispId(0x68030000)] [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_GroupBy();
+        [DispId(0x68030000)] [MethodImpl(MethodImplOptions.InternalCall)] public virtual extern void set_GroupBy([MarshalAs(UnmanagedType.BStr)] ref string value);
 
         [DispId(0x60030005)]
         [MethodImpl(MethodImplOptions.InternalCall)]

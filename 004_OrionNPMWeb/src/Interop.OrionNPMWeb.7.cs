@@ -297,6 +297,8 @@ namespace OrionNPMWeb
         [System.Runtime.InteropServices.DispIdAttribute(1610809375)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool OrionNPMObject_Refresh();
+        int NodeID { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
+        string Name { [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] get; }
     }
 
     [System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]

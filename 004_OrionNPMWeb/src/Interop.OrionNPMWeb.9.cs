@@ -18,7 +18,7 @@ namespace OrionNPMWeb
         /// than a recordset, so callers can refresh without supplying rows.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809361)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool Refresh(
                     [System.Runtime.InteropServices.Optional()] 
                     [System.Runtime.InteropServices.InAttribute()] 
@@ -26,7 +26,7 @@ namespace OrionNPMWeb
                     ADODB.Recordset TB);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809362)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void SetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -41,7 +41,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809363)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -57,7 +57,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809365)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string OrionNPMObject_GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -71,7 +71,7 @@ namespace OrionNPMWeb
         /// This refresh takes no recordset, unlike Refresh above, and it has its own dispatch id.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809367)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool OrionNPMObject_Refresh();
         
         /// <summary>
@@ -80,7 +80,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809368)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string ParseMacro(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -98,7 +98,7 @@ namespace OrionNPMWeb
     {
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809346)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void Clear();
         
         /// <summary>
@@ -106,7 +106,7 @@ namespace OrionNPMWeb
         /// callee may rewrite it, so a caller must pass a variable, not a constant.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809347)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void Remove(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.OutAttribute()] 
@@ -124,7 +124,7 @@ namespace OrionNPMWeb
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshale" +
             "r, CustomMarshalers, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" +
             "")]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         System.Collections.IEnumerator GetEnumerator();
         
         /// <summary>
@@ -132,14 +132,14 @@ namespace OrionNPMWeb
         /// up in the query text.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809350)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void SelectVolumes(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
                     string SQL);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809351)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void Refresh();
     }
 
@@ -155,7 +155,7 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027084)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_ReportName();
         
@@ -165,7 +165,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1745027084)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_ReportName(
                             [System.Runtime.InteropServices.InAttribute()] 
                             [System.Runtime.InteropServices.OutAttribute()] 
@@ -174,13 +174,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027083)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_Title();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027083)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_Title(
                        [System.Runtime.InteropServices.InAttribute()] 
                        [System.Runtime.InteropServices.OutAttribute()] 
@@ -189,13 +189,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027082)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_SubTitle();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027082)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_SubTitle(
                           [System.Runtime.InteropServices.InAttribute()] 
                           [System.Runtime.InteropServices.OutAttribute()] 
@@ -204,13 +204,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027081)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_Footer();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027081)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_Footer(
                         [System.Runtime.InteropServices.InAttribute()] 
                         [System.Runtime.InteropServices.OutAttribute()] 
@@ -219,13 +219,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027079)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_Filter();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027079)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_Filter(
                         [System.Runtime.InteropServices.InAttribute()] 
                         [System.Runtime.InteropServices.OutAttribute()] 
@@ -234,13 +234,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027078)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_ReportFolder();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027078)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_ReportFolder(
                               [System.Runtime.InteropServices.InAttribute()] 
                               [System.Runtime.InteropServices.OutAttribute()] 
@@ -252,19 +252,19 @@ namespace OrionNPMWeb
         /// between them is kept by the COM component, not by this interface.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809357)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool IsValid();
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809358)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void SelectReport();
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809361)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void Build();
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809367)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void OutputReport();
         
         /// <summary>
@@ -273,7 +273,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809377)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string URL(
                     [System.Runtime.InteropServices.OptionalAttribute()] 
                     [System.Runtime.InteropServices.InAttribute()] 
@@ -301,12 +301,12 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027085)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool get_AllowRightClick();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027085)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_AllowRightClick(
                                  [System.Runtime.InteropServices.InAttribute()] 
                                  [System.Runtime.InteropServices.OutAttribute()] 
@@ -314,12 +314,12 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027082)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool get_AdvancedCustomization();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027082)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_AdvancedCustomization(
                                        [System.Runtime.InteropServices.InAttribute()] 
                                        [System.Runtime.InteropServices.OutAttribute()] 
@@ -331,12 +331,12 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1745027080)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         int get_SessionTimeout();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027080)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_SessionTimeout(
                                 [System.Runtime.InteropServices.InAttribute()] 
                                 [System.Runtime.InteropServices.OutAttribute()] 
@@ -344,13 +344,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027079)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_HelpServer();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027079)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_HelpServer(
                             [System.Runtime.InteropServices.InAttribute()] 
                             [System.Runtime.InteropServices.OutAttribute()] 
@@ -359,12 +359,12 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027078)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         int get_AutoRefresh();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027078)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_AutoRefresh(
                              [System.Runtime.InteropServices.InAttribute()] 
                              [System.Runtime.InteropServices.OutAttribute()] 
@@ -372,13 +372,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027076)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_SiteLogo();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027076)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_SiteLogo(
                           [System.Runtime.InteropServices.InAttribute()] 
                           [System.Runtime.InteropServices.OutAttribute()] 
@@ -387,12 +387,12 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027074)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool get_FirstTime();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027074)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_FirstTime(
                            [System.Runtime.InteropServices.InAttribute()] 
                            [System.Runtime.InteropServices.OutAttribute()] 
@@ -400,13 +400,13 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027073)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         string get_StyleSheet();
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027073)]
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void set_StyleSheet(
                             [System.Runtime.InteropServices.InAttribute()] 
                             [System.Runtime.InteropServices.OutAttribute()] 
@@ -418,7 +418,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809359)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string RetrieveSetting(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -432,7 +432,7 @@ namespace OrionNPMWeb
         /// is saved as "20".
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809360)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void SaveSetting(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -442,7 +442,7 @@ namespace OrionNPMWeb
                     string Value);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809362)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void UpdateSettingsAction();
         
         /// <summary>
@@ -451,7 +451,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809364)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         ASPTypeLibrary.Application Application();
     }
 
@@ -467,7 +467,7 @@ namespace OrionNPMWeb
     {
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809367)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool Refresh(
                     [System.Runtime.InteropServices.OptionalAttribute()] 
                     [System.Runtime.InteropServices.InAttribute()] 
@@ -479,7 +479,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809368)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -491,7 +491,7 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809370)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string OrionNPMObject_GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -502,12 +502,12 @@ namespace OrionNPMWeb
                     bool HTML = true);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809372)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool OrionNPMObject_Refresh();
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809373)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string ParseMacro(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -525,7 +525,7 @@ namespace OrionNPMWeb
     {
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809368)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool Refresh(
                     [System.Runtime.InteropServices.OptionalAttribute()] 
                     [System.Runtime.InteropServices.InAttribute()] 
@@ -537,7 +537,7 @@ namespace OrionNPMWeb
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1610809369)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -549,7 +549,7 @@ namespace OrionNPMWeb
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809371)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string OrionNPMObject_GetProperty(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -560,12 +560,12 @@ namespace OrionNPMWeb
                     bool HTML = true);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809373)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         bool OrionNPMObject_Refresh();
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809374)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         string ParseMacro(
                     [System.Runtime.InteropServices.InAttribute()] 
                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] 
@@ -597,7 +597,7 @@ namespace OrionNPMWeb
         /// Invoke for this id.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
-        [System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.PreserveSigAttribute()]
         void Changed();
     }

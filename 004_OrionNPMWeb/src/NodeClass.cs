@@ -56,5 +56,7 @@ namespace OrionNPMWeb
         [return: MarshalAs(UnmanagedType.BStr)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public extern virtual string DeviceType();
+        public virtual extern int NodeID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string Name { [return: MarshalAs(UnmanagedType.BStr)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 }

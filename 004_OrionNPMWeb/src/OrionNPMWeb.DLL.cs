@@ -271,6 +271,9 @@ namespace OrionNPMWeb
         string OrionNPMObject_GetProperty([In, MarshalAs(UnmanagedType.BStr)] string Property, [In] bool Cooked = true, [In] bool HTML = true);
         [DispId(0x6003001d), MethodImpl(MethodImplOptions.InternalCall)]
         bool OrionNPMObject_Refresh();
+        int InterfaceID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        string Name { [return: MarshalAs(UnmanagedType.BStr)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        Node Node { [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     /// <summary>

@@ -99,91 +99,33 @@ namespace OrionNPMWeb
 		[return: MarshalAs(UnmanagedType.Struct)]
 		public virtual extern object GetSetting([In][MarshalAs(UnmanagedType.BStr)] string SettingID, [In][MarshalAs(UnmanagedType.Struct)] object Default);
 
-		[DispId(1745027090)]
-		public virtual extern double NextCacheClear
-		{
-			[DispId(1745027090), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027090), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027090), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern double get_NextCacheClear();
+		[DispId(1745027090), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_NextCacheClear([In, Out] ref double value);
 
-		[DispId(1745027089)]
-		public virtual extern short MapCacheTimeout
-		{
-			[DispId(1745027089), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027089), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027089), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_MapCacheTimeout();
+		[DispId(1745027089), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_MapCacheTimeout([In, Out] ref short value);
 
-		[DispId(1745027088)]
-		public virtual extern short ObjectCacheTimeout
-		{
-			[DispId(1745027088), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027088), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027088), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_ObjectCacheTimeout();
+		[DispId(1745027088), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_ObjectCacheTimeout([In, Out] ref short value);
 
-		[DispId(1745027087)]
-		public virtual extern short GaugeCacheTimeout
-		{
-			[DispId(1745027087), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027087), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027087), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_GaugeCacheTimeout();
+		[DispId(1745027087), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_GaugeCacheTimeout([In, Out] ref short value);
 
-		[DispId(1745027086)]
-		public virtual extern short ReportCacheTimeout
-		{
-			[DispId(1745027086), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027086), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027086), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_ReportCacheTimeout();
+		[DispId(1745027086), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_ReportCacheTimeout([In, Out] ref short value);
 
-		[DispId(1745027085)]
-		public virtual extern short ChartCacheTimeout
-		{
-			[DispId(1745027085), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027085), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027085), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_ChartCacheTimeout();
+		[DispId(1745027085), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_ChartCacheTimeout([In, Out] ref short value);
 
-		[DispId(1745027084)]
-		public virtual extern string FontSize
-		{
-			[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.BStr)]
-			get;
-			[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.BStr)]
-			set;
-		}
+		[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_FontSize();
+		[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_FontSize([In, Out, MarshalAs(UnmanagedType.BStr)] ref string value);
 
 		/// <summary>
 		/// Declared as object, so the getter may return a boxed number, a string or null. A setter
 		/// value must be a type that can be converted to a VARIANT.
 		/// </summary>
-		[DispId(1745027080)]
-		public virtual extern object MaxEvents
-		{
-			[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.Struct)]
-			get;
-			[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.Struct)]
-			set;
-		}
+		[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Struct)] public virtual extern object get_MaxEvents();
+		[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_MaxEvents([In, Out, MarshalAs(UnmanagedType.Struct)] ref object value);
 
 		[DispId(1610809368), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void Refresh();
@@ -243,112 +185,38 @@ namespace OrionNPMWeb
 	[ComImport, Guid("D4DB43D1-416A-4AF2-A3AB-FDA1061D8988"), ClassInterface(ClassInterfaceType.None)]
 	public class SubsetClass : _Subset, Subset
 	{
-		[DispId(1745027084)]
-		public virtual extern string Name
-		{
-			[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.BStr)]
-			get;
-			[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.BStr)]
-			set;
-		}
+		[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_Name();
+		[DispId(1745027084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_Name([In, Out, MarshalAs(UnmanagedType.BStr)] ref string value);
 
 		/// <summary>
 		/// Color is a plain int, and no conversion to System.Drawing.Color happens here.
 		/// </summary>
-		[DispId(1745027083)]
-		public virtual extern int Color
-		{
-			[DispId(1745027083), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027083), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027083), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern int get_Color();
+		[DispId(1745027083), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_Color([In, Out] ref int value);
 
-		[DispId(1745027082)]
-		public virtual extern eLineType LineStyle
-		{
-			[DispId(1745027082), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027082), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027082), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern eLineType get_LineStyle();
+		[DispId(1745027082), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_LineStyle([In, Out] ref eLineType value);
 
-		[DispId(1745027081)]
-		public virtual extern short PointStyle
-		{
-			[DispId(1745027081), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027081), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027081), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern short get_PointStyle();
+		[DispId(1745027081), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_PointStyle([In, Out] ref short value);
 
-		[DispId(1745027080)]
-		public virtual extern double InBandwidth
-		{
-			[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern double get_InBandwidth();
+		[DispId(1745027080), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_InBandwidth([In, Out] ref double value);
 
-		[DispId(1745027079)]
-		public virtual extern double OutBandwidth
-		{
-			[DispId(1745027079), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027079), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027079), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern double get_OutBandwidth();
+		[DispId(1745027079), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_OutBandwidth([In, Out] ref double value);
 
-		[DispId(1745027078)]
-		public virtual extern string Direction
-		{
-			[DispId(1745027078), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.BStr)]
-			get;
-			[DispId(1745027078), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.BStr)]
-			set;
-		}
+		[DispId(1745027078), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_Direction();
+		[DispId(1745027078), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_Direction([In, Out, MarshalAs(UnmanagedType.BStr)] ref string value);
 
-		[DispId(1745027077)]
-		public virtual extern string SubsetType
-		{
-			[DispId(1745027077), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.BStr)]
-			get;
-			[DispId(1745027077), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.BStr)]
-			set;
-		}
+		[DispId(1745027077), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_SubsetType();
+		[DispId(1745027077), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_SubsetType([In, Out, MarshalAs(UnmanagedType.BStr)] ref string value);
 
-		[DispId(1745027076)]
-		public virtual extern string Field
-		{
-			[DispId(1745027076), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[return: MarshalAs(UnmanagedType.BStr)]
-			get;
-			[DispId(1745027076), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out][param: MarshalAs(UnmanagedType.BStr)]
-			set;
-		}
+		[DispId(1745027076), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] public virtual extern string get_Field();
+		[DispId(1745027076), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_Field([In, Out, MarshalAs(UnmanagedType.BStr)] ref string value);
 
-		[DispId(1745027075)]
-		public virtual extern double ScalingFactor
-		{
-			[DispId(1745027075), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			get;
-			[DispId(1745027075), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-			[param: In][param: Out]
-			set;
-		}
+		[DispId(1745027075), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern double get_ScalingFactor();
+		[DispId(1745027075), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] public virtual extern void set_ScalingFactor([In, Out] ref double value);
 
 		/// <summary>
 		/// NewPeriod takes no arguments, so any state it resets lives entirely inside the COM
