@@ -103,7 +103,7 @@ namespace NetflowCOMInterop
             string methodName = String.Empty;
             string Value;
 
-            MacroParser.SplitToNameAndMethod(Property, ref macroName, ref methodName);
+            MacroParser.SplitToNameAndMethod(Property, out macroName, out methodName);
 
             Value = GetRowProperty(macroName);
 

@@ -79,7 +79,7 @@ namespace NetflowCOMInterop
             string macro = string.Empty;
             // A property may carry a macro suffix; it is split off so the bare name picks the
             // value and the macro formats it.
-            MacroParser.SplitToNameAndMethod(Property, ref name, ref macro);
+            MacroParser.SplitToNameAndMethod(Property, out name, out macro);
 
             // Values from the current report row win over common properties, and both win over the
             // endpoint-specific names below. A row or common value that is empty falls through to

@@ -94,7 +94,7 @@ namespace NetflowCOMInterop
         {
             string propertyName = String.Empty;
             string strMacro = String.Empty;
-            MacroParser.SplitToNameAndMethod(Property, ref propertyName, ref strMacro);
+            MacroParser.SplitToNameAndMethod(Property, out propertyName, out strMacro);
 
             // Lookup order is row property, then common property, then the group-specific names
             // below; the first non-empty value wins, so a row or common property with the same

@@ -111,7 +111,7 @@ namespace NetflowCOMInterop
         {
             string propertyName = String.Empty;
             string strMacro = String.Empty;
-            MacroParser.SplitToNameAndMethod(Property, ref propertyName, ref strMacro);
+            MacroParser.SplitToNameAndMethod(Property, out propertyName, out strMacro);
 
             string propertyValue = GetRowProperty( propertyName );
             if( !String.IsNullOrEmpty( propertyValue ) )

@@ -105,7 +105,7 @@ namespace NetflowCOMInterop
 
             // Row values come first, then common properties, then protocol fields. A row column
             // with the same name therefore shadows the fields below.
-            MacroParser.SplitToNameAndMethod(Property, ref propName, ref macroExpression);
+            MacroParser.SplitToNameAndMethod(Property, out propName, out macroExpression);
 
             // apply <Property>.<Method>, i.e. <Protocol.Name.Ucase>
             string rowProperty = GetRowProperty(propName);
