@@ -1,6 +1,3 @@
-using ValteMex.NPM.Common.NetFlow;
-using ValteMex.NPM.Common.Logging;
-using ValteMex.Orion.NetFlow.CacheManagement;
 
 namespace ValteMex.Orion.NetFlow
 {

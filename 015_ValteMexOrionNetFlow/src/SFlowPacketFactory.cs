@@ -33,7 +33,7 @@ namespace ValteMex.Orion.NetFlow
             }
         }
 
-        public bool TryConstructPacket(ArrayFragment<byte> rawBuffer, int bufferLength, IPAddress sourceAddress, Node sourceNode, DateTime timeStamp, out IFlowPacket packet)
+        public bool TryConstructPacket(ArrayFragment<byte> rawBuffer, int bufferLength, IPAddress sourceAddress, DateTime timeStamp, out IFlowPacket packet)
         {
             packet = null;
 
