@@ -29,7 +29,7 @@ namespace ValteMex.Netflow.Reporting
         {
             _exclusive = false;
             // get the list of country codes from the filterID
-            var ids = Utils.ParseFilterID(newFilterID, _REGEX_ID, ref _exclusive);
+            var ids = Utils.ParseFilterID(newFilterID, _REGEX_ID, out _exclusive);
             _filterID = newFilterID;
 
             _countries = new List<string>();

@@ -55,7 +55,7 @@ namespace ValteMex.Netflow.Web.Reporting.Filters
         /// <summary>
         /// Summary means exactly a UniversalFilterCollection instance; the check is by type only.
         /// </summary>
-        public static bool IsSummary(IFilterCollection filterCollection)
+        public static bool IsSummary(this IFilterCollection filterCollection)
         {
             return filterCollection is UniversalFilterCollection;
         }

@@ -1,0 +1,9 @@
+namespace ValteMex.Netflow.Web.Reporting
+{
+    public enum RelativeTimePeriodType
+    {
+        Generic,
+        LastHour,
+        Today
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValteMex.Netflow.Common.Caching
+{
+    public enum NetflowCacheItemRemovedReason
+    {
+        Removed,
+        Expired,
+        Underused,
+        DependencyChanged
+    }
+}
