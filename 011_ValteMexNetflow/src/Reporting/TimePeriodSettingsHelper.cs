@@ -149,6 +149,18 @@ namespace ValteMex.Netflow.Reporting
         }
 
         /// <summary>
+        /// Rewrites a query over the node's detail table (NetflowDetail_N) as the UNION ALL of the
+        /// same query over the detail and summary tables that hold the period, as
+        /// FormatQueryForRetention chooses them. Callers sum and group the result again.
+        /// </summary>
+        public static string TransformSimpleSQLForSummary(string sql, FilterCollection filters)
+        {
+            string format = System.Text.RegularExpressions.Regex.Replace(sql.Replace("{", "{{").Replace("}", "}}"),
+                @"NetflowDetail_" + filters.NetflowSource.NodeID + @"\b", "{0}", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return FormatQueryForRetention(format, filters);
+        }
+
+        /// <summary>
         /// Based on the supplied period, add on the
         /// appropriate subquery of summary table UNION ANDs
         /// </summary>

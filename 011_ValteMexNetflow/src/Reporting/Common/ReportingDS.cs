@@ -77,9 +77,11 @@ namespace ValteMex.Netflow.Reporting.Common
         public UniqueVisitorsDetailDataTable UniqueVisitorsDetail { get { return (UniqueVisitorsDetailDataTable)Tables["UniqueVisitorsDetail"]; } }
 
         /// <summary>A table of the set; its rows are loaded from the report queries.</summary>
-        public class ReportTable : DataTable, IReportBaseTable, IReportTableDetail
+        public class ReportTable : DataTable, IReportBaseTable, IReportTableDetail, IReportTable
         {
             public ReportTable(string name) : base(name) { }
+            /// <summary>Sum of the TotalBytes column; 0 without rows or column.</summary>
+            public long TotalBytes { get { return Columns.Contains("TotalBytes") ? System.Linq.Enumerable.Sum(System.Data.DataTableExtensions.AsEnumerable(this), r => r.IsNull("TotalBytes") ? 0L : System.Convert.ToInt64(r["TotalBytes"])) : 0L; } }
             public ValteMex.Netflow.Web.Reporting.TimePeriodUiDbInfo Period { get; set; }
             protected override System.Type GetRowType() { return typeof(ReportRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ReportRow(builder); }

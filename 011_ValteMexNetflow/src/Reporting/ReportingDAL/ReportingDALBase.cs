@@ -70,7 +70,7 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
             filters.PeriodFilter.Interval = filters.Period.IntervalsCount;
             // OriginalEndTime is static, so this value is shared by every report in the process
             // and is overwritten by each call.
-            TimePeriod.OriginalEndTime = filters.Period.EndTime.Value;
+            TimePeriod.OriginalEndTime = filters.Period.EndTime;
 
             // Without area chart data, only the ranked list is queried and no detail set is
             // produced.
@@ -146,7 +146,7 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
             // The original end time is captured only on the last interval, which the builders
             // treat as the first load, and later intervals rebuild the period from it.
             if (interval == filters.PeriodFilter.Period.IntervalsCount)
-                TimePeriod.OriginalEndTime = filters.Period.EndTime.Value;
+                TimePeriod.OriginalEndTime = filters.Period.EndTime;
 
             filters.PeriodFilter.Period.ReinitializeFromOriginalTime();
 
@@ -155,7 +155,7 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
             // Seconds and smaller parts are dropped so the elapsed time counts whole minutes only.
             DateTime current = new DateTime(time.Year, DateTime.Now.Month, DateTime.Now.Day, 
                 DateTime.Now.Hour, DateTime.Now.Minute, 0);
-            TimeSpan materialize = current.Subtract(filters.Period.StartTime.Value);
+            TimeSpan materialize = current.Subtract(filters.Period.StartTime);
 
             // Progressive charting is used only when asked for and when more minutes have passed
             // since the period start than the configured threshold. For example, a threshold of 60

@@ -284,8 +284,8 @@ namespace ValteMex.Netflow.Reporting.SummaryDAL
         {
             // Dates are sent as sortable "s" strings, for example 2020-01-02T03:04:05. Both
             // StartTime and EndTime must have values, because .Value throws on an empty nullable.
-            cmd.Parameters.AddWithValue("@IntervalStartDate", period.Period.StartTime.Value.ToString("s"));
-            cmd.Parameters.AddWithValue("@IntervalEndDate", period.Period.EndTime.Value.ToString("s"));
+            cmd.Parameters.AddWithValue("@IntervalStartDate", period.Period.StartTime.ToString("s"));
+            cmd.Parameters.AddWithValue("@IntervalEndDate", period.Period.EndTime.ToString("s"));
             cmd.Parameters.AddWithValue("@Count", count);
             // The filter is rebuilt on every call from the current user's account. Results are
             // therefore scoped to whoever is signed in when the query is prepared.

@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 
-using Filters = ValteMex.Netflow.Reporting.Common.Filters;
 
 using ValteMex.Logging;
 using ValteMex.Netflow.Reporting.Common.Filters;
@@ -13,6 +12,7 @@ using Utils = ValteMex.Netflow.Reporting.Common.Filters.Utils;
 
 namespace ValteMex.Netflow.Web.Reporting.ReportingDAL
 {
+    using Filters = ValteMex.Netflow.Reporting.Common.Filters;
     /// <summary>
     /// Reports the busiest hosts, keyed by IPSort.
     /// </summary>

@@ -9,11 +9,11 @@ using ValteMex.Orion.Web;
 
 using ValteMex.Logging;
 using ValteMex.Netflow.Strings;
-using Filters = ValteMex.Netflow.Reporting.Common.Filters;
 using GlobalSettings = ValteMex.Netflow.Common;
 
 namespace ValteMex.Netflow.Web.Reporting.ReportingDAL
 {
+    using Filters = ValteMex.Netflow.Reporting.Common.Filters;
     /// <summary>
     /// Base for the ranked-list reports: subclasses build the top and detail queries and choose
     /// which ReportingDS tables receive them; this class runs them synchronously or hands them to

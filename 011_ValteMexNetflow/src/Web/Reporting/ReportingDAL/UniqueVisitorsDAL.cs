@@ -1,10 +1,10 @@
 using System;
-using Filters = ValteMex.Netflow.Reporting.Common.Filters;
 using System.Collections;
 using System.Data;
 
 namespace ValteMex.Netflow.Web.Reporting.ReportingDAL
 {
+    using Filters = ValteMex.Netflow.Reporting.Common.Filters;
     /// <summary>
     /// Unique visitors are counted over both directions: Rx and Tx are always True here, whatever
     /// the caller passes.

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests create TimePeriodUiFilter with a fixed clock (internal constructor).
+[assembly: InternalsVisibleTo("NetFlow.Tests")]

@@ -1,0 +1,266 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using ValteMex.InformationService;
+using ValteMex.Netflow.Reporting;
+using ValteMex.Netflow.Web.Reporting;
+using ValteMex.Netflow.Web.Reporting.Filters;
+using Xunit;
+using Common = ValteMex.Netflow.Reporting.Common;
+using WebDAL = ValteMex.Netflow.Web.Reporting.ReportingDAL;
+
+namespace NetFlow.Tests
+{
+    public class Part011Tests
+    {
+        [Fact]
+        public void FilterCollectionFromFilterIdGivesSqlJoinAndIdBack()
+        {
+            var filters = new ValteMex.Netflow.Reporting.FilterCollection("N:5;A:~22.T,80;L1:US;T:Last 15 Minutes", false);
+
+            Assert.Equal("A:~22.T,80;L1:US;N:5;T:Last 15 Minutes", filters.FilterID);
+            string sql = filters.FilterSQL;
+            Assert.StartsWith(" (StartTime >= '", sql);
+            Assert.Contains("SourcePort  <>  22", sql);
+            Assert.Contains("SourceCorrelation.CountryCode  LIKE  'US'", sql);
+            Assert.EndsWith(" AND  (NodeID=5)", sql);
+            Assert.True(filters.RequiresCorrelationJoin);
+            Assert.Contains("IP2Country AS SourceCorrelation", filters.GetCorrelationJoin());
+
+            filters.Exclude("TS:", new[] { "8" });
+            filters.Include("A:", new[] { "80" });
+            Assert.Contains("TS:~8", filters.FilterID);
+            Assert.Contains("ToS NOT IN (8)", filters.FilterSQL);
+            Assert.Throws<ArgumentException>(() => new ValteMex.Netflow.Reporting.FilterCollection("A:80;T:Today", false));
+        }
+
+        [Fact]
+        public void TimePeriodsParseNamesTitlesAndValidate()
+        {
+            var period = new TimePeriod("Last 5 Hours");
+            Assert.Equal(TimeSpan.FromHours(5), period.EndTime - period.StartTime);
+            Assert.Equal(DateTime.Today, new TimePeriod("Today").StartTime);
+            var absolute = new TimePeriod("2024-03-01 10:00~2024-03-01 12:00");
+            Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), absolute.EndTime);
+            Assert.Equal(" (StartTime >= '2024-03-01T10:00:00' AND StartTime < '2024-03-01T12:00:00')",
+                new TimePeriodFilter("T:2024-03-01 10:00~2024-03-01 12:00").FilterSQL(true, true));
+
+            var now = new DateTime(2024, 3, 15, 10, 30, 0);
+            var last = new TimePeriodUiFilter("T:Last 5 Hours", () => now);
+            Assert.Equal(now.AddHours(-5), last.StartTime);
+            Assert.Equal("Last 5 Hours", last.PeriodNameTitle);
+            var today = new TimePeriodUiFilter("T:Today", () => now);
+            Assert.Equal(now.Date, today.StartTime);
+            Assert.Equal("Today", today.PeriodNameTitle);
+            var abs = TimePeriodUiFilter.Parse("2024-03-01T10:00:00~2024-03-01T12:00:00");
+            Assert.False(abs.IsRelative);
+            Assert.Equal(TimeSpan.FromHours(2), abs.TimeRange);
+            Assert.Throws<TimePeriodUiInvalidPeriodNameException>(() => TimePeriodUiFilter.Parse("Next Week"));
+
+            string date = new DateTime(2024, 3, 2).ToString("d"), earlier = new DateTime(2024, 3, 1).ToString("d");
+            string time = new DateTime(2024, 3, 1, 10, 0, 0).ToString("t");
+            Assert.False(TimePeriodValidator.ValidateAbsoluteTimePeriod(date, time, earlier, time).IsValid);
+        }
+
+        private class EndpointsReportUnderTest : TopEndpointsReport
+        {
+            public void Load(IDataReader reader, int rowCount) { LoadFromDataReader(reader, rowCount); }
+        }
+
+        [Fact]
+        public void TopEndpointsReportLoadsRowsAndTotalsFromReader()
+        {
+            var table = new DataTable();
+            table.Columns.Add("TotalBytes", typeof(long));
+            table.Columns.Add("TotalPackets", typeof(long));
+            table.Columns.Add("IPSort", typeof(long));
+            table.Columns.Add("Hostname", typeof(string));
+            table.Rows.Add(300L, 3L, 167772161L, DBNull.Value);
+            table.Rows.Add(100L, 1L, 167772162L, "b.example");
+
+            var report = new EndpointsReportUnderTest();
+            report.Load(table.CreateDataReader(), 1);
+
+            Assert.Equal(1, report.RowCount);
+            Assert.Equal(400, report.TotalBytes);
+            Assert.Equal(4, report.TotalPackets);
+            INetflowReportRow row = report.Single();
+            Assert.Equal("10.0.0.1", row["IPAddress"]);
+            Assert.Equal("10.0.0.1", row["Hostname"]);
+        }
+
+        [Fact]
+        public void WebFiltersGoBetweenNetObjectIdsAndCollections()
+        {
+            var filters = FiltersHelper.NetObjectIdToFilterCollection("N:5;T:Last 5 Hours;FD:Both");
+            Assert.False(filters.IsSummary());
+            Assert.Equal("N:5;T:Last 5 Hours;FD:Both", FiltersHelper.FilterCollectionToNetObjectId(filters));
+            Assert.True(filters.Ingress && filters.Egress);
+
+            var clone = (Common.Filters.IFilterCollection)filters.Clone();
+            clone.Add(new Common.Filters.ProtocolFilter("P:6,17"));
+            clone.Exclude("P:", new[] { "6" });
+            clone.Remove("FD");
+            Assert.Equal("N:5;P:17;T:Last 5 Hours", clone.FilterID);
+            clone.Exclude("P:", new[] { "17" });
+            Assert.Equal("N:5;P:~17;T:Last 5 Hours", clone.FilterID);
+            Assert.Equal("N:5;T:Last 5 Hours;FD:Both", filters.FilterID);
+
+            var summary = FiltersHelper.NetObjectIdToFilterCollection("NSF:P:6;FD:Ingress;T:Last 1 Hours");
+            Assert.True(summary.IsSummary());
+            Assert.True(summary.Ingress && !summary.Egress);
+            Assert.Equal("NSF:P:6;T:Last 1 Hours;FD:Ingress", FiltersHelper.FilterCollectionToNetObjectId(summary));
+        }
+
+        private class CountriesDALUnderTest : WebDAL.CountriesDAL
+        {
+            public string Top(Common.Filters.IFilterCollection f) { return BuildTopQuery(f, 10, true, false, ""); }
+            public string Detail(Common.Filters.IFilterCollection f, ArrayList ids) { return BuildDetailQuery(f, 10, false, true, false, ids, 0); }
+        }
+
+        [Fact]
+        public void WebDalBuildsSwqlAndAsyncRunnerLoadsTopAndDetail()
+        {
+            var filters = FiltersHelper.CreateFilterCollection("N:5;T:2024-03-01T10:00:00~2024-03-01T12:00:00;FD:Both");
+            var dal = new CountriesDALUnderTest();
+            string top = dal.Top(filters);
+            Assert.Contains("FROM Orion.NetFlow.CountriesTop(Filter='NSF:N:5;T:2024-03-01T10:00:00~2024-03-01T12:00:00,15,1,0;FD:Both', Limit=10", top);
+            Assert.Contains("CountriesDetail(Filter='NSF:N:5;T:", dal.Detail(filters, new ArrayList { "US" }));
+
+            var queries = new List<string>();
+            InformationServiceProxy.QueryHandler = (query, parameters) =>
+            {
+                queries.Add(query);
+                var table = new DataTable();
+                table.Columns.Add("CountryCode", typeof(string));
+                if (query.Contains("CountriesDetail"))
+                {
+                    table.Columns.Add("StartTime", typeof(DateTime));
+                    table.Columns.Add("TotalBytes", typeof(long));
+                    table.Rows.Add("US", new DateTime(2024, 3, 1, 10, 15, 0), 500L);
+                }
+                else
+                {
+                    table.Columns.Add("TotalBytes", typeof(long));
+                    table.Rows.Add("US", 500L);
+                }
+                return table;
+            };
+            try
+            {
+                var result = (AsyncNTASWQL)dal.BeginGetReport(filters, 10, true, false, false, true);
+                Assert.True(result.CompletedWaitHandle.WaitOne(TimeSpan.FromSeconds(10)));
+                Assert.Null(result.Error);
+                Common.ReportingDS data = result.GetAndEraseData();
+                Assert.Equal(2, queries.Count);
+                Assert.Equal(1, data.TopCountries.Rows.Count);
+                DataRow[] detail = data.CountryDetail.Select("", "StartTime");
+                Assert.Equal(8, detail.Length);
+                Assert.Equal(500L, Convert.ToInt64(detail[1]["TotalBytes"]));
+                Assert.Null(result.GetAndEraseData());
+            }
+            finally
+            {
+                InformationServiceProxy.QueryHandler = null;
+            }
+        }
+
+        private class FinishedResult : ValteMex.Netflow.Web.Reporting.IAsyncNTAResult
+        {
+            public bool Cancelled;
+            public Common.ReportingDS GetAndEraseData() { var ds = new Common.ReportingDS(); ds.TopCountries.Columns.Add("CountryCode"); ds.TopCountries.Rows.Add("US"); return ds; }
+            public void Cancel() { Cancelled = true; }
+            public bool IsCancelled { get { return Cancelled; } }
+            public bool IsCompleted { get { return true; } }
+            public bool IsDisposed { get { return false; } }
+            public int Interval { get { return 0; } }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void AsyncResultManagerKeepsMergesAndCleansResults()
+        {
+            var live = new FinishedResult();
+            var idle = new FinishedResult();
+            AsyncResultManager.AddResult(live, "p011-live", 2);
+            AsyncResultManager.AddResult(idle, "p011-idle", 0);
+            Assert.Same(live, AsyncResultManager.GetResult("p011-live"));
+
+            bool changed;
+            var removed = AsyncResultManager.RemoveResult("p011-live", "TopXXCountries", out changed);
+            Assert.True(changed);
+            Assert.Equal(2, removed.Value);
+            Assert.Equal(1, removed.Key.TopCountries.Rows.Count);
+
+            AsyncResultManager.MarkResultAsLive("p011-live", true);
+            AsyncResultManager.CleanUp(TimeSpan.Zero, false);
+            Assert.True(AsyncResultManager.ExistResult("p011-live"));
+            Assert.False(AsyncResultManager.ExistResult("p011-idle"));
+            Assert.True(idle.Cancelled);
+            AsyncResultManager.RemoveRequest("p011-live");
+        }
+
+        private class LimitationsDALFake : ILimitationsDAL
+        {
+            public int Loads;
+            public string LastClause;
+            public bool TryGetLimitationsForAccount(string accountName, out IList<string> nodeLimitations, out IList<string> interfaceLimitations)
+            {
+                Loads++;
+                nodeLimitations = accountName == "limited" ? new List<string> { "Nodes.Vendor = 'X'" } : new List<string>();
+                interfaceLimitations = new List<string>();
+                return true;
+            }
+            public bool IsElementContainedInLimitations(NetworkElementType elementType, int elementId, string limitationsWhereClause)
+            {
+                LastClause = limitationsWhereClause;
+                return elementId == 1;
+            }
+        }
+
+        [Fact]
+        public void LimitationManagerChecksLimitationsThroughItsCache()
+        {
+            var dal = new LimitationsDALFake();
+            var manager = new LimitationManager(dal);
+            Assert.False(manager.CanUserSeeNode("", 1));
+            Assert.True(manager.CanUserSeeNode("admin", 2));
+            Assert.True(manager.CanUserSeeNode("limited", 1));
+            Assert.Equal(" and Nodes.Vendor = 'X'", dal.LastClause);
+            Assert.False(manager.CanUserSeeNode("limited", 2));
+            Assert.True(manager.CanUserSeeInterface("limited", 7));
+            Assert.Equal(2, dal.Loads);
+        }
+
+        [Fact]
+        public void ReportDataSetZeroFillsDetailAndHelperConvertsTotals()
+        {
+            var ds = new Common.ReportingDS();
+            ds.TopHosts.Columns.Add("IPSort", typeof(long));
+            ds.TopHosts.Rows.Add(1L);
+            ds.TopHosts.Rows.Add(2L);
+            var period = new TimePeriodUiDbInfo(new DateTime(2024, 3, 1, 10, 7, 0), new DateTime(2024, 3, 1, 11, 0, 0), false);
+            var detail = new DataTable();
+            detail.Columns.Add("IPSort", typeof(long));
+            detail.Columns.Add("StartTime", typeof(DateTime));
+            detail.Columns.Add("TotalBytes", typeof(long));
+            detail.Rows.Add(1L, new DateTime(2024, 3, 1, 10, 7, 0), 42L);
+            DatabaseToDatasetHelper.LoadTopTableAndZeroFillDetailTable(ds.TopHosts.CreateDataReader(), new Common.ReportingDS().TopHosts, ds.HostDetail, period, false, t => true);
+            Assert.Equal(2 * 53, ds.HostDetail.Rows.Count);
+            DatabaseToDatasetHelper.LoadDetailTable(detail.CreateDataReader(), ds.HostDetail);
+            Assert.Equal(2 * 53, ds.HostDetail.Rows.Count);
+            Assert.Equal(42L, ds.HostDetail.Rows.Find(new object[] { 1L, new DateTime(2024, 3, 1, 10, 7, 0) })["TotalBytes"]);
+
+            var totals = new DataTable();
+            totals.Columns.Add("TotalBytes", typeof(long));
+            totals.Columns.Add("TotalBytesDecimal", typeof(decimal));
+            totals.Rows.Add(0L, 12m);
+            totals.Rows.Add(0L, decimal.MaxValue);
+            DatabaseToDatasetHelper.ConvertDecimalTotalBytesToLong(totals);
+            Assert.Equal(12L, totals.Rows[0]["TotalBytes"]);
+            Assert.Equal(long.MaxValue, totals.Rows[1]["TotalBytes"]);
+        }
+    }
+}
