@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using ValteMex.ConfigurationWizard.Common;
 using ValteMex.ConfigurationWizard.Plugin.Common;
@@ -10,8 +11,17 @@ using Xunit;
 
 namespace NetFlow.Tests
 {
-    public class Part002Tests
+    public class Part002Tests : IDisposable
     {
+        // The wizard's summary page, as the host hands it in.
+        private class SummaryScene : UserControl, IConfigurationScene
+        {
+            private readonly IOrionConfigHost _host;
+            public int Asked;
+            public SummaryScene(IOrionConfigHost host) { _host = host; Name = "ConfigurationSummaryScene"; }
+            public IOrionConfigHost Host { get { Asked++; return _host; } }
+        }
+
         private readonly List<string> _errors = new List<string>();
         private readonly List<string> _log = new List<string>();
         private readonly OrionConfigHost _host = new OrionConfigHost();
@@ -28,6 +38,11 @@ namespace NetFlow.Tests
             _host.Info.Database.UseSQLSecurity = true;
             _host.Plugins.Add(_plugin);
             Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
         }
 
         private void Configure(ComponentType type)
@@ -76,6 +91,24 @@ namespace NetFlow.Tests
             Configure(ComponentType.Service);
 
             Assert.Contains(_log, m => m.Contains("NetFlowService") && m.Contains("NetFlowTrafficAnalysis\\NetFlowService.exe"));
+            Assert.Contains("Could not install NetFlow Traffic Analyzer service.", _errors);
+        }
+
+        [Fact]
+        public void NextOnTheSummaryChecksTheDatabaseVersionAndGoesOnWhenItIsUnknown()
+        {
+            _host.Info.ReconfigureDatabase = true;
+            var scene = new SummaryScene(_host);
+            using (var wizard = new Form { Name = "MainForm" })
+            {
+                wizard.Controls.Add(scene);
+                wizard.Show();
+                var enter = Message.Create(IntPtr.Zero, 0x0100, (IntPtr)0x0D, IntPtr.Zero);
+                Assert.False(((IMessageFilter)_plugin).PreFilterMessage(ref enter));
+            }
+            Assert.True(scene.Asked > 0);
+            // The version could not be read, so the module's configuration is not skipped.
+            Configure(ComponentType.Service);
             Assert.Contains("Could not install NetFlow Traffic Analyzer service.", _errors);
         }
     }
