@@ -89,6 +89,12 @@ namespace NetFlow.Tests
             INetflowReportRow row = report.Single();
             Assert.Equal("10.0.0.1", row["IPAddress"]);
             Assert.Equal("10.0.0.1", row["Hostname"]);
+
+            var filters = new ValteMex.Netflow.Reporting.FilterCollection("I:12;T:2024-03-01 10:00~2024-03-01 12:00", false);
+            string top = (string)typeof(ValteMex.Netflow.Reporting.ReportingDAL.CBQoSDAL).GetMethod("BuildTopQuery", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(new ValteMex.Netflow.Reporting.ReportingDAL.CBQoSDAL { StatsId = "cbQosCMDropByte64" }, new object[] { filters, 5, false, true });
+            Assert.Contains("SELECT TOP 5 p.PolicyID AS ClassID", top);
+            Assert.Contains("WHERE '2024-03-01T10:00:00' <= s.EndDate AND '2024-03-01T12:00:00' >= s.StartDate  AND d.StatsName = N'cbQosCMDropByte64' AND p.InterfaceID = 12 AND p.Direction = 1", top);
         }
 
         [Fact]
@@ -128,6 +134,9 @@ namespace NetFlow.Tests
             string top = dal.Top(filters);
             Assert.Contains("FROM Orion.NetFlow.CountriesTop(Filter='NSF:N:5;T:2024-03-01T10:00:00~2024-03-01T12:00:00,15,1,0;FD:Both', Limit=10", top);
             Assert.Contains("CountriesDetail(Filter='NSF:N:5;T:", dal.Detail(filters, new ArrayList { "US" }));
+            var build = typeof(WebDAL.ReportingDALBase).GetMethod("BuildTopQuery", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            foreach (var other in new WebDAL.ReportingDALBase[] { new WebDAL.HostsDAL(), new WebDAL.DomainsDAL(), new WebDAL.TypesOfServiceDAL(), new WebDAL.AutonomousSystemDAL(), new WebDAL.UniqueVisitorsDAL(), new WebDAL.CBQoSDAL() })
+                Assert.Contains("(Filter='NSF:N:5;T:2024-03-01T10:00:00~2024-03-01T12:00:00,15,1,0;FD:Both'", (string)build.Invoke(other, new object[] { filters, 10, true, true, "" }));
 
             var queries = new List<string>();
             InformationServiceProxy.QueryHandler = (query, parameters) =>
