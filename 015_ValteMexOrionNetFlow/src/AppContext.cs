@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using ValteMex.Orion.Common;
+using ValteMex.NPM.Common;
 using ValteMex.Orion.NetFlow.Properties;
 using ValteMex.Logging;
 

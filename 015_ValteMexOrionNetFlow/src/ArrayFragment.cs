@@ -25,8 +25,6 @@ namespace ValteMex.Orion.NetFlow
             PoolID = poolId;
         }
 
-        public ArrayFragment(T[] array) : this(array, 0, array.Length, 0) { }
-
         public T this[int index]
         {
             get

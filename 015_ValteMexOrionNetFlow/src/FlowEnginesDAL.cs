@@ -24,7 +24,7 @@ namespace ValteMex.Orion.NetFlow
         protected LastUpdateNotFoundException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
     }
 
-    internal static class FlowEnginesDAL
+    internal static partial class FlowEnginesDAL
     {
         private static readonly Log _log = new Log();
 

@@ -167,7 +167,7 @@ namespace ValteMex.Orion.NetFlow
             catch (LastUpdateNotFoundException)
             {
                 // If the entry is missing, add it as new entry
-                FlowEnginesDAL.InsertEngine(AppContext.HostName, 2055);
+                FlowEnginesDAL.InsertEngine(AppContext.HostName, "2055");
 
                 lastUpdate = FlowEnginesDAL.LastPortsProtocolsUpdate(AppContext.HostName);
                 if (lastUpdate == DateTime.MinValue)

@@ -8,7 +8,7 @@ namespace ValteMex.Orion.NetFlow
     /// Represents a NetFlow V9 template
     /// </summary>
     /// <seealso cref="http://www.cisco.com/en/US/technologies/tk648/tk362/technologies_white_paper09186a00800a3db9.html"/>
-    internal class V9Template
+    internal partial class V9Template : IFlowTemplate
     {
         // offsets into template
         private const int FLOWSET_LENGTH_OFFSET = 2;

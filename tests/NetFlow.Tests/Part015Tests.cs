@@ -1,7 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Data.SqlClient;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ValteMex.Netflow.Common;
+using ValteMex.Orion.NetFlow.AutoFlushing;
+using ValteMex.Orion.NetFlow.DAL;
+using ValteMex.Orion.NetFlow.PropertyAccessors;
+using ValteMex.Orion.NetFlow.Workflow;
 using ValteMex.Orion.NetFlow;
 using Xunit;
 
@@ -25,14 +33,14 @@ namespace NetFlow.Tests
         private static bool Parse(IFlowPacketFactory factory, Datagram datagram, out IFlowPacket packet)
         {
             byte[] bytes = datagram.Bytes.ToArray();
-            return factory.TryConstructPacket(new ArrayFragment<byte>(bytes), bytes.Length, Exporter, DateTime.Now, out packet);
+            return factory.TryConstructPacket(new ArrayFragment<byte>(bytes, 0, bytes.Length, 0), bytes.Length, Exporter, DateTime.Now, out packet);
         }
 
         // one 48-byte v1/v5 record: 10.0.0.1:1024 -> 192.168.1.2:80, TCP, ToS 16, if 3 -> 4, 7 packets, 1500 bytes
-        private static Datagram NetFlowRecord()
+        private static Datagram NetFlowRecord(int protocol = 6, int destPort = 80, int inIf = 3)
         {
-            return new Datagram().U8(10, 0, 0, 1).U8(192, 168, 1, 2).U8(0, 0, 0, 0).U16(3, 4).U32(7, 1500, 100, 200)
-                .U16(1024, 80).U8(0, 0x12, 6, 16).U8(0, 0, 0, 0, 0, 0, 0, 0);
+            return new Datagram().U8(10, 0, 0, 1).U8(192, 168, 1, 2).U8(0, 0, 0, 0).U16(inIf, 4).U32(7, 1500, 100, 200)
+                .U16(1024, destPort).U8(0, 0x12, protocol, 16).U8(0, 0, 0, 0, 0, 0, 0, 0);
         }
 
         private static void AssertFlow(IFlowPDU pdu, long packets, long bytes)
@@ -150,6 +158,166 @@ namespace NetFlow.Tests
             Assert.True(Parse(new SFlowPacketFactory(4), datagram, out packet));
             // the second sample repeats the first flow exactly
             AssertFlow(packet.Single(), 512, 1500 * 512);
+        }
+
+        // IPFIX template 256: bytes, packets, protocol, tos, src port, src addr, in if, dst port, dst addr, out if
+        [Fact]
+        public void IpfixDataIsReadThroughItsTemplate()
+        {
+            var template = new Datagram().U16(2, 48, 256, 10).U16(1, 4, 2, 4, 4, 1, 5, 1, 7, 2, 8, 4, 10, 2, 11, 2, 12, 4, 14, 2);
+            var data = new Datagram().U16(256, 30).U32(1500, 7).U8(6, 16).U16(1024).U8(10, 0, 0, 1).U16(3, 80).U8(192, 168, 1, 2).U16(4);
+            Func<Datagram[], Datagram> message = sets =>
+            {
+                var body = new Datagram();
+                foreach (var set in sets) body.Add(set);
+                return new Datagram().U16(10, 16 + body.Length).U32(0, 5, 1).Add(body);
+            };
+
+            IFlowPacket packet;
+            var factory = new IPFIXFactory();
+            // a data set before its template gives no flows
+            Assert.True(Parse(factory, message(new[] { data }), out packet));
+            Assert.Equal(0, packet.PDURecordCount);
+            Assert.True(Parse(factory, message(new[] { template, data }), out packet));
+            AssertFlow(packet.Single(), 7, 1500);
+            Assert.True(Parse(factory, message(new[] { data, data }), out packet));
+            Assert.Equal(2, packet.PDURecordCount);
+        }
+
+        /// <summary>Stands where the program puts the workflow manager; parses what the receiver hands on.</summary>
+        private sealed class ReceivedPackets : INetFlowPacketWorkflowManager
+        {
+            public readonly List<IFlowPacket> Packets = new List<IFlowPacket>();
+            public readonly ManualResetEvent Received = new ManualResetEvent(false);
+            public bool ShutDown;
+
+            public bool ProcessPacket(RawFlowPacket packet)
+            {
+                IFlowPacket flowPacket;
+                Assert.Equal(IPAddress.Loopback, packet.SourceAddress);
+                bool parsed = new NetFlowV5PacketFactory().TryConstructPacket(packet.RawPacket, packet.Size, packet.SourceAddress, packet.TimeStamp, out flowPacket);
+                Packets.Add(flowPacket);
+                Received.Set();
+                return parsed;
+            }
+
+            public void Shutdown() { ShutDown = true; }
+            public int GetOldestIntervalInMemory(int nodeid) { return -1; }
+            public void SuspendPacketProcessing(string category) { }
+            public void ResumePacketProcessing(string category) { }
+        }
+
+        [Fact]
+        public void ReceiverAppReceivesDatagramsOverLoopbackUdp()
+        {
+            var receiver = new ReceiverApp();
+            var received = new ReceivedPackets();
+            receiver.Start(new IPEndPoint(IPAddress.Loopback, 0), received);
+            try
+            {
+                byte[] datagram = new Datagram().U16(5, 1).U32(1000, 0, 0, 42).U8(0, 0).U16(0).Add(NetFlowRecord()).Bytes.ToArray();
+                using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                    client.Send(datagram, datagram.Length, receiver.LocalEndPoint);
+                Assert.True(received.Received.WaitOne(5000));
+            }
+            finally
+            {
+                receiver.Stop();
+            }
+            AssertFlow(received.Packets.Single().GetPDU(0), 7, 1500);
+            Assert.True(received.ShutDown);
+
+            // The program's workflow parses through PacketFactoryHelper, which reads the engine settings first:
+            // without SQL Server the path stops there.
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
+            Assert.ThrowsAny<SqlException>(() => new PacketFactoryHelper());
+        }
+
+        /// <summary>The lookups the processor asks (the program's are read from SQL Server).</summary>
+        private sealed class Lookups : INodeInterfaceCache, IMonitoredProtocolCache, IMonitoredPortsProtocolsCache, IToSCollection
+        {
+            public event EventHandler<UnmanagedNodeInterfaceWarningEventArgs> UnmanagedNodeInterfaceWarning;
+
+            public NodeInterfaceID FindNodeInterface(int nodeID, int interfaceIndex, string nodeIPAddress)
+            {
+                if (interfaceIndex == 5)
+                    return null;
+                return new NodeInterfaceID { NodeId = nodeID, InterfaceIndex = interfaceIndex, InterfaceId = interfaceIndex == 3 ? 30 : -1 };
+            }
+
+            public bool IsProtocolMonitored(byte protocolID) { return protocolID == 6 || protocolID == 17; }
+            public bool IsProtocolForPortMonitored(int portId, int protocolId) { return portId == 80 && protocolId == 6; }
+            public bool TryFindType(byte dscp, out int id) { id = dscp == 16 ? 2 : 0; return dscp == 16; }
+            public void CleanupInterfaceIDExpired(TimeSpan managed, TimeSpan unmanaged) { }
+            public void Load() { }
+            public void Refresh() { }
+        }
+
+        [Fact]
+        public void ProcessorKeepsMonitoredFlowsAndStoresThemPerInterval()
+        {
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
+            var lookups = new Lookups();
+            var flushed = new List<CachedDetailsData>();
+            var processor = new NetFlowPacketProcessor(7, "127.0.0.1", lookups, lookups, lookups, lookups, new ReceiverApp(), flushed.Add);
+            // kept twice, ICMP, port 8080, unmanaged and unmonitored interfaces
+            var records = new[] { NetFlowRecord(), NetFlowRecord(), NetFlowRecord(protocol: 1), NetFlowRecord(destPort: 8080), NetFlowRecord(inIf: 5) };
+            var datagram = new Datagram().U16(5, records.Length).U32(1000, 0, 0, 42).U8(0, 0).U16(0);
+            foreach (var record in records) datagram.Add(record);
+            byte[] bytes = datagram.Bytes.ToArray();
+            var minute = new DateTime(2026, 1, 1, 10, 0, 0);
+            var fragment = new ArrayFragment<byte>(bytes, 0, bytes.Length, 0);
+
+            Assert.Equal(2, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute)));
+            Assert.Empty(flushed);
+            Assert.Equal(2, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute.AddMinutes(1))));
+            CachedDetailsData first = flushed.Single();
+            Assert.Equal(Interval.FromDateTime(minute), first.Interval);
+            NetFlowDetailRow row = first.DetailsData.Keys.Single();
+            Assert.Equal(30, row.InterfaceIDRx);
+            Assert.Equal(0, row.InterfaceIDTx);
+            Assert.Equal(2, row.ToS);
+            Assert.Equal(14, row.TotalPackets);
+            Assert.Equal(CommonPacketHelper.IPAddressLongToInt(10000000001), row.SourceIPSort);
+
+            // what the bulk copy reads
+            using (var reader = new EnumerableDataReader<NetFlowDetailRow>(NetFlowDetailRowPropertyAccessor.Default, first.DetailsData.Keys))
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("InterfaceIDRx", reader.GetName(6));
+                Assert.Equal(30, reader.GetValue(6));
+                Assert.Equal(3000f, reader.GetValue(10));
+                Assert.False(reader.Read());
+            }
+            // the store meets the missing server, logs it and releases the interval
+            new CachedDetailsDataWriter(new NetFlowDetailDAL()).Store(first);
+            Assert.Equal(Interval.FromDateTime(minute.AddMinutes(1)), CachedDetailsData.GetOldestLiveInterval(7));
+        }
+
+        /// <summary>The test host has no entry assembly to find the file beside, so the DAL reads the shipped file here.</summary>
+        private sealed class ShippedSchemas : ITemplateSchemaDAL
+        {
+            public IEnumerable<IFlowTemplateSchema> GetTemplateSchemas()
+            {
+                var read = typeof(TemplateSchemaDAL).GetMethod("GetTemplatesFromFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                string file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(Part015Tests).Assembly.CodeBase).LocalPath), "NetflowTemplateSchemas.xml");
+                return (IEnumerable<IFlowTemplateSchema>)read.Invoke(new TemplateSchemaDAL(), new object[] { file });
+            }
+        }
+
+        [Fact]
+        public void TemplateSchemasAnswerFromTheShippedFile()
+        {
+            TemplateSchemaManager.InitializeInstance(new ShippedSchemas());
+            byte[] bytes = V9Template().Bytes.ToArray();
+            V9Template template = ValteMex.Orion.NetFlow.V9Template.ParseTemplateFlowSet(new ArrayFragment<byte>(bytes, 0, bytes.Length, 0), 0).Single();
+
+            IFlowTemplateSchema schema;
+            Assert.True(TemplateSchemaManager.Instance.TryGetTemplateSchema(template, out schema));
+            Assert.True(schema.SupportVersion(10));
+            Assert.True(TemplateSchemaManager.Instance.IsKnownElement(9, 8));
+            Assert.False(TemplateSchemaManager.Instance.IsKnownElement(9, 3));
+            Assert.False(TemplateSchemaManager.Instance.IsKnownElement(5, 8));
         }
     }
 }
