@@ -23,6 +23,9 @@ namespace ValteMex.Orion.NetFlow
 
         private static ManualResetEvent shuttingDownEvent = new ManualResetEvent(false);
         private static ReceiverApp _ReceiverApp = new ReceiverApp();
+        private static readonly LicenseManager _licenseManager = new LicenseManager(new ValteMex.Netflow.Common.Licensing.LicenseServerStandIn());
+
+        public static LicenseManager LicenseManagerInstance { get { return _licenseManager; } }
 
         public static EventHandler AppContextCriticalError;
 
@@ -104,6 +107,8 @@ namespace ValteMex.Orion.NetFlow
                     // the handler.
                     Licensing.Instance.TrialLicenseReminder += TrialLicenseReminderRaised;
                     Licensing.Instance.CheckLicense();
+                    LicenseManagerInstance.TrialLicenseReminder += TrialLicenseReminderRaised;
+                    LicenseManagerInstance.CheckLicenseStatus();
                     CreatePerformanceCounters();
 
                     // Run once synchronously so an expired trial stops startup before the

@@ -6,7 +6,6 @@ using ValteMex.Orion.NetFlow.DAL;
 
 using ValteMex.Netflow.Common;
 using ValteMex.Orion.NetFlow.TopXXProcessing;
-using ValteMex.Orion.NetFlow.TopXXProcessing.Aggregators;
 
 namespace ValteMex.Orion.NetFlow
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.NetFlow.PropertyAccessors;
+using ValteMex.Netflow.Common;
 using ValteMex.Logging;
 using System.Data;
 
@@ -241,7 +242,7 @@ DROP TABLE #tmpHostsToUpdate";
             if (_log.IsWarnEnabled)
             {
                 TimeSpan resultTiming = DateTime.Now - startTime;
-                if (resultTiming > SqlHelper.LongRunningQueryTime)
+                if (resultTiming.TotalMilliseconds > SqlHelper.LongRunningQueryTime)
                 {
                     _log.WarnFormat("Long Running Query took {1} seconds: {0}", textToLog, (int)resultTiming.TotalSeconds);
                 }

@@ -1,5 +1,4 @@
 using ValteMex.Netflow.Common;
-using Strings = ValteMex.Netflow.Strings.Strings;
 
 namespace ValteMex.Orion.NetFlow
 {

@@ -5,6 +5,7 @@ using System.Threading;
 using ValteMex.Logging;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.NetFlow.PropertyAccessors;
+using ValteMex.Netflow.Common;
 
 namespace ValteMex.Orion.NetFlow
 {

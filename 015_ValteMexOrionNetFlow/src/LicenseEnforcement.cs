@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Reflection;
 using System.IO;
+using ValteMex.NPM.Common;
 //This part of the code has to work even in partial trust environments, so ValteMex.Logging library is used. 
 using log = ValteMex.Logging.Log;
 

@@ -130,7 +130,7 @@ namespace ValteMex.Orion.NetFlow
                     { 
                         using (var client = NPMBusinessLayerProxy.CreateNPMBusinessLayerProxy(BusinessLayerExceptionHandler))
                         {
-                            int orionComponentsCount = client.GetLicensedInterfaceCount();
+                            int orionComponentsCount = client.GetLicenseCount();
                             // -1 from the business layer means unlimited, mapped to int.MaxValue
                             // so it compares equal to an unlimited NTA limit.
                             if (orionComponentsCount == -1) orionComponentsCount = int.MaxValue; // unlimited count

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using Microsoft.Win32;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.NetFlow.PropertyAccessors;
+using ValteMex.Netflow.Common;
 using ValteMex.Logging;
 
 namespace ValteMex.Orion.NetFlow

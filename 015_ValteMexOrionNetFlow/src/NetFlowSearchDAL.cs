@@ -1,5 +1,6 @@
 using System.Data;
 using ValteMex.Logging;
+using ValteMex.Orion.Common;
 
 namespace ValteMex.Orion.NetFlow
 {

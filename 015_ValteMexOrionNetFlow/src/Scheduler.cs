@@ -8,7 +8,7 @@ namespace ValteMex.Orion.NetFlow
     /// <summary>
     /// Runs scheduled routines in a new thread.
     /// </summary>
-    public class  Scheduler
+    public partial class  Scheduler
     {
         private readonly List<ScheduledTask> _taskList = new List<ScheduledTask>();
         private static readonly Log _log = new Log();
@@ -67,7 +67,7 @@ namespace ValteMex.Orion.NetFlow
                 // (e.g. by the event-handlers!).
                 lock (_taskList)
                 {
-                    foreach (ScheduledTask task in _taskList)
+                    foreach (ScheduledTask task in _taskList.ToArray())
                     {
                         // Tasks still marked as running from an earlier pass are skipped rather
                         // than started again.

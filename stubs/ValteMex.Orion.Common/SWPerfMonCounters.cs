@@ -37,7 +37,7 @@ namespace ValteMex.Orion.Common
                 counters[name] = value;
         }
 
-        public static void IncrementCounter(string name, long value)
+        public static void IncrementCounter(string name, long value = 1)
         {
             lock (counters)
             {
@@ -47,7 +47,7 @@ namespace ValteMex.Orion.Common
             }
         }
 
-        public static void DecrementCounter(string name, long value)
+        public static void DecrementCounter(string name, long value = 1)
         {
             IncrementCounter(name, -value);
         }

@@ -1,7 +1,7 @@
 using System;
 using ValteMex.Logging;
 using ValteMex.Orion.Core.Jobs2;
-using ValteMex.Orion.NetFlow.DAL.CBQoSDAL;
+using static ValteMex.Orion.NetFlow.DAL.CBQoSDAL;
 
 namespace ValteMex.Orion.NetFlow.Cbqos
 {

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 using ValteMex.JobEngine;
 using ValteMex.Logging;
 using ValteMex.Orion.Core.Common.Models;
-using ValteMex.Orion.NetFlow.DAL.CBQoSDAL;
+using static ValteMex.Orion.NetFlow.DAL.CBQoSDAL;
 using ValteMex.Orion.NetFlow.JobEngineSupport;
 using System.Diagnostics.CodeAnalysis;
 using ValteMex.Orion.NetFlow.Interfaces;

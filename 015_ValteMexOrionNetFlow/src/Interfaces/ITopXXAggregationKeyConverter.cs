@@ -1,5 +1,5 @@
 namespace ValteMex.Orion.NetFlow.Interfaces {
-	public interface ITopXXAggregationKeyConverter<T> {
+	internal interface ITopXXAggregationKeyConverter<T> {
 		T GetAggregationKey(ValteMex.Orion.NetFlow.AutoFlushing.NetFlowDetailRow flow);
 		/// <summary>
 		/// Only used when HasAlternatingKey is true.

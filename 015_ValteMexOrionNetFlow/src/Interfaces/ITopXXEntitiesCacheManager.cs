@@ -1,7 +1,7 @@
 using ValteMex.Orion.NetFlow.AutoFlushing;
 
 namespace ValteMex.Orion.NetFlow.Interfaces {
-	public interface ITopXXEntitiesCacheManager {
+	internal interface ITopXXEntitiesCacheManager {
 		void AddData(int nodeId, System.Collections.Generic.IEnumerable<NetFlowDetailRow> data);
 		/// <summary>
 		/// Returns false when the registration does not change the set of aggregators.

@@ -5,7 +5,7 @@ using ValteMex.Orion.NetFlow.AutoFlushing;
 using ValteMex.Orion.NetFlow.TopXXProcessing;
 
 namespace ValteMex.Orion.NetFlow.Interfaces {
-	public interface ITopXXEntityCollection: IEnumerable<ITopXXEntity> {
+	internal interface ITopXXEntityCollection: IEnumerable<ITopXXEntity> {
 		void AddData(int nodeId, IEnumerable<NetFlowDetailRow> data, int topCount);
 		void AddData(int nodeId, IEnumerable<NetFlowDetailRow> data);
 		/// <summary>

@@ -1,4 +1,3 @@
-using ValteMex.Orion.NetFlow.Data;
 using ValteMex.Orion.NetFlow.Search;
 
 namespace ValteMex.Orion.NetFlow.PropertyAccessors
