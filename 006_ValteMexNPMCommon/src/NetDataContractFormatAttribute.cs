@@ -10,7 +10,9 @@ namespace ValteMex.NPM.Common
 {
     /// <summary>
     /// Operation behaviour that serializes the operation's messages with the NetDataContractSerializer
-    /// (CLR types on the wire) on the client and on the service side.
+    /// (CLR types on the wire) on the client and on the service side. Mono 6.8 adds no
+    /// DataContractSerializerOperationBehavior to an operation, so there nothing is replaced and the
+    /// DataContractSerializer stays.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class NetDataContractFormatAttribute : Attribute, IOperationBehavior
