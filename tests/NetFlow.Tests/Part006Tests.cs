@@ -26,6 +26,21 @@ namespace NetFlow.Tests
         [Fact]
         public void BusinessLayerProxyCallsTheServerAndHandsFailuresToTheHandler()
         {
+            // Once a test has used System.Web, Mono reads every configuration section from the web
+            // configuration, which lacks the proxy's binding: the calls run in a domain of their own.
+            AppDomain domain = AppDomain.CreateDomain("Part006", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(CallBusinessLayer);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void CallBusinessLayer()
+        {
             int port = FreePort();
             using (NPMBusinessLayerServer server = new NPMBusinessLayerServer(port))
             {
