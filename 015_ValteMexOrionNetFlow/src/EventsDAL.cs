@@ -25,5 +25,11 @@ namespace ValteMex.Orion.NetFlow
                 SqlHelper.ExecuteNonQuery(cmd);
             }
         }
+
+        /// <summary>An event of the module itself, tied to no node or object.</summary>
+        public static void InsertEvent(int eventType, string message)
+        {
+            InsertEvent(0, 0, "", eventType, message);
+        }
     }
 }
