@@ -1,11 +1,12 @@
 namespace ValteMex.Orion.NetFlow
 {
     /// <summary>
-    /// Event types of the collector's own events beside OrionEventType (the event table's codes).
+    /// Event types of the module's own events in the event table (beside OrionEventType's 300-309).
+    /// Partial: each user adds its constants.
     /// </summary>
-    internal static class NetFlowEventType
+    public static partial class NetFlowEventType
     {
-        /// <summary>An interface index mapping of a node was found, changed or dropped.</summary>
-        public const int INTERFACE_MAPPINGS = 310;
+        /// <summary>The count of top entities stored by the TopXX aggregation was changed.</summary>
+        public const int TopXXCountChanged = 310;
     }
 }
