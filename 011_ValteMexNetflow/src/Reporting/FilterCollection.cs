@@ -13,7 +13,7 @@ namespace ValteMex.Netflow.Reporting
     /// one time period kept outside the dictionary. Because the key is the prefix, a second filter
     /// with the same prefix makes Add throw.
     /// </summary>
-    public class FilterCollection : IEnumerable<INetflowFilter>
+    public partial class FilterCollection : IEnumerable<INetflowFilter>
     {
         #region ReportID Constants
         public const string TOP_XX_APPLICATIONS = "TopXXApplications";

@@ -9,6 +9,10 @@ namespace ValteMex.Netflow.Reporting
         SimpleSource,
         SimpleDest,
         SimpleSourceDest,
-        ComplexBoth
+        ComplexBoth,
+        // the names the IP address group object's chart queries use
+        SourceIpAddress = SimpleSource,
+        DestinationIpAddress = SimpleDest,
+        DestIpAddress_SourceIpAddress_SourceGroupsTable = SimpleDest
     }
 }

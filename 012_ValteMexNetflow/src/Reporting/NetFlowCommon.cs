@@ -138,7 +138,7 @@ namespace ValteMex.Netflow.Reporting
             
             
             // StartTime must have a value; a null start throws InvalidOperationException.
-            TimeSpan deltaTime = trunkedDate.Subtract( timePeriod.StartTime.Value );
+            TimeSpan deltaTime = trunkedDate.Subtract( timePeriod.StartTime );
             
             if( GlobalSettingsDAL.ProgressiveCharting &&
                 ModuleConfig.UseAsync &&

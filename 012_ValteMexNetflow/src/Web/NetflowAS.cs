@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using ValteMex.Netflow.Web.Resources;
+using static ValteMex.Netflow.Web.Resources;
 using ValteMex.Netflow.Web.Reporting.ReportingDAL;
 using ValteMex.Logging;
 using ValteMex.Orion.Web;
@@ -25,6 +25,7 @@ namespace ValteMex.Netflow.Web
         private readonly int _asNumber;
         private readonly string _asName;
         private static readonly Log _log = new Log();
+        private new readonly IFilterCollection _filters;
 
         /// <summary>
         /// Initializes a new instance of the NetflowAS class
@@ -68,6 +69,12 @@ namespace ValteMex.Netflow.Web
             // 65001 with filter "F1" gives "NS:65001;F1".
             get { return string.Format(NetObjectIdFormat, _asNumber, ((INetflowFilter)Filters.NetflowSource).FilterID).Replace(";;", ";"); }
         }
+
+        public new IFilterCollection Filters { get { return _filters; } }
+
+        protected override string GetTotalBytesChartSQL() { throw new NotSupportedException("Autonomous systems are charted by the web reporting generation."); }
+        protected override string GetTotalPacketsChartSQL() { throw new NotSupportedException("Autonomous systems are charted by the web reporting generation."); }
+        protected override string GetUniqueVisitorsChartSQL() { throw new NotSupportedException("Autonomous systems are charted by the web reporting generation."); }
 
         /// <summary>
         /// Return the name of the AS

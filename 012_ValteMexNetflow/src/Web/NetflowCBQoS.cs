@@ -95,7 +95,7 @@ namespace ValteMex.Netflow.Web
 
 		public override string Name
 		{
-			get { return CBQoSDAL.GetClassName(ClassMapID); }
+			get { return Netflow.Reporting.ReportingDAL.CBQoSDAL.GetClassName(ClassMapID); }
 		}
 
 

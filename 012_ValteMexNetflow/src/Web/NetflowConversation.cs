@@ -70,7 +70,7 @@ namespace ValteMex.Netflow.Web
         {
             // Looks both hostnames up again on each read rather than using the names cached by the
             // constructor.
-            get { return string.Format("Between {0} and {1}", ReportingDAL.HostsDAL.GetHostname(long.Parse(_ipSort1)), ReportingDAL.HostsDAL.GetHostname(long.Parse(_ipSort2))); }
+            get { return string.Format("Between {0} and {1}", Netflow.Reporting.ReportingDAL.HostsDAL.GetHostname(long.Parse(_ipSort1)), Netflow.Reporting.ReportingDAL.HostsDAL.GetHostname(long.Parse(_ipSort2))); }
         }
         #endregion
 

@@ -19,7 +19,7 @@ using ValteMex.Orion.Web.Charting.v2;
 using ValteMex.Orion.Common;
 
 using ValteMex.Netflow.Reporting;
-using ValteMex.Netflow.DAL.NetflowIPAddressGroupsDAL;
+using ValteMex.Netflow.DAL;
 using ValteMex.Netflow.Reporting.ReportingDAL;
 using ValteMex.Netflow.Web.DAL;
 using ValteMex.Netflow.Web.Chart2;
@@ -52,8 +52,8 @@ namespace ValteMex.Netflow.Web
                     this._groupID = Convert.ToInt64(System.Text.RegularExpressions.Regex.Match(netObjectId, matcher).Value.Substring(3));
                     
                     this._groupName = IPGroupsDAL.GetIPAddressGroupName(this._groupID);
-                    this._ipRangeStart = Utility.Double2IP(IPGroupsDAL.GetIPAddressRangeStart(this._groupID));
-                    this._ipRangeEnd = Utility.Double2IP(IPGroupsDAL.GetIPAddressRangeEnd(this._groupID));
+                    this._ipRangeStart = NetflowIPAddressGroupsDAL.Utility.Double2IP(IPGroupsDAL.GetIPAddressRangeStart(this._groupID));
+                    this._ipRangeEnd = NetflowIPAddressGroupsDAL.Utility.Double2IP(IPGroupsDAL.GetIPAddressRangeEnd(this._groupID));
                                         
                     //needed to dynamically construct the preview page
                     this._filters = new FilterCollection(netObjectId.Substring(1));

@@ -35,7 +35,7 @@ order by Nodes.Caption, InterfaceName, InterfaceIndex ";
                 {
                     // Drops only the 'N', so the filters see "I:<id>". For example "NI:12" gives
                     // "I:12".
-                    _filters = new Reporting.FilterCollection(netObjectId.Substring(1));
+                    _filters = new Netflow.Reporting.FilterCollection(netObjectId.Substring(1));
                 }
                 catch (Exception ex)
                 {

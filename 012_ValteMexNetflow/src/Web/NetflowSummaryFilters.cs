@@ -12,6 +12,7 @@ namespace ValteMex.Netflow.Web
 	public class NetflowSummaryFilters : NetflowObject
 	{
         private readonly Log _log = new Log();
+        private new readonly IFilterCollection _filters;
 
 		/// <summary>
 		/// Accepts only summary keys. Any other key is logged and rejected with ArgumentException.
@@ -39,6 +40,14 @@ namespace ValteMex.Netflow.Web
 		        throw new ArgumentException("Cannot construct a NetflowSummaryFilters from a key that does not begin with \"NSF\" followed by single separator (-,_,=,:,#, ,.) folowed by filters specification");
 		    }
 		}
+
+        public new IFilterCollection Filters { get { return _filters; } }
+
+        public override string UnfilteredNetObjectID { get { return NetObjectID; } }
+
+        protected override string GetTotalBytesChartSQL() { throw new NotSupportedException("Summaries are charted by the web reporting generation."); }
+        protected override string GetTotalPacketsChartSQL() { throw new NotSupportedException("Summaries are charted by the web reporting generation."); }
+        protected override string GetUniqueVisitorsChartSQL() { throw new NotSupportedException("Summaries are charted by the web reporting generation."); }
 
 	    public override string Name
 		{

@@ -45,7 +45,7 @@ namespace ValteMex.Netflow.Web
 			}
 
 			// The MPA is looked up by the unformatted name.
-			string protocolMPA = ReportingDAL.ApplicationsDAL.GetProtocolMPA(pApplicationName);
+			string protocolMPA = Netflow.Reporting.ReportingDAL.ApplicationsDAL.GetProtocolMPA(pApplicationName);
 			// if MPA is None or All, then MPA for that application can't be None or All ; so return formattedAppName
 			if (String.Compare(protocolMPA, ALL, StringComparison.InvariantCultureIgnoreCase) == 0 || String.Compare(protocolMPA, NONE, StringComparison.InvariantCultureIgnoreCase) == 0)
 			{

@@ -83,6 +83,8 @@ namespace ValteMex.Netflow.Reporting.Common
             /// <summary>Sum of the TotalBytes column; 0 without rows or column.</summary>
             public long TotalBytes { get { return Columns.Contains("TotalBytes") ? System.Linq.Enumerable.Sum(System.Data.DataTableExtensions.AsEnumerable(this), r => r.IsNull("TotalBytes") ? 0L : System.Convert.ToInt64(r["TotalBytes"])) : 0L; } }
             public ValteMex.Netflow.Web.Reporting.TimePeriodUiDbInfo Period { get; set; }
+            public DataColumn TotalBytesColumn { get { return Columns["TotalBytes"]; } }
+            public int Count { get { return Rows.Count; } }
             protected override System.Type GetRowType() { return typeof(ReportRow); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ReportRow(builder); }
         }

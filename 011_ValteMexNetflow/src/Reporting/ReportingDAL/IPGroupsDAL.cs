@@ -74,17 +74,17 @@ SELECT * FROM @TopGroups ORDER BY TotalBytes DESC
 {1}
 ";
 
-        public static string GetIPAddressGroupName(int groupID)
+        public static string GetIPAddressGroupName(long groupID)
         {
             return LookupFunctionsDAL.LookupIPAddressGroupName(groupID);
         }
 
-        public static double GetIPAddressRangeStart(int groupID)
+        public static double GetIPAddressRangeStart(long groupID)
         {
             return Convert.ToDouble(GetSingleParameter("SELECT IPRangeStart FROM IPAddressGroups WHERE IPAddressGroupID=" + groupID));
         }
 
-        public static double GetIPAddressRangeEnd(int groupID)
+        public static double GetIPAddressRangeEnd(long groupID)
         {
             return Convert.ToDouble(GetSingleParameter("SELECT IPRangeEnd FROM IPAddressGroups WHERE IPAddressGroupID=" + groupID));
         }

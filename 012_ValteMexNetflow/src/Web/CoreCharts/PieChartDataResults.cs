@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ValteMex.Orion.Web.Charting.v2;
 
 namespace ValteMex.Netflow.Web.CoreCharts
 {

@@ -18,7 +18,7 @@ namespace ValteMex.Netflow.Web.DAL
             // policy and keep the direction of the first row seen.
             Dictionary<string, CBQoSPolicy> policies = new Dictionary<string, CBQoSPolicy>();
 
-            DataSet dataSet = Reporting.ReportingDAL.CBQoSDAL.GetCBQoSConfigurationDetails(nodeId, interfaceId, policyId);
+            DataSet dataSet = Netflow.Reporting.ReportingDAL.CBQoSDAL.GetCBQoSConfigurationDetails(nodeId, interfaceId, policyId);
             // An empty result set or table yields an empty array instead of an empty dictionary
             // view.
             if (dataSet.Tables.Count == 0 || dataSet.Tables[0].Rows.Count == 0)

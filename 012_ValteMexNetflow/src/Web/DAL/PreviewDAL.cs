@@ -14,7 +14,7 @@ namespace ValteMex.Netflow.Web.DAL
     /// Builds preview object ID strings for each report type from recent traffic data, falling back
     /// to fixed sample values when a query finds nothing.
     /// </summary>
-    internal class PreviewDAL
+    internal partial class PreviewDAL
     {
         public static string GetPreviewCBQoS(ValteMex.Orion.Web.Limitation viewLim)
         {

@@ -1,7 +1,7 @@
 using ValteMex.Logging;
 using ValteMex.Netflow.Web.Reporting.ReportingDAL;
 using ValteMex.Orion.NPM.Web;
-using ValteMex.Netflow.Web.Resources;
+using static ValteMex.Netflow.Web.Resources;
 using ValteMex.Netflow.Web.Reporting.Filters;
 using ValteMex.Netflow.Reporting.Common.Filters;
 using ValteMex.Orion.Web;

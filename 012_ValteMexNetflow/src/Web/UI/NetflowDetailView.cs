@@ -24,8 +24,8 @@ namespace ValteMex.Netflow.Web.UI
                 if (netObj != null)
                 {
                     if (netObj.Filters.NetflowSource is NodeFilter &&
-                        FlowDirectionTypeHelper.Contains(netObj.Filters.FlowDirection, FlowDirectionFilter.FlowDirectionType.OutBound) &&
-                        FlowDirectionTypeHelper.Contains(netObj.Filters.FlowDirection, FlowDirectionFilter.FlowDirectionType.InBound))
+                        FlowDirectionTypeHelper.Contains(netObj.Filters.FlowDirection, FlowDirectionFilter.FlowDirectionType.Egress) &&
+                        FlowDirectionTypeHelper.Contains(netObj.Filters.FlowDirection, FlowDirectionFilter.FlowDirectionType.Ingress))
                     {
                         throw new InvalidOperationException("Both Flow Direction is not allowed for NetFlow Node Detail view.");
                     }

@@ -12,7 +12,7 @@ namespace ValteMex.Netflow.Web.UI
     /// </summary>
     public abstract class NetflowView : OrionView
     {
-        public NetflowObject NetflowObject
+        public virtual NetflowObject NetflowObject
         {
             get
             {

@@ -1,4 +1,4 @@
-using NetflowResourceHost = ValteMex.Netflow.Web.UI.NetflowResourceHostBase;
+using NetflowResourceHost = ValteMex.Netflow.Web.NetflowResourceHostBase;
 
 namespace ValteMex.Netflow.Web.UI
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using ValteMex.Netflow.Web.UI;
 using ValteMex.Netflow.Reporting;
-using ValteMex.Netflow.Reporting.ReportingDAL.ApplicationsDAL;
+using ValteMex.Netflow.Reporting.ReportingDAL;
 using ValteMex.Netflow.Web.Extensions;
 using ValteMex.Netflow.Web.Utility;
 

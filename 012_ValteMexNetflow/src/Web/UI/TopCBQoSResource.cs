@@ -6,11 +6,11 @@ using System.Web.UI;
 using ValteMex.Orion.Web;
 using ValteMex.Orion.Web.Charting.v2;
 using ValteMex.Netflow.Reporting;
-using ValteMex.Netflow.Reporting.ReportingDAL.CBQoSDAL;
+using ValteMex.Netflow.Reporting.ReportingDAL;
 using ValteMex.Netflow.Web.UI;
 using ValteMex.Netflow.Web.Extensions;
 using ValteMex.Netflow.Web.Utility;
-using ValteMex.Netflow.Reporting.FilterCollection;
+using static ValteMex.Netflow.Reporting.FilterCollection;
 
 namespace ValteMex.Netflow.Web.UI
 {

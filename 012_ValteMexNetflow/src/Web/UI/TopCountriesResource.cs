@@ -1,6 +1,6 @@
 using ValteMex.Netflow.Reporting;
 using ValteMex.Netflow.Web.UI;
-using ValteMex.Netflow.Reporting.ReportingDAL.CountriesDAL;
+using ValteMex.Netflow.Reporting.ReportingDAL;
 using ValteMex.Netflow.Web.Extensions;
 using ValteMex.Netflow.Web.Utility;
 
@@ -45,16 +45,16 @@ namespace ValteMex.Netflow.Web.UI
         /// </summary>
         private CountriesDAL.CountryResourceType GetCountryResourceType()
         {
-            CountriesDAL.CountryResourceType countryResType = CountriesDAL.CountryResourceType.CountryBothWays;
+            CountriesDAL.CountryResourceType countryResType = CountriesDAL.CountryResourceType.TopXXCountries;
             // The checks are independent. If both names matched, the later one would win, but the
             // names are distinct.
             if (this.GetType().ToString() == "ASP.TopXXSourceCountries")
             {
-                countryResType = CountriesDAL.CountryResourceType.CountrySrc;
+                countryResType = CountriesDAL.CountryResourceType.TopXXSourceCountries;
             }
             if (this.GetType().ToString() == "ASP.TopXXDestCountries")
             {
-                countryResType = CountriesDAL.CountryResourceType.CountryDest;
+                countryResType = CountriesDAL.CountryResourceType.TopXXDestCountries;
             }
             return countryResType;
         }

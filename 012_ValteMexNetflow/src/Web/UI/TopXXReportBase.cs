@@ -144,7 +144,7 @@ namespace ValteMex.Netflow.Web.UI
             double delta;
             double bandwidthBytesPerSecond;
             System.Data.SqlTypes.SqlDateTime end = NetObject.Filters.Period.EndTime;
-            delta   = (end.Value - NetObject.Filters.Period.StartTime.Value).TotalSeconds;
+            delta   = (end.Value - NetObject.Filters.Period.StartTime).TotalSeconds;
             
             // Interface speed is in bits per second. Dividing by 8 converts it to bytes per
             // second.

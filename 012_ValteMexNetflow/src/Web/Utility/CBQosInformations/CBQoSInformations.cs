@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ValteMex.Logging;
 using ValteMex.Netflow.Common;
-using ValteMex.Netflow.Web.Resources;
+using static ValteMex.Netflow.Web.Resources;
 using ValteMex.Netflow.Contracts;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.Web.DisplayTypes;

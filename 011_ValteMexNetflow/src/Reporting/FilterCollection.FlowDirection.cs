@@ -1,0 +1,20 @@
+using FlowDirectionType = ValteMex.Netflow.Reporting.Common.Filters.FlowDirectionFilter.FlowDirectionType;
+
+namespace ValteMex.Netflow.Reporting
+{
+    public partial class FilterCollection
+    {
+        /// <summary>
+        /// The directions the flows are taken in, as the "FD:" filter gives them (Ingress, Egress or
+        /// Both); Both without one.
+        /// </summary>
+        public FlowDirectionType FlowDirection
+        {
+            get
+            {
+                return (_ingress ? FlowDirectionType.Ingress : 0) |
+                       (_egress ? FlowDirectionType.Egress : 0);
+            }
+        }
+    }
+}
