@@ -56,6 +56,7 @@ namespace ValteMex.Orion.NetFlow.Service
             {
                 AppContext.Initialize();
                 AppContext.ReceiverAppObject.Start();
+                CollectorJobs.Start();
                 Scheduler.Instance.Begin();
                 _log.Info("NetFlow Receiver Service started.");
                 return true;
@@ -69,6 +70,7 @@ namespace ValteMex.Orion.NetFlow.Service
 
         private static void StopCollector()
         {
+            CollectorJobs.Stop();
             AppContext.ReceiverAppObject.Stop();
             Scheduler.Instance.End();
             _log.Info("NetFlow Receiver Service stopped.");

@@ -6,10 +6,10 @@ namespace ValteMex.Netflow.Contracts
     /// The collector's business-layer service, as the web site calls it.
     /// </summary>
     [ServiceContract(Namespace = "http://schemas.valtemex.com/2009/netflow")]
-    [ServiceKnownType(typeof(LicenseInfo))]
     public interface INTABusinessLayerService
     {
         [OperationContract]
+        [ServiceKnownType(typeof(LicenseInfo))]
         ILicenseInfo GetLicenseInfo();
 
         [OperationContract]

@@ -46,6 +46,11 @@ namespace ValteMex.Orion.NetFlow.JobEngineSupport
                 Abort();
                 throw new JobSchedulerProxyException("The job scheduler did not answer in time.", ex);
             }
+            catch (System.Net.Sockets.SocketException ex)
+            {
+                Abort();
+                throw new JobSchedulerProxyException("The job scheduler cannot be reached: " + ex.Message, ex);
+            }
         }
 
         public Guid AddJob(ScheduledJob job) { return Call(s => s.AddJob(job)); }

@@ -1,0 +1,326 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.ServiceModel;
+using System.Threading;
+using ValteMex.JobEngine;
+using ValteMex.JobEngine.Host;
+using ValteMex.JobEngine.Serialization;
+using ValteMex.Netflow.Common;
+using ValteMex.Netflow.Common.Licensing;
+using ValteMex.Netflow.Contracts;
+using ValteMex.Orion.Core.Common.Models;
+using ValteMex.Orion.Core.Jobs2;
+using ValteMex.Orion.NetFlow;
+using ValteMex.Orion.NetFlow.Cbqos;
+using ValteMex.Orion.NetFlow.InterfaceMappings;
+using ValteMex.Orion.NetFlow.Interfaces;
+using ValteMex.Orion.NetFlow.JobEngineSupport;
+using ValteMex.Orion.NetFlow.Migration;
+using ValteMex.Orion.NetFlow.SNMP;
+using Xunit;
+using AppContext = ValteMex.Orion.NetFlow.AppContext;
+
+namespace NetFlow.Tests
+{
+    /// <summary>The collector's jobs beside the packet path (issue 5).</summary>
+    public class Part015CollectorTests
+    {
+        private const string SchedulerAddress = "net.tcp://localhost:17790/jobscheduler";
+
+        private sealed class Licence : ILicensing
+        {
+            public bool HasValidLicense { get; set; }
+            public bool Expired { get; set; }
+            public bool IsEvaluationOrTempKey { get; set; }
+            public int TimeRemaining { get; set; }
+            public int LicenseLimit { get; set; }
+            public InstallTypes InstallType { get; set; }
+            public DateTime Expiration { get; set; }
+        }
+
+        private sealed class Engine : IEngineHelper
+        {
+            public bool IsThisMainEngine { get { return true; } }
+            public string PrimaryEngineIP { get { return "127.0.0.1"; } }
+            public int CurrentEngineID { get { return 1; } }
+            public string GetEngineIp(int engineId) { return "127.0.0.1"; }
+        }
+
+        private sealed class Nodes : INpmNodeProvider
+        {
+            public Node GetNode(int npmNodeId)
+            {
+                var node = new Node { Id = npmNodeId, IpAddress = "127.0.0.1", EngineID = 1, ObjectSubType = "SNMP", SNMPVersion = SNMPVersion.SNMP2 };
+                node.ReadOnlyCredentials.CommunityString = "public";
+                return node;
+            }
+
+            public string GetLegacyEngineName(int engineId) { return "ENGINE" + engineId; }
+        }
+
+        private sealed class CbqosStore : ICbqosDAL
+        {
+            public readonly List<CbqosResult> Collected = new List<CbqosResult>();
+            public void CollectData(CbqosResult[] data) { Collected.AddRange(data); }
+            public void StorePollJob(int nodeId, int engineId, Guid pollJobGuid) { }
+            public void RemovePollJob(int nodeId, int engineId) { }
+            public Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob> GetAllPollJobs() { return new Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob>(); }
+        }
+
+        private sealed class MappingStore : INetFlowIfIndexMappingDAL
+        {
+            public readonly ManualResetEvent Flushed = new ManualResetEvent(false);
+            public Dictionary<int, int> Stored;
+            public Dictionary<int, Dictionary<int, int>> GetAllIfIndexMappings() { return new Dictionary<int, Dictionary<int, int>>(); }
+            public void InsertOrUpdateIndexMappingForNode(int nodeId, Dictionary<int, int> indexMapping) { Stored = indexMapping; Flushed.Set(); }
+            public void RemoveIndexMappingForNode(int nodeId) { }
+        }
+
+        private sealed class CollectorServices : ICollectorServicesDAL
+        {
+            public string Updated;
+            public void UpdatedCollectorService(string serverName, string port) { Updated = serverName + ":" + port; }
+            public void DeleteCollectorService(string serverName) { }
+        }
+
+        private static SnmpResult Walk(SnmpRequest request, params string[] suffixesAndValues)
+        {
+            var result = new SnmpResult { RequestID = request.RequestID, ResultType = SnmpResultType.Success };
+            for (int i = 0; i < suffixesAndValues.Length; i += 2)
+                result.OIDs.Add(new SnmpOID(request.OID + "." + suffixesAndValues[i], suffixesAndValues[i + 1], null));
+            return result;
+        }
+
+        /// <summary>What a CBQoS router answers to every request of the poll job: one policy on one interface, one class map.</summary>
+        private static SnmpJobResults RouterAnswer(SnmpCbqosRequests requests)
+        {
+            var answers = new Dictionary<string, string[]>
+            {
+                { "1.3.6.1.4.1.9.9.166.1.1.1.1.2", new[] { "1044", "3" } },
+                { "1.3.6.1.4.1.9.9.166.1.1.1.1.3", new[] { "1044", "2" } },
+                { "1.3.6.1.4.1.9.9.166.1.1.1.1.4", new[] { "1044", "1" } },
+                { "1.3.6.1.4.1.9.9.166.1.5.1.1.2", new[] { "1044.1044", "1025", "1044.1061", "1029" } },
+                { "1.3.6.1.4.1.9.9.166.1.5.1.1.3", new[] { "1044.1044", "1", "1044.1061", "2" } },
+                { "1.3.6.1.4.1.9.9.166.1.5.1.1.4", new[] { "1044.1044", "0", "1044.1061", "1044" } },
+                { "1.3.6.1.4.1.9.9.166.1.6.1.1.1", new[] { "1025", "WAN-OUT" } },
+                { "1.3.6.1.4.1.9.9.166.1.6.1.1.2", new[] { "1025", "" } },
+                { "1.3.6.1.4.1.9.9.166.1.7.1.1.1", new[] { "1029", "VOICE" } },
+                { "1.3.6.1.4.1.9.9.166.1.7.1.1.2", new[] { "1029", "" } },
+                { "1.3.6.1.4.1.9.9.166.1.7.1.1.3", new[] { "1029", "2" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.7", new[] { "1044.1061", "123456" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.11", new[] { "1044.1061", "120000" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.18", new[] { "1044.1061", "3456" } },
+            };
+            var results = new SnmpJobResults { RetrieveTime = new DateTime(2026, 12, 14, 7, 0, 0) };
+            foreach (SnmpRequest request in requests.AllRequests)
+                results.Results.Add(Walk(request, answers[request.OID]));
+            return results;
+        }
+
+        /// <summary>The job engine's scheduler at the test's address (the program names its endpoint in its configuration).</summary>
+        private sealed class SchedulerProxy : JobSchedulerProxyBase
+        {
+            private static readonly ChannelFactory<IJobScheduler> factory = new ChannelFactory<IJobScheduler>(new NetTcpBinding(SecurityMode.None), SchedulerAddress);
+            protected override ChannelFactory<IJobScheduler> JobFactory { get { return factory; } }
+        }
+
+        private sealed class SchedulerFactory : JobSchedulerFactoryBase
+        {
+            public override IJobSchedulerProxy CreateProxy() { return new SchedulerProxy(); }
+        }
+
+        private static ServiceContainer SchedulerServices()
+        {
+            var services = new ServiceContainer();
+            services.AddService<IJobSchedulerFactory>(new SchedulerFactory());
+            return services;
+        }
+
+        [Fact]
+        public void LicenceManagerRefusesWithTheStandInAndKeepsItsRules()
+        {
+            var refused = Assert.Throws<NetFlowLicenseException>(() => AppContext.LicenseManagerInstance.CheckLicenseStatus());
+            Assert.Contains("no valid licence", refused.Message);
+            Assert.False(new NTABusinessLayerService(new DALProvider()).GetLicenseInfo().IsLicensed);
+
+            var expired = new LicenseManager(new Licence { HasValidLicense = true, Expired = true });
+            Assert.Contains("expired", Assert.Throws<NetFlowLicenseException>(() => expired.CheckLicenseStatus()).Message);
+
+            var wrongInstall = new LicenseManager(new Licence { HasValidLicense = true, InstallType = InstallTypes.INTEGRATED });
+            Assert.Contains("installation type", Assert.Throws<NetFlowLicenseException>(() => wrongInstall.CheckLicenseStatus()).Message);
+
+            var undefined = new LicenseManager(new Licence { HasValidLicense = true, InstallType = InstallTypes.UNDEFINED });
+            Assert.Throws<NetFlowLicenseException>(() => undefined.CheckLicenseStatus());
+
+            int daysLeft = -1;
+            var evaluation = new LicenseManager(new Licence { HasValidLicense = true, IsEvaluationOrTempKey = true, TimeRemaining = 12 });
+            evaluation.TrialLicenseReminder += (sender, e) => daysLeft = e.DaysLeft;
+            evaluation.CheckLicenseStatus();
+            Assert.Equal(12, daysLeft);
+
+            Assert.Equal(500, LicenseEnforcement.GetElementsSupportedForNTAPackageID("OR:5612"));
+            Assert.Equal(1000000, LicenseEnforcement.GetElementsSupportedForNTAPackageID("OR:5615"));
+            Assert.Equal(0, LicenseEnforcement.GetElementsSupportedForNTAPackageID("OR:9999"));
+        }
+
+        [Fact]
+        public void CbqosPollJobAsksTheClassMapTablesAndResultsBecomeClassMapStatistics()
+        {
+            var requests = new SnmpCbqosRequests();
+            var listener = new PollingJobsEventsCbqosV2(new SnmpJobResultsFileSerializer(Path.GetTempPath()), new Engine());
+            var factory = new CbqosPollJobFactory(listener, requests, new Nodes());
+            Node node;
+            ScheduledJob job = factory.CreatePollJob(7, new RSACryptoServiceProvider(1024), TimeSpan.FromMinutes(5), out node);
+            var configuration = (SnmpJobConfiguration)SerializationHelper<SnmpJobConfiguration>.FromXml(job.Job.JobDetailConfiguration);
+            Assert.Equal("net.pipe://localhost/orion/nta/pollingjobseventscbqosv2", job.NotificationAddress);
+            Assert.Equal("ENGINE1", job.Job.LegacyEngine);
+            Assert.Equal("127.0.0.1", configuration.IpAddress);
+            Assert.Contains(configuration.Requests, r => r.OID == "1.3.6.1.4.1.9.9.166.1.15.1.1.11");
+            Assert.Single(factory.CreateAvailablityPollJob(7, new RSACryptoServiceProvider(1024), out node).Job.JobDetailConfiguration
+                .Split(new[] { "1.3.6.1.4.1.9.9.166." }, StringSplitOptions.None).Skip(1));
+
+            var store = new CbqosStore();
+            var processor = new CbqosResultProcessor(requests, store);
+            var pool = new NetFlowThreadPool();
+            var manager = new CbqosResultManager(pool, processor, new CbqosFlushingStrategy(10));
+            var processed = new ManualResetEvent(false);
+            bool any = false;
+            manager.ResultProcessed += (nodeId, anyResults) => { any = anyResults; processed.Set(); };
+            manager.AddResult(7, RouterAnswer(requests));
+            Assert.True(processed.WaitOne(5000));
+            Assert.True(any);
+
+            CbqosResult result = processor.ProcessResults(7, RouterAnswer(requests));
+            Assert.True(result.IsValid);
+            Assert.Equal("VOICE", result.ClassMapConfigTable.Single().ClassMapName);
+            CbqosClassMapStat post = result.ClassMapStatsTable.Single(s => s.StatDescr == "cbQosCMPostPolicyByte64");
+            Assert.Equal(new[] { "1044", "1061", "120000" }, new[] { post.PolicyIndex, post.ObjectsIndex, post.StatValue });
+            Assert.Equal(3, result.ClassMapStatsTable.Count);
+
+            var availability = new SnmpJobResults { Results = { Walk(requests.ConfigIndexRequest, "1044.1044", "1025") } };
+            Assert.Null(processor.ProcessResults(7, availability).ClassMapStatsTable);
+            var noCbqos = new SnmpJobResults { Results = { new SnmpResult { RequestID = requests.ConfigIndexRequest.RequestID, ResultType = SnmpResultType.Error } } };
+            Assert.Null(processor.ProcessResults(7, noCbqos));
+            pool.Shutdown();
+        }
+
+        /// <summary>
+        /// The WCF hosts of these tests are opened once and stay open for the test run: Mono's
+        /// service model may crash when a host is closed while its listener loop is accepting.
+        /// </summary>
+        private static readonly Lazy<JobSchedulerHost> JobEngine = new Lazy<JobSchedulerHost>(() =>
+        {
+            var engine = new JobSchedulerHost();
+            engine.Open(SchedulerAddress);
+            engine.RegisterRunner("test.job", description =>
+                SerializationHelper<SnmpJobResults>.ToXmlString(new SnmpJobResults { Results = { new SnmpResult { ResultType = SnmpResultType.Success } } }));
+            var eventsHost = new ServiceHost(new JobInvokerEventsService<SnmpJobResults>(), new Uri(JobInvokerEventsService<SnmpJobResults>.EndpointAddress));
+            eventsHost.AddServiceEndpoint(typeof(IJobEventsNotification), new NetTcpBinding(SecurityMode.None), string.Empty);
+            eventsHost.Open();
+            return engine;
+        });
+
+        [Fact]
+        public void JobEngineTakesThePolicyAndRunsOneOffJobsForTheInvoker()
+        {
+            ServiceLocator.Initialize(SchedulerServices());
+            if (!JobEngine.IsValueCreated)
+                Assert.Throws<JobSchedulerProxyException>(() => JobEngineConfiguration.ConfigureJobEngine());
+            JobSchedulerHost engine = JobEngine.Value;
+
+            JobEngineConfiguration.ConfigureJobEngine();
+            JobEngineConfiguration.ConfigureJobEngine();
+            Assert.True(engine.PolicyExists("OrionNtaPolicy"));
+
+            using (var invoker = new JobInvoker())
+            {
+                int received = 0;
+                Guid jobId = invoker.InvokeJob<int, SnmpJobResults>(5, new JobDescription { TypeName = "test.job" }, "Results",
+                    (key, results) => { received = key * 10 + results.Results.Count; return null; }, null, null);
+                Assert.Equal(0, invoker.WaitForResults(TimeSpan.FromSeconds(10)));
+                Assert.Equal(51, received);
+                Assert.False(invoker.RemoveJob(jobId));
+
+                Guid pending = invoker.InvokeJob<int, SnmpJobResults>(6, new JobDescription { TypeName = "never.runs" }, "Results", (k, r) => null, null, null);
+                Assert.Equal(1, invoker.PendingJobCount);
+                Assert.True(invoker.RemoveJob(pending));
+                Assert.Equal(0, invoker.PendingJobCount);
+            }
+
+            using (IJobSchedulerProxy proxy = new SchedulerFactory().CreateProxy())
+                Assert.Throws<FaultException<JobNotFoundFault>>(() => proxy.RemoveJob(Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void InterfaceIndexesOfFlowsMapToTheSnmpIndexesTheDeviceReports()
+        {
+            var netStream = new InterfaceMappingNetStream();
+            Assert.Equal(netStream.RequestId, new InterfaceMappingNetStream().RequestId);
+            Assert.NotEqual(netStream.RequestId, new InterfaceMappingAlcatel().RequestId);
+            Assert.Equal(2, InterfaceMappingsSnmpProcessor.InterfaceMappingTypes.Count);
+
+            SnmpResult answer = Walk(netStream.GetSnmpRequest(), "17", "3", "18", "4", "x", "9");
+            Dictionary<int, int> mapping = netStream.BuildInterfaceMappingFromSnmpResult(answer);
+            Assert.Equal(new Dictionary<int, int> { { 17, 3 }, { 18, 4 } }, mapping);
+
+            var store = new MappingStore();
+            var pool = new NetFlowThreadPool();
+            var mapper = new InterfaceIndexMapper(true, store, pool, new Dictionary<int, AutoAddNetflowSourceMappingState>(), null);
+            mapper.AddOrUpdateInterfaceMappingForNode(7, mapping);
+            Assert.True(store.Flushed.WaitOne(5000));
+            Assert.Same(mapping, store.Stored);
+            Assert.Equal(4, mapper.GetSnmpInterfaceIndex(7, 18));
+            Assert.Equal(99, mapper.GetSnmpInterfaceIndex(7, 99));
+            Assert.Equal(18, new InterfaceIndexMapper(false, null, null, null, null).GetSnmpInterfaceIndex(7, 18));
+            pool.Shutdown();
+        }
+
+        [Fact]
+        public void EndpointNamesResolveThroughTheSystemResolver()
+        {
+            INameResolutionService resolver = new DNSNameResolutionService();
+            string name = resolver.EndResolveIpAddress(resolver.BeginResolveIpAddress("127.0.0.1", null, null, true));
+            Assert.False(string.IsNullOrEmpty(name));
+            Assert.NotEqual("127.0.0.1", name);
+        }
+
+        [Fact]
+        public void BusinessLayerServiceIsServedOverWcf()
+        {
+            const string address = "net.tcp://localhost:17791/orion/nta/businesslayer";
+            var services = new CollectorServices();
+            ServiceHost host = CollectorJobs.HostBusinessLayer(new NTABusinessLayerService(new DALProvider().Add<ICollectorServicesDAL>(services)), address);
+            var factory = new ChannelFactory<INTABusinessLayerService>(new NetTcpBinding(SecurityMode.None) { SendTimeout = TimeSpan.FromSeconds(10) }, address);
+            try
+            {
+                INTABusinessLayerService client = factory.CreateChannel();
+                client.UpdatedCollectorService("COLLECTOR1", "2055");
+                Assert.Equal("COLLECTOR1:2055", services.Updated);
+                client.ResetUnknownTrafficNotifications("admin");
+            }
+            finally
+            {
+                factory.Close();
+            }
+        }
+
+        [Fact]
+        public void CollapseAndMigrationMeetTheMissingDatabaseAsTheCodeDoes()
+        {
+            var collapse = new CollapseSummaryLevel(2, new ValteMex.Orion.NetFlow.NetFlowSummaryDAL(), new Dictionary<string, object>());
+            Assert.Throws<ArgumentOutOfRangeException>(() => new CollapseSummaryLevel(1, null, null));
+            Assert.ThrowsAny<Exception>(() => collapse.CollapseFlows());
+            collapse.Enabled = false;
+            Assert.Equal(0, collapse.CollapseFlows());
+
+            var migration = new MigrationDatabaseHelper(5, 1000, 20, 10);
+            bool completed = false;
+            migration.MigrationCompleted += (sender, e) => completed = true;
+            migration.StartMigration(new ManualResetEvent(false));
+            Assert.True(completed);
+        }
+    }
+}
