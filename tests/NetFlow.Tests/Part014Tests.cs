@@ -7,12 +7,16 @@ namespace NetFlow.Tests
 {
     public class Part014Tests
     {
+        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x";
+
         [Fact]
-        public void DeleteExpiredMeetsTheMissingServerAsSqlError()
+        public void ShrinkDatabaseFileSkipsBlankNamesAndSendsOthersToTheServer()
         {
-            // No SQL Server here: the maintenance call reaches the database and fails there.
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
-            Assert.ThrowsAny<Exception>(() => NetflowDataBaseMaintenance.ShrinkDatabaseFile("NetFlow_Data"));
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", NoServer);
+            // Blank names return before any query; a real name reaches the (missing) server.
+            NetflowDataBaseMaintenance.ShrinkDatabaseFile(null);
+            NetflowDataBaseMaintenance.ShrinkDatabaseFile("  ");
+            Assert.Throws<SqlException>(() => NetflowDataBaseMaintenance.ShrinkDatabaseFile("NetFlow_Data"));
         }
     }
 }

@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using NetflowDatabaseMaintenance;
+using Xunit;
+
+namespace NetFlow.Tests
+{
+    [Collection("Desktop")]
+    public class Part009Tests
+    {
+        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x";
+
+        private static string TextOf(Form form, string name)
+        {
+            return form.Controls.Find(name, true).Single().Text;
+        }
+
+        [Fact]
+        public void WizardWalksStartupOptionsProgressAndFinal()
+        {
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", NoServer);
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Button next = (Button)form.Controls.Find("btnNext", true).Single();
+                Assert.Contains("SQL server:\t127.0.0.1,1", TextOf(form, "txtBoxInfoText"));
+
+                next.PerformClick();
+                Assert.Equal("Select Maintenance Actions", TextOf(form, "lblBanner"));
+
+                // The run goes on the worker thread and reports through Invoke, so messages are pumped.
+                next.PerformClick();
+                DateTime deadline = DateTime.Now.AddSeconds(20);
+                while (!TextOf(form, "tbProgressInfo").Contains("successfully completed") && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                string[] lines = TextOf(form, "tbProgressInfo").Replace("\r", "").Split('\n');
+                Assert.Equal(new[]
+                {
+                    "Database Maintenance started...",
+                    "Stopping service...Done",
+                    "Removing expired flows ... Failed",
+                    "Compressing database ...Failed",
+                    "Re-indexing NetFlow data tables...Failed",
+                    "The NetFlow Database Maintenance Wizard has successfully completed"
+                }, lines);
+                Assert.True(next.Enabled);
+
+                next.PerformClick();
+                Assert.Equal("NetFlow Database Maintenance Completed", TextOf(form, "lblBanner"));
+                Assert.Equal("Done", TextOf(form, "btnCancel"));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Windows of the desktop programs run alone: under Mono a modal dialog on one test thread
+    /// disables the forms of the others.
+    /// </summary>
+    [CollectionDefinition("Desktop", DisableParallelization = true)]
+    public class DesktopCollection
+    {
+    }
+}
