@@ -17,8 +17,11 @@ using Xunit;
 
 namespace NetFlow.Tests
 {
-    public class Part001Tests
+    public class Part001Tests : IDisposable
     {
+        // The request ends with the test: no later test runs inside it.
+        public void Dispose() { HttpContext.Current = null; }
+
         // As the page runs it: Init adds the "PrevImage" field before the chart renders.
         private class PageChart : Chart
         {

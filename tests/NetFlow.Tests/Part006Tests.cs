@@ -107,7 +107,7 @@ namespace NetFlow.Tests
             Assert.Equal(NPMFaultType.Unknown, fault.Detail.FaultType);
             Assert.Equal("inner", fault.Detail.Message);
 
-            ChannelFactory<INPMBusinessLayer> factory = new ChannelFactory<INPMBusinessLayer>(new NetTcpBinding(SecurityMode.None), "net.tcp://127.0.0.1:1/orion/npm/businesslayer");
+            ChannelFactory<INPMBusinessLayer> factory = new ChannelFactory<INPMBusinessLayer>(new BasicHttpBinding(), "http://127.0.0.1:1/orion/npm/businesslayer");
             factory.Open();
             MessageUtilities.ShutdownCommunicationObject(factory);
             Assert.Equal(CommunicationState.Closed, factory.State);
