@@ -88,7 +88,7 @@ namespace ValteMex.Netflow.Reporting
             }
         }
 
-        public static IEnumerable<IDataRecord> GetData(string sqlQuery)
+        public static IEnumerable<IDataRecord> GetData(string sqlQuery, IDictionary<string, object> parameters = null)
         {
             // make sure that all the returned data is correctly buffered (stuff NEW-LINE and NOCOUNT into sql query)
             // "NOCOUNT" - turn the writing of the counts to client, you don't want those numbers being stuffed into recordset stuff
@@ -120,6 +120,8 @@ namespace ValteMex.Netflow.Reporting
                 cmd.Connection = conn;
                 cmd.CommandText = sqlQuery;
                 cmd.CommandTimeout = MsSqlCommandTimeout;
+                foreach (KeyValuePair<string, object> parameter in parameters ?? new Dictionary<string, object>())
+                    cmd.Parameters.AddWithValue(parameter.Key, parameter.Value);
                 SqlDataReader reader = null;
                 try
                 {

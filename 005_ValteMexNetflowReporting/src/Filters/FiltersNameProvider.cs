@@ -1,5 +1,12 @@
+extern alias ValteMexNetflow;
 using ValteMex.Netflow.Reporting.Common.Filters;
 using ValteMex.Netflow.Reporting.ReportingDAL;
+using ApplicationsDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.ReportingDAL.ApplicationsDAL;
+using CountriesDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.ReportingDAL.CountriesDAL;
+using HostsDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.ReportingDAL.HostsDAL;
+using ProtocolsDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.ReportingDAL.ProtocolsDAL;
+using TypesOfServiceDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.ReportingDAL.TypesOfServiceDAL;
+using LookupFunctionsDAL = ValteMexNetflow::ValteMex.Netflow.Reporting.LookupFunctionsDAL;
 
 namespace ValteMex.Netflow.Reporting.Filters
 {
@@ -33,7 +40,7 @@ namespace ValteMex.Netflow.Reporting.Filters
 
         public string GetHostname(string ipSort)
         {
-            return HostsDAL.GetHostname(ipSort);
+            return HostsDAL.GetHostname(long.Parse(ipSort));
         }
 
         public string GetIPAddressGroupName(int groupID)

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Netflow = ValteMex.Netflow.Reporting.Common.Filters;
 
 namespace ValteMex.Netflow.Reporting.Filters.SQL
 {
+    using Netflow = ValteMex.Netflow.Reporting.Common.Filters;
+
     /// <summary>
     /// Maps each filter's exact runtime type to one provider and forwards every SQL request to it.
     /// </summary>
