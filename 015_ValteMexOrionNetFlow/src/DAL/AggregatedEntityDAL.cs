@@ -85,7 +85,7 @@ namespace ValteMex.Orion.NetFlow.DAL
             // previous value in that case.
             value = -1;
             string val;
-            if (GlobalSettingsDAL.TryGetGlobalSetting(Key(entityName), out val) && Int32.TryParse(val, out value))
+            if (ValteMex.Netflow.Common.GlobalSettingsDAL.TryGetGlobalSetting(Key(entityName), out val) && Int32.TryParse(val, out value))
             {
                 return true;
             }
@@ -129,7 +129,7 @@ namespace ValteMex.Orion.NetFlow.DAL
             {
                 // The setting is stored as text with type "int", which is the form
                 // TryGetCustomCounterValue parses back.
-                GlobalSettingsDAL.SetData(Key(entityName), value.ToString(), "int");
+                ValteMex.Netflow.Common.GlobalSettingsDAL.SetData(Key(entityName), value.ToString(), "int");
             }
             catch (Exception ex)
             {
