@@ -26,6 +26,21 @@ namespace NetFlow.Tests
         [Fact]
         public void BusinessLayerProxyCallsTheServerAndHandsFailuresToTheHandler()
         {
+            // Once a test has used System.Web, Mono reads every configuration section from the web
+            // configuration, which lacks the proxy's binding: the calls run in a domain of their own.
+            AppDomain domain = AppDomain.CreateDomain("Part006", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(CallBusinessLayer);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void CallBusinessLayer()
+        {
             int port = FreePort();
             using (NPMBusinessLayerServer server = new NPMBusinessLayerServer(port))
             {
@@ -92,7 +107,7 @@ namespace NetFlow.Tests
             Assert.Equal(NPMFaultType.Unknown, fault.Detail.FaultType);
             Assert.Equal("inner", fault.Detail.Message);
 
-            ChannelFactory<INPMBusinessLayer> factory = new ChannelFactory<INPMBusinessLayer>(new NetTcpBinding(SecurityMode.None), "net.tcp://127.0.0.1:1/orion/npm/businesslayer");
+            ChannelFactory<INPMBusinessLayer> factory = new ChannelFactory<INPMBusinessLayer>(new BasicHttpBinding(), "http://127.0.0.1:1/orion/npm/businesslayer");
             factory.Open();
             MessageUtilities.ShutdownCommunicationObject(factory);
             Assert.Equal(CommunicationState.Closed, factory.State);
