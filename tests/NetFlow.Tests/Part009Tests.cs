@@ -18,7 +18,7 @@ namespace NetFlow.Tests
         }
 
         [Fact]
-        public void WizardWalksStartupOptionsProgressAndFinal()
+        public void WizardWalksStartupOptionsBackProgressAndFinal()
         {
             Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", NoServer);
             using (MainForm form = new MainForm())
@@ -29,6 +29,9 @@ namespace NetFlow.Tests
 
                 next.PerformClick();
                 Assert.Equal("Select Maintenance Actions", TextOf(form, "lblBanner"));
+                ((Button)form.Controls.Find("btnBack", true).Single()).PerformClick();
+                Assert.Equal("Welcome to the NetFlow Database Maintenance Wizard", TextOf(form, "lblBanner"));
+                next.PerformClick();
 
                 // The run goes on the worker thread and reports through Invoke, so messages are pumped.
                 next.PerformClick();

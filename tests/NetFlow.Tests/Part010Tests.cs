@@ -14,6 +14,8 @@ namespace NetFlow.Tests
         [Fact]
         public void StartMigratesOnTheWorkerAndReportsTheConnectionError()
         {
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", null);
+            Assert.False(MigrationEngine.ConnectionStringAvailable);
             // A loopback port that accepts and never answers: the login times out after a second,
             // long enough for the progress form to be seen.
             TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
