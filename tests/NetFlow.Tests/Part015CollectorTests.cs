@@ -287,24 +287,22 @@ namespace NetFlow.Tests
             Assert.NotEqual("127.0.0.1", name);
         }
 
+        /// <summary>
+        /// The start hosts the service over WCF; its operations are called on the service itself: on
+        /// Mono a call dispatched to this service leaves a completed transaction scope on a pool
+        /// thread, which later database calls of other tests would meet.
+        /// </summary>
         [Fact]
-        public void BusinessLayerServiceIsServedOverWcf()
+        public void BusinessLayerServiceIsHostedAndHandsCollectorChangesToItsDal()
         {
-            const string address = "net.tcp://localhost:17791/orion/nta/businesslayer";
             var services = new CollectorServices();
-            ServiceHost host = CollectorJobs.HostBusinessLayer(new NTABusinessLayerService(new DALProvider().Add<ICollectorServicesDAL>(services)), address);
-            var factory = new ChannelFactory<INTABusinessLayerService>(new NetTcpBinding(SecurityMode.None) { SendTimeout = TimeSpan.FromSeconds(10) }, address);
-            try
-            {
-                INTABusinessLayerService client = factory.CreateChannel();
-                client.UpdatedCollectorService("COLLECTOR1", "2055");
-                Assert.Equal("COLLECTOR1:2055", services.Updated);
-                client.ResetUnknownTrafficNotifications("admin");
-            }
-            finally
-            {
-                factory.Close();
-            }
+            var service = new NTABusinessLayerService(new DALProvider().Add<ICollectorServicesDAL>(services));
+            ServiceHost host = CollectorJobs.HostBusinessLayer(service, "net.tcp://localhost:17791/orion/nta/businesslayer");
+            Assert.Equal(CommunicationState.Opened, host.State);
+            service.UpdatedCollectorService("COLLECTOR1", "2055");
+            Assert.Equal("COLLECTOR1:2055", services.Updated);
+            Assert.Throws<InvalidOperationException>(() => new NTABusinessLayerService(new DALProvider()).DeleteCollectorService("COLLECTOR1"));
+            service.ResetUnknownTrafficNotifications("admin");
         }
 
         [Fact]
