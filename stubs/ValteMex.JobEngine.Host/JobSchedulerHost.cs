@@ -1,28 +1,20 @@
-// Stand-in for the platform's job engine (the maker's engine, not available): a plain job scheduler over WCF. It keeps
-// the scheduled jobs and the distribution policies in memory, gives a public key of its own, and runs the jobs whose
-// type the host has registered a runner for: after the job's initial wait, then every Frequency (a job without one runs
-// once), it sends the runner's results (or its failure) to the job's notification address as the job engine's events.
-// Jobs of other types stay scheduled and never run.
+// Stand-in for the platform's job engine (the maker's engine, not available): a plain job scheduler, served over WCF.
+// It keeps the scheduled jobs and the distribution policies in memory and gives a public key of its own; it runs no
+// job (the engine's job plug-ins are not rebuilt), so the results of a job come only from whoever plays the engine's
+// notifications to the job's notification address.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.ServiceModel;
-using System.Threading;
 using System.Xml;
-using ValteMex.Logging;
-using ValteMex.Orion.Core.Jobs2;
 
 namespace ValteMex.JobEngine.Host
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public sealed class JobSchedulerHost : IJobScheduler, IDisposable
     {
-        private static readonly Log log = new Log();
-
         private readonly Dictionary<Guid, ScheduledJob> jobs = new Dictionary<Guid, ScheduledJob>();
-        private readonly Dictionary<Guid, Timer> timers = new Dictionary<Guid, Timer>();
         private readonly Dictionary<string, XmlElement> policies = new Dictionary<string, XmlElement>();
-        private readonly Dictionary<string, Func<JobDescription, string>> runners = new Dictionary<string, Func<JobDescription, string>>();
         private readonly RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(1024);
         private ServiceHost host;
 
@@ -32,15 +24,6 @@ namespace ValteMex.JobEngine.Host
             host = new ServiceHost(this, new Uri(address));
             host.AddServiceEndpoint(typeof(IJobScheduler), new NetTcpBinding(SecurityMode.None), string.Empty);
             host.Open();
-        }
-
-        /// <summary>Runs the jobs of a type: the runner returns the results stream of a run, serialized as XML.</summary>
-        public void RegisterRunner(string jobTypeName, Func<JobDescription, string> runner)
-        {
-            lock (runners)
-            {
-                runners[jobTypeName] = runner;
-            }
         }
 
         public int JobCount
@@ -54,7 +37,6 @@ namespace ValteMex.JobEngine.Host
             lock (jobs)
             {
                 jobs[id] = job;
-                Schedule(id, job);
             }
             return id;
         }
@@ -65,10 +47,6 @@ namespace ValteMex.JobEngine.Host
             {
                 Find(jobId);
                 jobs[jobId] = job;
-                Unschedule(jobId);
-                if (executeImmediately)
-                    job.InitialWait = TimeSpan.Zero;
-                Schedule(jobId, job);
             }
         }
 
@@ -78,7 +56,6 @@ namespace ValteMex.JobEngine.Host
             {
                 Find(jobId);
                 jobs.Remove(jobId);
-                Unschedule(jobId);
             }
         }
 
@@ -122,73 +99,8 @@ namespace ValteMex.JobEngine.Host
             return job;
         }
 
-        private void Schedule(Guid jobId, ScheduledJob job)
-        {
-            Func<JobDescription, string> runner;
-            lock (runners)
-            {
-                if (job.Job == null || !runners.TryGetValue(job.Job.TypeName ?? string.Empty, out runner))
-                    return;
-            }
-            TimeSpan period = job.Frequency > TimeSpan.Zero ? job.Frequency : Timeout.InfiniteTimeSpan;
-            timers[jobId] = new Timer(state => Run(jobId, runner), null, job.InitialWait, period);
-        }
-
-        private void Unschedule(Guid jobId)
-        {
-            Timer timer;
-            if (timers.TryGetValue(jobId, out timer))
-            {
-                timer.Dispose();
-                timers.Remove(jobId);
-            }
-        }
-
-        private void Run(Guid jobId, Func<JobDescription, string> runner)
-        {
-            ScheduledJob job;
-            lock (jobs)
-            {
-                if (!jobs.TryGetValue(jobId, out job))
-                    return;
-            }
-            var factory = new ChannelFactory<IJobEventsNotification>(new NetTcpBinding(SecurityMode.None), job.NotificationAddress);
-            try
-            {
-                IJobEventsNotification events = factory.CreateChannel();
-                string results = null, error = null;
-                try
-                {
-                    results = runner(job.Job);
-                }
-                catch (Exception ex)
-                {
-                    error = ex.Message;
-                }
-                if (error == null)
-                    events.JobResults(jobId, DateTime.Now, "Results", results);
-                else
-                    events.JobFailed(jobId, DateTime.Now, error);
-                ((ICommunicationObject)events).Close();
-            }
-            catch (Exception ex)
-            {
-                log.Warn("Job " + jobId + ": its notification address cannot be reached.", ex);
-            }
-            finally
-            {
-                factory.Abort();
-            }
-        }
-
         public void Dispose()
         {
-            lock (jobs)
-            {
-                foreach (Timer timer in timers.Values)
-                    timer.Dispose();
-                timers.Clear();
-            }
             if (host != null)
             {
                 host.Close();

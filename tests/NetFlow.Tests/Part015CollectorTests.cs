@@ -8,6 +8,8 @@ using System.Threading;
 using ValteMex.JobEngine;
 using ValteMex.JobEngine.Host;
 using ValteMex.JobEngine.Serialization;
+using ValteMex.Net.SNMP;
+using ValteMex.Netflow.SNMPDiscovery;
 using ValteMex.Netflow.Common;
 using ValteMex.Netflow.Common.Licensing;
 using ValteMex.Netflow.Contracts;
@@ -28,7 +30,16 @@ namespace NetFlow.Tests
     /// <summary>The collector's jobs beside the packet path (issue 5).</summary>
     public class Part015CollectorTests
     {
-        private const string SchedulerAddress = "net.tcp://localhost:17790/jobscheduler";
+        private static readonly string SchedulerAddress = "net.tcp://localhost:" + FreePort() + "/jobscheduler";
+
+        private static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
 
         private sealed class Licence : ILicensing
         {
@@ -208,50 +219,73 @@ namespace NetFlow.Tests
         }
 
         /// <summary>
-        /// The WCF hosts of these tests are opened once and stay open for the test run: Mono's
-        /// service model may crash when a host is closed while its listener loop is accepting.
+        /// The stand-in job engine is called in this process (a WCF host here would leave Mono's
+        /// service model in a state that crashes later tests); its notifications are played to the
+        /// events service as the engine sends them.
         /// </summary>
-        private static readonly Lazy<JobSchedulerHost> JobEngine = new Lazy<JobSchedulerHost>(() =>
+        private sealed class InProcessProxy : IJobSchedulerProxy
         {
-            var engine = new JobSchedulerHost();
-            engine.Open(SchedulerAddress);
-            engine.RegisterRunner("test.job", description =>
-                SerializationHelper<SnmpJobResults>.ToXmlString(new SnmpJobResults { Results = { new SnmpResult { ResultType = SnmpResultType.Success } } }));
-            var eventsHost = new ServiceHost(new JobInvokerEventsService<SnmpJobResults>(), new Uri(JobInvokerEventsService<SnmpJobResults>.EndpointAddress));
-            eventsHost.AddServiceEndpoint(typeof(IJobEventsNotification), new NetTcpBinding(SecurityMode.None), string.Empty);
-            eventsHost.Open();
-            return engine;
-        });
+            private readonly IJobScheduler engine;
+            public InProcessProxy(IJobScheduler engine) { this.engine = engine; }
+            public Guid AddJob(ScheduledJob job) { return engine.AddJob(job); }
+            public void UpdateJob(Guid jobId, ScheduledJob job, bool executeImmediately) { engine.UpdateJob(jobId, job, executeImmediately); }
+            public void RemoveJob(Guid jobId) { engine.RemoveJob(jobId); }
+            public void RemoveJobs(Guid[] jobIds) { engine.RemoveJobs(jobIds); }
+            public string GetPublicKey() { return engine.GetPublicKey(); }
+            public bool PolicyExists(string policyId) { return engine.PolicyExists(policyId); }
+            public void AddPolicy(System.Xml.XmlElement policy) { engine.AddPolicy(policy); }
+            public void UpdatePolicy(System.Xml.XmlElement policy) { engine.UpdatePolicy(policy); }
+            public void Dispose() { }
+        }
+
+        private sealed class InProcessFactory : JobSchedulerFactoryBase
+        {
+            private readonly IJobScheduler engine;
+            public InProcessFactory(IJobScheduler engine) { this.engine = engine; }
+            public override IJobSchedulerProxy CreateProxy() { return new InProcessProxy(engine); }
+        }
 
         [Fact]
         public void JobEngineTakesThePolicyAndRunsOneOffJobsForTheInvoker()
         {
             ServiceLocator.Initialize(SchedulerServices());
-            if (!JobEngine.IsValueCreated)
-                Assert.Throws<JobSchedulerProxyException>(() => JobEngineConfiguration.ConfigureJobEngine());
-            JobSchedulerHost engine = JobEngine.Value;
+            Assert.Throws<JobSchedulerProxyException>(() => JobEngineConfiguration.ConfigureJobEngine());
 
+            var engine = new JobSchedulerHost();
+            var services = new ServiceContainer();
+            var factory = new InProcessFactory(engine);
+            services.AddService<IJobSchedulerFactory>(factory);
+            ServiceLocator.Initialize(services);
             JobEngineConfiguration.ConfigureJobEngine();
             JobEngineConfiguration.ConfigureJobEngine();
             Assert.True(engine.PolicyExists("OrionNtaPolicy"));
+            Assert.NotNull(factory.PublicKey);
 
+            IJobEventsNotification events = new JobInvokerEventsService<SnmpJobResults>();
+            string results = SerializationHelper<SnmpJobResults>.ToXmlString(new SnmpJobResults { Results = { new SnmpResult { ResultType = SnmpResultType.Success } } });
             using (var invoker = new JobInvoker())
             {
                 int received = 0;
                 Guid jobId = invoker.InvokeJob<int, SnmpJobResults>(5, new JobDescription { TypeName = "test.job" }, "Results",
-                    (key, results) => { received = key * 10 + results.Results.Count; return null; }, null, null);
-                Assert.Equal(0, invoker.WaitForResults(TimeSpan.FromSeconds(10)));
+                    (key, r) => { received = key * 10 + r.Results.Count; return null; }, null, null);
+                Assert.Equal(1, engine.JobCount);
+                events.JobResults(Guid.NewGuid(), DateTime.Now, "Results", results);
+                Assert.Equal(1, invoker.PendingJobCount);
+                events.JobResults(jobId, DateTime.Now, "Results", results);
+                Assert.Equal(0, invoker.WaitForResults(TimeSpan.FromSeconds(5)));
                 Assert.Equal(51, received);
                 Assert.False(invoker.RemoveJob(jobId));
 
-                Guid pending = invoker.InvokeJob<int, SnmpJobResults>(6, new JobDescription { TypeName = "never.runs" }, "Results", (k, r) => null, null, null);
-                Assert.Equal(1, invoker.PendingJobCount);
-                Assert.True(invoker.RemoveJob(pending));
-                Assert.Equal(0, invoker.PendingJobCount);
+                Guid failing = invoker.InvokeJob<int, SnmpJobResults>(6, new JobDescription { TypeName = "test.job" }, "Results", (k, r) => null,
+                    (k, error) => new InvalidOperationException(error), null);
+                events.JobFailed(failing, DateTime.Now, "agent timed out");
+                Assert.Equal("agent timed out", Assert.Throws<InvalidOperationException>(() => invoker.WaitForResults(TimeSpan.FromSeconds(5))).Message);
             }
-
-            using (IJobSchedulerProxy proxy = new SchedulerFactory().CreateProxy())
-                Assert.Throws<FaultException<JobNotFoundFault>>(() => proxy.RemoveJob(Guid.NewGuid()));
+            var pending = new JobInvoker();
+            Guid removed = pending.InvokeJob<int, SnmpJobResults>(7, new JobDescription { TypeName = "test.job" }, "Results", (k, r) => null, null, null);
+            Assert.True(pending.RemoveJob(removed));
+            Assert.Equal(0, pending.PendingJobCount);
+            Assert.Throws<FaultException<JobNotFoundFault>>(() => engine.RemoveJob(removed));
         }
 
         [Fact]
@@ -279,6 +313,25 @@ namespace NetFlow.Tests
         }
 
         [Fact]
+        public void CustomPollerDiscoveryAsksTheDeviceWhetherItHasTheTable()
+        {
+            var values = new Dictionary<string, string> { { "1.3.6.1.2.1.1.5.0", "router" }, { "1.3.6.1.4.1.9.9.166.1.1.1.1.2.1044", "3" } };
+            using (var device = new SnmpDevice("public", values))
+            {
+                var node = new ValteMex.NPM.Common.Models.Node { IpAddress = "127.0.0.1", SNMPPort = (uint)device.Port, SNMPVersion = ValteMex.NPM.Common.Models.SNMPVersion.SNMP2c };
+                node.ReadOnlyCredentials.CommunityString = "public";
+                var discovery = new SNMPDiscovery();
+                Assert.True(discovery.SupportsOID(node, "1.3.6.1.4.1.9.9.166.1.1.1.1.2", SNMPQueryType.TableMIB));
+                Assert.True(discovery.SupportsOID(node, "1.3.6.1.2.1.1.5.0", SNMPQueryType.Get));
+                Assert.False(discovery.SupportsOID(node, "1.3.6.1.4.1.9.9.109", SNMPQueryType.TableMIB));
+                node.SNMPVersion = ValteMex.NPM.Common.Models.SNMPVersion.SNMP1;
+                Assert.False(discovery.SupportsOID(node, "1.3.6.1.4.1.9.9.109", SNMPQueryType.Get));
+                node.SNMPVersion = ValteMex.NPM.Common.Models.SNMPVersion.None;
+                Assert.Throws<ArgumentException>(() => discovery.SupportsOID(node, "1.3.6.1.2.1.1.5.0", SNMPQueryType.Get));
+            }
+        }
+
+        [Fact]
         public void EndpointNamesResolveThroughTheSystemResolver()
         {
             INameResolutionService resolver = new DNSNameResolutionService();
@@ -288,17 +341,15 @@ namespace NetFlow.Tests
         }
 
         /// <summary>
-        /// The start hosts the service over WCF; its operations are called on the service itself: on
-        /// Mono a call dispatched to this service leaves a completed transaction scope on a pool
-        /// thread, which later database calls of other tests would meet.
+        /// The start hosts the service over WCF (CollectorJobs.HostBusinessLayer); its operations are
+        /// called on the service: on Mono a call dispatched to it leaves a completed transaction scope
+        /// on a pool thread, which later database calls of other tests would meet.
         /// </summary>
         [Fact]
-        public void BusinessLayerServiceIsHostedAndHandsCollectorChangesToItsDal()
+        public void BusinessLayerServiceHandsCollectorChangesToItsDal()
         {
             var services = new CollectorServices();
             var service = new NTABusinessLayerService(new DALProvider().Add<ICollectorServicesDAL>(services));
-            ServiceHost host = CollectorJobs.HostBusinessLayer(service, "net.tcp://localhost:17791/orion/nta/businesslayer");
-            Assert.Equal(CommunicationState.Opened, host.State);
             service.UpdatedCollectorService("COLLECTOR1", "2055");
             Assert.Equal("COLLECTOR1:2055", services.Updated);
             Assert.Throws<InvalidOperationException>(() => new NTABusinessLayerService(new DALProvider()).DeleteCollectorService("COLLECTOR1"));

@@ -14,10 +14,13 @@ namespace ValteMex.Orion.NetFlow.JobEngineSupport
         public static event Action<Guid, string> FailureReceived;
         public static event Action<Guid> CancelationReceived;
 
-        /// <summary>The notification address of the one-off jobs of this result type.</summary>
+        private static string endpointAddress = "net.tcp://localhost:17778/orion/nta/jobinvokerevents/" + typeof(TJobResults).Name.ToLowerInvariant();
+
+        /// <summary>The notification address of the one-off jobs of this result type (where the host serves it).</summary>
         public static string EndpointAddress
         {
-            get { return "net.tcp://localhost:17778/orion/nta/jobinvokerevents/" + typeof(TJobResults).Name.ToLowerInvariant(); }
+            get { return endpointAddress; }
+            set { endpointAddress = value; }
         }
 
         protected override string JobResultStreamName

@@ -55,7 +55,7 @@ namespace ValteMex.Netflow.SNMPDiscovery
         {
             if (node == null)
                 throw new ArgumentNullException("node");
-            if (node.SNMPVersion == SNMPVersion.NonSNMP)
+            if (node.SNMPVersion == SNMPVersion.None)
                 throw new ArgumentException(string.Format("Node[{0}] doesn't support SNMP ", node.ID));
 
             SNMPManager snmpManager = new SNMPManager();
@@ -127,7 +127,7 @@ namespace ValteMex.Netflow.SNMPDiscovery
                 {
                     // Unmanaged and non-SNMP nodes are skipped before SupportsOID, which would
                     // throw for non-SNMP nodes.
-                    if (node.UnManaged || node.SNMPVersion == SNMPVersion.NonSNMP)
+                    if (node.UnManaged || node.SNMPVersion == SNMPVersion.None)
                         continue;
 
                     try
@@ -246,7 +246,7 @@ namespace ValteMex.Netflow.SNMPDiscovery
 
             SnmpCredentials c = readWrite ? node.ReadWriteCredentials : node.ReadOnlyCredentials;
 
-            if (node.SNMPVersion == ValteMex.NPM.Common.Models.SNMPVersion.V3)
+            if (node.SNMPVersion == ValteMex.NPM.Common.Models.SNMPVersion.SNMP3)
             {
                 request.SessionHandle.Username = c.SNMPv3UserName;
                 request.SessionHandle.PrivacyType = SNMPUtility.MapPrivacyType(c.SNMPv3PrivacyType);
