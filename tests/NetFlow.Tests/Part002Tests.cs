@@ -37,7 +37,7 @@ namespace NetFlow.Tests
             _host.Info.Database.DatabaseName = "NetFlow";
             _host.Info.Database.UseSQLSecurity = true;
             _host.Plugins.Add(_plugin);
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x");
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x;Enlist=false");
         }
 
         public void Dispose()

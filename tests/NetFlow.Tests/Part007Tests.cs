@@ -36,7 +36,7 @@ namespace NetFlow.Tests
 
         public Part007Tests()
         {
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x");
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;User ID=x;Password=x;Enlist=false");
             DiscoveryHelper.Plugins.Add(_plugin);
         }
 

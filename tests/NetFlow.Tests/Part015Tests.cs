@@ -229,7 +229,7 @@ namespace NetFlow.Tests
 
             // The program's workflow parses through PacketFactoryHelper, which reads the engine settings first:
             // without SQL Server the path stops there.
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false");
             Assert.ThrowsAny<SqlException>(() => new PacketFactoryHelper());
         }
 
@@ -256,7 +256,7 @@ namespace NetFlow.Tests
         [Fact]
         public void ProcessorKeepsMonitoredFlowsAndStoresThemPerInterval()
         {
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false");
             var lookups = new Lookups();
             var flushed = new List<CachedDetailsData>();
             var processor = new NetFlowPacketProcessor(7, "127.0.0.1", lookups, lookups, lookups, lookups, new ReceiverApp(), flushed.Add);

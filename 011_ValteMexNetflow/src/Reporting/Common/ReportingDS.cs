@@ -89,9 +89,34 @@ namespace ValteMex.Netflow.Reporting.Common
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ReportRow(builder); }
         }
 
-        public class ReportRow : DataRow
+        /// <summary>
+        /// A row of a report table: its first column is the item's key (as the top and detail
+        /// queries select it), its name the first other column named "...Name" (the key without one).
+        /// </summary>
+        public class ReportRow : DataRow, ValteMex.Netflow.Reporting.IReportRow
         {
             protected internal ReportRow(DataRowBuilder builder) : base(builder) { }
+
+            public object Key { get { return this[0]; } }
+
+            public string Name
+            {
+                get
+                {
+                    foreach (DataColumn column in Table.Columns)
+                        if (column.Ordinal > 0 && column.ColumnName.EndsWith("Name", System.StringComparison.OrdinalIgnoreCase))
+                            return System.Convert.ToString(this[column]);
+                    return System.Convert.ToString(Key);
+                }
+            }
+
+            public long TotalBytes { get { return Long("TotalBytes"); } }
+            public long TotalPackets { get { return Long("TotalPackets"); } }
+
+            private long Long(string column)
+            {
+                return Table.Columns.Contains(column) && !IsNull(column) ? System.Convert.ToInt64(this[column]) : 0L;
+            }
         }
 
         public class TopToSRow : ReportRow
