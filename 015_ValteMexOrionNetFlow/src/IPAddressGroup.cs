@@ -49,6 +49,12 @@ namespace ValteMex.Orion.NetFlow
             get { return _ranges.Count == 0 ? 0 : _ranges[0].Start.ToLong(); }
         }
 
+        /// <summary>The end of the first range; 0 without ranges.</summary>
+        public double IPRangeEnd
+        {
+            get { return _ranges.Count == 0 ? 0 : _ranges[0].End.ToLong(); }
+        }
+
         public void AddRange(int rangeID, NetflowIPAddress start, NetflowIPAddress end)
         {
             _ranges.Add(new Range(rangeID, start, end));

@@ -3,11 +3,22 @@ using System.ServiceModel;
 namespace ValteMex.Netflow.Contracts
 {
     /// <summary>
-    /// The collector's business-layer service as the web site calls it over WCF. The web part calls no
-    /// operation yet; the service side adds its operations here.
+    /// The collector's business-layer service, as the web site calls it.
     /// </summary>
-    [ServiceContract]
+    [ServiceContract(Namespace = "http://schemas.valtemex.com/2009/netflow")]
     public interface INTABusinessLayerService
     {
+        [OperationContract]
+        [ServiceKnownType(typeof(LicenseInfo))]
+        ILicenseInfo GetLicenseInfo();
+
+        [OperationContract]
+        void UpdatedCollectorService(string serverName, string port);
+
+        [OperationContract]
+        void DeleteCollectorService(string serverName);
+
+        [OperationContract]
+        void ResetUnknownTrafficNotifications(string accountId);
     }
 }
