@@ -390,7 +390,7 @@ ORDER BY g.IPGroupID";
         private void DataUpdated()
         {
             // Stores the local time as text so other parts can tell that IP group data changed.
-            GlobalSettingsDAL.SetData("LastIPAddressGroupUpdate", DateTime.Now.ToString(), "string");
+            ValteMex.Netflow.Common.GlobalSettingsDAL.SetData("LastIPAddressGroupUpdate", DateTime.Now.ToString(), "string");
         }
     }
 }
