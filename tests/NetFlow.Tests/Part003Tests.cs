@@ -12,7 +12,7 @@ namespace NetFlow.Tests
         {
             // The page's part: create the object and set NetObjectID. No SQL Server here: a good key
             // is parsed and reaches the name lookup; a bad one fails before it.
-            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x");
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false");
             var application = new NetflowApplication();
             Assert.Throws<SqlException>(() => application.NetObjectID = "NA:80;N:12");
             Assert.Equal("NA:80;N:12", application.NetObjectID);

@@ -10,7 +10,7 @@ namespace NetFlow.Tests
     [Collection("Desktop")]
     public class Part009Tests
     {
-        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x";
+        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false";
 
         private static string TextOf(Form form, string name)
         {

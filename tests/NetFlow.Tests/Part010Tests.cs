@@ -21,7 +21,7 @@ namespace NetFlow.Tests
             TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
             Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", string.Format(
-                "Data Source=127.0.0.1,{0};Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x",
+                "Data Source=127.0.0.1,{0};Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false",
                 ((IPEndPoint)silent.LocalEndpoint).Port));
             Assert.True(MigrationEngine.ConnectionStringAvailable);
             ProgressForm progress = null;

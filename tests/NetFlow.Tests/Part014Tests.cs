@@ -7,7 +7,7 @@ namespace NetFlow.Tests
 {
     public class Part014Tests
     {
-        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x";
+        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false";
 
         [Fact]
         public void ShrinkDatabaseFileSkipsBlankNamesAndSendsOthersToTheServer()

@@ -12,7 +12,7 @@ namespace NetFlow.Tests
     public class Part016Tests
     {
         // No SQL Server here: the database task meets a closed loopback port and fails at once.
-        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x";
+        private const string NoServer = "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false";
 
         /// <summary>A program folder holding the shipped task file and one log file, as Main loads it.</summary>
         private static DiagnosticsEngine LoadEngine()
