@@ -356,6 +356,34 @@ namespace NetFlow.Tests
             service.ResetUnknownTrafficNotifications("admin");
         }
 
+        private sealed class CountryReader : IIP2CountryReader
+        {
+            private readonly Queue<IP2Country> rows = new Queue<IP2Country>(new[] { new IP2Country(10, 19, "US", "United States"), new IP2Country(30, 39, "CZ", "Czechia") });
+            public IP2Country ReadCountry() { return rows.Count > 0 ? rows.Dequeue() : null; }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void CountriesAndRepeatedWarningsFollowTheirRules()
+        {
+            var countries = new IP2CountryCollection(new CountryReader());
+            Assert.Equal("US", countries.GetCountry(10).CountryCode);
+            Assert.Equal("CZ", countries.GetCountry(35).CountryCode);
+            Assert.Same(IP2Country.Empty, countries.GetCountry(25));
+            Assert.Same(IP2Country.Empty, countries.GetCountry(5));
+
+            var events = new EventDuplicationController(TimeSpan.FromHours(1));
+            Assert.True(events.CanRaise());
+            Assert.False(events.CanRaise());
+            events.Reset();
+            Assert.True(events.CanRaise());
+            var work = new WorkDuplicationController(TimeSpan.FromHours(1));
+            Assert.True(work.CanWork(1));
+            Assert.False(work.CanWork(1));
+            Assert.True(work.CanWork(2));
+            Assert.True(new WorkDuplicationController(TimeSpan.Zero).CanWork(3));
+        }
+
         [Fact]
         public void CollapseAndMigrationMeetTheMissingDatabaseAsTheCodeDoes()
         {
