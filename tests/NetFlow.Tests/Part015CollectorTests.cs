@@ -75,10 +75,17 @@ namespace NetFlow.Tests
         private sealed class CbqosStore : ICbqosDAL
         {
             public readonly List<CbqosResult> Collected = new List<CbqosResult>();
+            public readonly Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob> Jobs = new Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob>();
             public void CollectData(CbqosResult[] data) { Collected.AddRange(data); }
-            public void StorePollJob(int nodeId, int engineId, Guid pollJobGuid) { }
+            public void StorePollJob(int nodeId, int engineId, Guid pollJobGuid) { Jobs[pollJobGuid] = new ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob(nodeId, engineId, pollJobGuid); }
             public void RemovePollJob(int nodeId, int engineId) { }
-            public Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob> GetAllPollJobs() { return new Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob>(); }
+            public Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob> GetAllPollJobs() { return new Dictionary<Guid, ValteMex.Orion.NetFlow.DAL.CBQoSDAL.PollerJob>(Jobs); }
+        }
+
+        private sealed class MonitoredNodes : IMonitoredNodeCache
+        {
+            public IEnumerable<int> GetAllCbqosMonitoredNodeIds() { return new[] { 7 }; }
+            public bool TryGetNodeEngineID(int nodeId, out int engineId) { engineId = 1; return nodeId == 7; }
         }
 
         private sealed class MappingStore : INetFlowIfIndexMappingDAL
@@ -193,16 +200,30 @@ namespace NetFlow.Tests
             Assert.Single(factory.CreateAvailablityPollJob(7, new RSACryptoServiceProvider(1024), out node).Job.JobDetailConfiguration
                 .Split(new[] { "1.3.6.1.4.1.9.9.166." }, StringSplitOptions.None).Skip(1));
 
+            // the chain the controller builds: poll job on the job engine, results at the events service, processing
             var store = new CbqosStore();
+            var engine = new JobSchedulerHost();
+            var pollJobs = new PollJobManager(new InProcessFactory(engine), factory, store, new Engine());
+            listener.SetJobSchedulerHostProvider(pollJobs);
             var processor = new CbqosResultProcessor(requests, store);
             var pool = new NetFlowThreadPool();
             var manager = new CbqosResultManager(pool, processor, new CbqosFlushingStrategy(10));
+            var poller = new CbqosPoller(listener, pollJobs, manager, new MonitoredNodes());
             var processed = new ManualResetEvent(false);
             bool any = false;
             manager.ResultProcessed += (nodeId, anyResults) => { any = anyResults; processed.Set(); };
-            manager.AddResult(7, RouterAnswer(requests));
+            poller.AddNode(7);
+            Assert.Equal(1, engine.JobCount);
+            Assert.True(poller.IsNodeMonitored(7));
+            Guid jobId = store.Jobs.Keys.Single();
+            IJobEventsNotification events = listener;
+            events.JobResults(Guid.NewGuid(), DateTime.Now, "Results", SerializationHelper<SnmpJobResults>.ToXmlString(RouterAnswer(requests)));
+            Assert.False(processed.WaitOne(200));
+            events.JobResults(jobId, DateTime.Now, "Results", SerializationHelper<SnmpJobResults>.ToXmlString(RouterAnswer(requests)));
             Assert.True(processed.WaitOne(5000));
             Assert.True(any);
+            poller.RemoveNode(7);
+            Assert.Equal(0, engine.JobCount);
 
             CbqosResult result = processor.ProcessResults(7, RouterAnswer(requests));
             Assert.True(result.IsValid);
