@@ -333,6 +333,47 @@ namespace NetFlow.Tests
             pool.Shutdown();
         }
 
+        /// <summary>The nodes query's answers, one table per poll.</summary>
+        private sealed class NodeRows : IQueryChangeDataProvider
+        {
+            public readonly Queue<object[][]> Polls = new Queue<object[][]>();
+            public System.Data.IDataReader GetDataReader(string sqlQuery)
+            {
+                var table = new System.Data.DataTable();
+                table.Columns.Add("NodeID", typeof(int));
+                table.Columns.Add("IP_Address", typeof(string));
+                lock (Polls)
+                    foreach (object[] row in Polls.Count > 1 ? Polls.Dequeue() : Polls.Peek())
+                        table.Rows.Add(row);
+                return table.CreateDataReader();
+            }
+        }
+
+        [Fact]
+        public void SnmpPollerHearsOfAddedChangedAndRemovedNodes()
+        {
+            var rows = new NodeRows();
+            rows.Polls.Enqueue(new[] { new object[] { 1, "10.0.0.1" }, new object[] { 2, "10.0.0.2" } });
+            rows.Polls.Enqueue(new[] { new object[] { 2, "10.0.0.20" }, new object[] { 3, "10.0.0.3" } });
+            var changed = new List<int>();
+            var removed = new List<int>();
+            var secondPoll = new ManualResetEvent(false);
+            var notifier = new NodeInterfaceChangeNotifier(1, rows);
+            notifier.NodeChangedOrAdded += (sender, e) => { lock (changed) changed.Add(e.NodeId); };
+            notifier.NodeRemoved += (sender, e) => { lock (changed) removed.Add(e.NodeId); secondPoll.Set(); };
+            notifier.Start();
+            try
+            {
+                Assert.True(secondPoll.WaitOne(5000));
+            }
+            finally
+            {
+                notifier.Stop();
+            }
+            Assert.Equal(new[] { 1, 2, 2, 3 }, changed);
+            Assert.Equal(new[] { 1 }, removed);
+        }
+
         [Fact]
         public void CustomPollerDiscoveryAsksTheDeviceWhetherItHasTheTable()
         {
