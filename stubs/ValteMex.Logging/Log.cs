@@ -47,7 +47,6 @@ namespace ValteMex.Logging
         public bool IsDebugEnabled { get { return log.IsDebugEnabled; } }
         public bool IsInfoEnabled { get { return log.IsInfoEnabled; } }
         public bool IsWarnEnabled { get { return log.IsWarnEnabled; } }
-        public bool IsErrorEnabled { get { return log.IsErrorEnabled; } }
         public bool IsVerboseEnabled { get { return log.Logger.IsEnabledFor(Level.Verbose); } }
 
         public void Debug(object message) { log.Debug(message); }
@@ -55,7 +54,6 @@ namespace ValteMex.Logging
         public void DebugFormat(string format, params object[] args) { log.DebugFormat(format, args); }
 
         public void Info(object message) { log.Info(message); }
-        public void Info(object message, Exception exception) { log.Info(message, exception); }
         public void InfoFormat(string format, params object[] args) { log.InfoFormat(format, args); }
 
         public void Warn(object message) { log.Warn(message); }

@@ -44,7 +44,6 @@ namespace ValteMex.Orion.Common
         public static int GetInt32(IDataRecord reader, int index) { return Get(reader, index, i => Convert.ToInt32(reader.GetValue(i))); }
         public static int GetInt32(IDataRecord reader, string name) { return GetInt32(reader, reader.GetOrdinal(name)); }
         public static long GetLong(IDataRecord reader, int index) { return Get(reader, index, i => Convert.ToInt64(reader.GetValue(i))); }
-        public static long GetLong(IDataRecord reader, string name) { return GetLong(reader, reader.GetOrdinal(name)); }
         public static byte GetByte(IDataRecord reader, int index) { return Get(reader, index, i => Convert.ToByte(reader.GetValue(i))); }
         public static byte GetByte(IDataRecord reader, string name) { return GetByte(reader, reader.GetOrdinal(name)); }
         public static bool GetBoolean(IDataRecord reader, int index) { return Get(reader, index, i => Convert.ToBoolean(reader.GetValue(i))); }

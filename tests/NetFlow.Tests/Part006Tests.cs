@@ -27,16 +27,24 @@ namespace NetFlow.Tests
         public void BusinessLayerProxyCallsTheServerAndHandsFailuresToTheHandler()
         {
             // Once a test has used System.Web, Mono reads every configuration section from the web
-            // configuration, which lacks the proxy's binding: the calls run in a domain of their own.
+            // configuration, which lacks the proxy's binding: the calls run in a domain of their own. A failure
+            // comes back as text (an exception crossing the domain makes Mono abort the test run).
             AppDomain domain = AppDomain.CreateDomain("Part006", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.DoCallBack(CallBusinessLayer);
+                domain.DoCallBack(CallBusinessLayerReportingFailure);
+                Assert.Null(domain.GetData("failure"));
             }
             finally
             {
                 AppDomain.Unload(domain);
             }
+        }
+
+        private static void CallBusinessLayerReportingFailure()
+        {
+            try { CallBusinessLayer(); }
+            catch (Exception e) { AppDomain.CurrentDomain.SetData("failure", e.ToString()); }
         }
 
         private static void CallBusinessLayer()

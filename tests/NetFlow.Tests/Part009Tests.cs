@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NetflowDatabaseMaintenance;
@@ -56,6 +57,18 @@ namespace NetFlow.Tests
                 next.PerformClick();
                 Assert.Equal("NetFlow Database Maintenance Completed", TextOf(form, "lblBanner"));
                 Assert.Equal("Done", TextOf(form, "btnCancel"));
+            }
+        }
+
+        [Fact]
+        public void OptionsHandEachOperationTheArgumentsItsMethodTakes()
+        {
+            // MaintenanceHelper invokes the private method named by each key with the values as they are:
+            // a value of another type (a double for a float) fails the operation before it reaches the database.
+            foreach (var operation in new NetflowDatabaseMaintenance.Scenes.MaintenanceOptionsScene().GetOperationsList())
+            {
+                MethodInfo method = typeof(MaintenanceHelper).GetMethod(operation.Key, BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(method.GetParameters().Select(p => p.ParameterType), (operation.Value ?? new object[0]).Select(v => v.GetType()));
             }
         }
     }

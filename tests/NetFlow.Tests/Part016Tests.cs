@@ -40,16 +40,35 @@ namespace NetFlow.Tests
         }
 
         [Fact]
-        public void MainWindowListsTheTaskGroups()
+        public void MainWindowListsTheTaskGroupsAndStartWritesTheChosenFile()
         {
-            using (MainForm form = new MainForm(LoadEngine()))
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", NoServer);
+            DiagnosticsEngine engine = LoadEngine();
+            string chosen = Path.Combine(Path.GetDirectoryName(engine.OutputZipFile), "chosen.zip");
+            using (Timer timer = new Timer { Interval = 100 })
+            using (MainForm form = new MainForm(engine))
             {
                 form.Show();
                 TreeView tree = (TreeView)form.Controls.Find("tree", true).Single();
                 Assert.Equal("NetFlow Traffic Analysis", tree.Nodes.Cast<TreeNode>().Single().Text);
                 Assert.Equal(new[] { "Log files", "Database maintenance statistics", "Application Event Log" },
                     tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                // Ticks inside the save dialog's modal loop: the user types the file name and clicks Save.
+                timer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !(f is ProgressForm)).ToList())
+                    {
+                        open.Controls.OfType<ComboBox>().Single(c => c.Text.EndsWith("CyroVik.zip")).Text = chosen;
+                        open.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                    }
+                };
+                timer.Start();
+                ((Button)form.Controls.Find("buttonStart", true).Single()).PerformClick();
             }
+
+            using (ZipFile zip = new ZipFile(chosen))
+                Assert.Equal(new[] { "Logs/collector.log", "ApplicationEventLog.csv" }, zip.Cast<ZipEntry>().Select(e => e.Name));
         }
     }
 }
