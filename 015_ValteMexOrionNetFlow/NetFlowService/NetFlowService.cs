@@ -55,8 +55,8 @@ namespace ValteMex.Orion.NetFlow.Service
             try
             {
                 AppContext.Initialize();
-                AppContext.ReceiverAppObject.Start();
                 CollectorJobs.Start();
+                AppContext.ReceiverAppObject.Start();
                 Scheduler.Instance.Begin();
                 _log.Info("NetFlow Receiver Service started.");
                 return true;

@@ -109,6 +109,7 @@ namespace ValteMex.Orion.NetFlow
                     Licensing.Instance.CheckLicense();
                     LicenseManagerInstance.TrialLicenseReminder += TrialLicenseReminderRaised;
                     LicenseManagerInstance.CheckLicenseStatus();
+                    LicenseEnforcement.EnforceLicensing(Licensing.Instance.LicensedPackages);
                     CreatePerformanceCounters();
 
                     // Run once synchronously so an expired trial stops startup before the

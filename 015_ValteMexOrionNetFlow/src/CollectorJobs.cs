@@ -30,6 +30,9 @@ namespace ValteMex.Orion.NetFlow
         private static SnmpPoller _snmpPoller;
         private static ServiceHost _businessLayerHost;
 
+        /// <summary>Maps the flows' interface indexes to SNMP indexes for the packet path.</summary>
+        internal static IInterfaceIndexMapper InterfaceMapper { get; private set; }
+
         /// <summary>The business layer's address (appSettings "businessLayer.address"), on this machine.</summary>
         internal static string BusinessLayerAddress
         {
@@ -56,6 +59,7 @@ namespace ValteMex.Orion.NetFlow
                 new Dictionary<int, AutoAddNetflowSourceMappingState>(), new NodeCache());
             _snmpPoller = new SnmpPoller(engineHelper, monitoredNodes);
             _snmpPoller.AddProcessor(new InterfaceMappingsSnmpProcessor(mapper));
+            InterfaceMapper = mapper;
             _snmpPoller.Init();
 
             _businessLayerHost = HostBusinessLayer(new NTABusinessLayerService(new DALProvider().Add<ICollectorServicesDAL>(new CollectorServicesDAL())), BusinessLayerAddress);

@@ -1,5 +1,6 @@
 // Stand-in for the platform's licence check that the collector's start asks (the maker's licensing, not
 // available): there is no licence server here, so the check always refuses. Nothing may pass it.
+using System.Collections.Generic;
 using ValteMex.NPM.Common;
 
 namespace ValteMex.Orion.NetFlow
@@ -15,6 +16,12 @@ namespace ValteMex.Orion.NetFlow
 
         /// <summary>Raised with the days left of an evaluation; a refused licence has none.</summary>
         public event TrialLicenseReminderEventHandler TrialLicenseReminder;
+
+        /// <summary>The licensed module packages; a refused licence has none.</summary>
+        public List<Package> LicensedPackages
+        {
+            get { return new List<Package>(); }
+        }
 
         public bool EvaluationMode
         {

@@ -1,14 +1,16 @@
 using System;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.NetFlow.AutoFlushing;
+using ValteMex.Orion.NetFlow.InterfaceMappings;
 
 namespace ValteMex.Orion.NetFlow
 {
     /// <summary>
     /// Turns the flows of one exporting node into detail rows of the packet's interval. A flow is
     /// kept when its protocol is monitored, its TCP/UDP ports are monitored for that protocol and one
-    /// of its interfaces is a monitored flow source; the row carries the interfaces' IDs and the
-    /// type of service. When the interval changes, the rows gathered so far are handed on to flush.
+    /// of its interfaces (mapped to the SNMP index) is a monitored flow source; the row carries the interfaces' IDs and the
+    /// type of service; its addresses go to the active endpoints and its port to the monitored-port
+    /// statistics. When the interval changes, the rows gathered so far are handed on to flush.
     /// </summary>
     internal class NetFlowPacketProcessor
     {
@@ -20,11 +22,14 @@ namespace ValteMex.Orion.NetFlow
         private readonly IToSCollection _typesOfService;
         private readonly IPacketEventHandler _events;
         private readonly FlushDelegate _flush;
+        private readonly IPAddressCache _endpoints;
+        private readonly IUnmonitoredPortStats _portStats;
+        private readonly IInterfaceIndexMapper _mapper;
         private readonly object _sync = new object();
         private CachedDetailsData _current;
 
         public NetFlowPacketProcessor(int nodeID, string nodeIP, INodeInterfaceCache interfaces, IMonitoredProtocolCache protocols,
-            IMonitoredPortsProtocolsCache ports, IToSCollection typesOfService, IPacketEventHandler events, FlushDelegate flush)
+            IMonitoredPortsProtocolsCache ports, IToSCollection typesOfService, IPacketEventHandler events, FlushDelegate flush, IPAddressCache endpoints, IUnmonitoredPortStats portStats, IInterfaceIndexMapper mapper)
         {
             _nodeID = nodeID;
             _nodeIP = nodeIP;
@@ -34,6 +39,9 @@ namespace ValteMex.Orion.NetFlow
             _typesOfService = typesOfService;
             _events = events;
             _flush = flush;
+            _endpoints = endpoints;
+            _portStats = portStats;
+            _mapper = mapper;
         }
 
         public int NodeID
@@ -59,6 +67,8 @@ namespace ValteMex.Orion.NetFlow
                     if (row != null)
                     {
                         _current.Add(row);
+                        _endpoints.Update(row.SourceIPSort);
+                        _endpoints.Update(row.DestIPSort);
                         kept++;
                     }
                 }
@@ -95,9 +105,10 @@ namespace ValteMex.Orion.NetFlow
             bool hasPorts = protocol == (byte)ProtocolNumbers.TCP || protocol == (byte)ProtocolNumbers.UDP;
             if (hasPorts && !_ports.IsProtocolForPortMonitored(pdu.SourcePort, protocol) && !_ports.IsProtocolForPortMonitored(pdu.DestinationPort, protocol))
             {
-                SWPerfMonCounters.IncrementCounter("PDU Dropped: Unmonitored Port", 1);
+                _portStats.IncrementPDUCount(0, 1, 1);
                 return null;
             }
+            _portStats.IncrementMonitoredPDUCount();
 
             bool unmanaged = false;
             int rx = FindInterface(pdu.InputIfIndex, ref unmanaged);
@@ -135,7 +146,7 @@ namespace ValteMex.Orion.NetFlow
         {
             if (interfaceIndex == 0)
                 return 0;
-            NodeInterfaceID found = _interfaces.FindNodeInterface(_nodeID, interfaceIndex, _nodeIP);
+            NodeInterfaceID found = _interfaces.FindNodeInterface(_nodeID, _mapper.GetSnmpInterfaceIndex(_nodeID, interfaceIndex), _nodeIP);
             if (found == null)
             {
                 unmanaged = true;

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Net;
 using ValteMex.Orion.Common;
+using ValteMex.Orion.NetFlow.InterfaceMappings;
 
 namespace ValteMex.Orion.NetFlow
 {
@@ -16,9 +17,12 @@ namespace ValteMex.Orion.NetFlow
         private readonly IToSCollection _typesOfService;
         private readonly IPacketEventHandler _events;
         private readonly FlushDelegate _flush;
+        private readonly IPAddressCache _endpoints;
+        private readonly IUnmonitoredPortStats _portStats;
+        private readonly IInterfaceIndexMapper _mapper;
 
         public PacketProcessorFactory(INodeInterfaceCache interfaces, IMonitoredProtocolCache protocols, IMonitoredPortsProtocolsCache ports,
-            IToSCollection typesOfService, IPacketEventHandler events, FlushDelegate flush)
+            IToSCollection typesOfService, IPacketEventHandler events, FlushDelegate flush, IPAddressCache endpoints, IUnmonitoredPortStats portStats, IInterfaceIndexMapper mapper)
         {
             _interfaces = interfaces;
             _protocols = protocols;
@@ -26,6 +30,9 @@ namespace ValteMex.Orion.NetFlow
             _typesOfService = typesOfService;
             _events = events;
             _flush = flush;
+            _endpoints = endpoints;
+            _portStats = portStats;
+            _mapper = mapper;
         }
 
         public NetFlowPacketProcessor CreatePacketProcessor(IPAddress nodeIPAddress)
@@ -38,7 +45,7 @@ namespace ValteMex.Orion.NetFlow
             }
             if (nodeID == null)
                 return null;
-            return new NetFlowPacketProcessor(System.Convert.ToInt32(nodeID), nodeIPAddress.ToString(), _interfaces, _protocols, _ports, _typesOfService, _events, _flush);
+            return new NetFlowPacketProcessor(System.Convert.ToInt32(nodeID), nodeIPAddress.ToString(), _interfaces, _protocols, _ports, _typesOfService, _events, _flush, _endpoints, _portStats, _mapper);
         }
     }
 }

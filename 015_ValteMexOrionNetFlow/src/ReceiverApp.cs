@@ -39,7 +39,8 @@ namespace ValteMex.Orion.NetFlow
         private volatile bool _stopping;
 
         /// <summary>
-        /// Starts receiving on this host's engine port, with the caches of the database.
+        /// Starts receiving on this host's engine port, with the caches of the database and the
+        /// interface mapping of the collector's jobs (CollectorJobs.Start runs first).
         /// </summary>
         public void Start()
         {
@@ -52,9 +53,16 @@ namespace ValteMex.Orion.NetFlow
             var writer = new CachedDetailsDataWriter(new NetFlowDetailDAL());
             var typesOfService = new ToSCollection(new TypeOfServiceDAL());
             typesOfService.Load();
+            var endpoints = new IPAddressCache();
+            var portStats = new UnmonitoredPortStats(AppContext.HostName);
+            Scheduler.Instance.Add(new ScheduledTask("UnmonitoredPortStats", state => portStats.StatUpdate(), null, TimeSpan.FromMinutes(1)));
             var processors = new PacketProcessorFactory(new NodeInterfaceCache(), new MonitoredProtocolCache(new MonitoredProtocolDAL()),
-                new MonitoredPortsProtocolsCache(new MonitoredPortsProtocolsDAL()), typesOfService, this, writer.Add);
+                new MonitoredPortsProtocolsCache(new MonitoredPortsProtocolsDAL()), typesOfService, this, writer.Add, endpoints, portStats, CollectorJobs.InterfaceMapper);
             var workflow = new NetFlowPacketWorkflowManager(new PacketFactoryHelper(), processors, this, writer);
+            endpoints.FlushQueueCrossLimitEventHandler += (sender, e) =>
+            {
+                if (e.OverLimit) workflow.SuspendPacketProcessing("IPAddressCache"); else workflow.ResumePacketProcessing("IPAddressCache");
+            };
             Start(new IPEndPoint(IPAddress.Parse(Properties.Settings.Default.ListenAddress), port), workflow);
         }
 

@@ -31,7 +31,6 @@ namespace ValteMex.Orion.NetFlow
         public static TimeSpan CompressionEngineTimeout { get { return TimeSpan.FromMinutes(GetInt("receiver", "compressionEngineTimeoutMinutes", 15)); } }
         public static int DatabaseDefaultTransactionPortion { get { return GetInt("database", "defaultTransactionPortion", 10000); } }
         public static bool NameResolvingEnabled { get { return GetBool("dns", "nameResolvingEnabled", true); } }
-        public static bool RetainUncompressedDataIn15MinuteIncrements { get { return GetBool("receiver", "retainUncompressedDataIn15MinuteIncrements", false); } }
         public static bool CBQoSEnabled { get { return GetBool("cbqos", "enabled", false); } }
         public static int CBQoSNTAPollInterval { get { return GetInt("cbqos", "pollIntervalSeconds", 300); } }
         public static bool CBQoSUseReplayFromFile { get { return GetBool("cbqos", "useReplayFromFile", false); } }

@@ -8,6 +8,7 @@ using System.Threading;
 using ValteMex.Netflow.Common;
 using ValteMex.Orion.NetFlow.AutoFlushing;
 using ValteMex.Orion.NetFlow.DAL;
+using ValteMex.Orion.NetFlow.InterfaceMappings;
 using ValteMex.Orion.NetFlow.PropertyAccessors;
 using ValteMex.Orion.NetFlow.Workflow;
 using ValteMex.Orion.NetFlow;
@@ -233,9 +234,10 @@ namespace NetFlow.Tests
             Assert.ThrowsAny<SqlException>(() => new PacketFactoryHelper());
         }
 
-        /// <summary>The lookups the processor asks (the program's are read from SQL Server).</summary>
-        private sealed class Lookups : INodeInterfaceCache, IMonitoredProtocolCache, IMonitoredPortsProtocolsCache, IToSCollection
+        /// <summary>The lookups the processor asks and the port statistics it feeds (the program's are in SQL Server).</summary>
+        private sealed class Lookups : INodeInterfaceCache, IMonitoredProtocolCache, IMonitoredPortsProtocolsCache, IToSCollection, IUnmonitoredPortStats, IInterfaceIndexMapper
         {
+            public int Monitored, Unmonitored;
             public event EventHandler<UnmanagedNodeInterfaceWarningEventArgs> UnmanagedNodeInterfaceWarning;
 
             public NodeInterfaceID FindNodeInterface(int nodeID, int interfaceIndex, string nodeIPAddress)
@@ -251,6 +253,16 @@ namespace NetFlow.Tests
             public void CleanupInterfaceIDExpired(TimeSpan managed, TimeSpan unmanaged) { }
             public void Load() { }
             public void Refresh() { }
+            public void IncrementPDUCount(int monitored, int unmonitored, int unmonitoredDropped) { Monitored += monitored; Unmonitored += unmonitored; }
+            public void IncrementMonitoredPDUCount() { Monitored++; }
+            public void IncrementUnmonitoredPDUCount() { Unmonitored++; }
+            public void StatUpdate() { }
+            public int GetSnmpInterfaceIndex(int nodeId, int flowInterfaceIndex) { return flowInterfaceIndex == 13 ? 3 : flowInterfaceIndex; }
+            public void AddOrUpdateInterfaceMappingForNode(int nodeId, Dictionary<int, int> indexMapping) { }
+            public void RemoveInterfaceMappingForNode(int nodeId) { }
+            public bool ContainsInterfaceMappingForNode(int nodeId) { return false; }
+            public void GetIfMappingAndUpdateStateDictAsync(int nodeId) { }
+            public bool ContainsInterfaceMappingIndexForNode(int nodeId, int flowInterfaceIndex) { return false; }
         }
 
         [Fact]
@@ -259,25 +271,27 @@ namespace NetFlow.Tests
             Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false");
             var lookups = new Lookups();
             var flushed = new List<CachedDetailsData>();
-            var processor = new NetFlowPacketProcessor(7, "127.0.0.1", lookups, lookups, lookups, lookups, new ReceiverApp(), flushed.Add);
-            // kept twice, ICMP, port 8080, unmanaged and unmonitored interfaces
-            var records = new[] { NetFlowRecord(), NetFlowRecord(), NetFlowRecord(protocol: 1), NetFlowRecord(destPort: 8080), NetFlowRecord(inIf: 5) };
+            var processor = new NetFlowPacketProcessor(7, "127.0.0.1", lookups, lookups, lookups, lookups, new ReceiverApp(), flushed.Add,
+                new IPAddressCache(0, new FlowCorrelationDAL()), lookups, lookups);
+            // kept twice, ICMP, port 8080, unmanaged and unmonitored interfaces, kept through the interface mapping
+            var records = new[] { NetFlowRecord(), NetFlowRecord(), NetFlowRecord(protocol: 1), NetFlowRecord(destPort: 8080), NetFlowRecord(inIf: 5), NetFlowRecord(inIf: 13) };
             var datagram = new Datagram().U16(5, records.Length).U32(1000, 0, 0, 42).U8(0, 0).U16(0);
             foreach (var record in records) datagram.Add(record);
             byte[] bytes = datagram.Bytes.ToArray();
             var minute = new DateTime(2026, 1, 1, 10, 0, 0);
             var fragment = new ArrayFragment<byte>(bytes, 0, bytes.Length, 0);
 
-            Assert.Equal(2, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute)));
+            Assert.Equal(3, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute)));
             Assert.Empty(flushed);
-            Assert.Equal(2, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute.AddMinutes(1))));
+            Assert.Equal(new[] { 4, 1 }, new[] { lookups.Monitored, lookups.Unmonitored });
+            Assert.Equal(3, processor.Process(new NetFlowPacket(fragment, bytes.Length, Exporter, minute.AddMinutes(1))));
             CachedDetailsData first = flushed.Single();
             Assert.Equal(Interval.FromDateTime(minute), first.Interval);
             NetFlowDetailRow row = first.DetailsData.Keys.Single();
             Assert.Equal(30, row.InterfaceIDRx);
             Assert.Equal(0, row.InterfaceIDTx);
             Assert.Equal(2, row.ToS);
-            Assert.Equal(14, row.TotalPackets);
+            Assert.Equal(21, row.TotalPackets);
             Assert.Equal(CommonPacketHelper.IPAddressLongToInt(10000000001), row.SourceIPSort);
 
             // what the bulk copy reads
@@ -286,7 +300,7 @@ namespace NetFlow.Tests
                 Assert.True(reader.Read());
                 Assert.Equal("InterfaceIDRx", reader.GetName(6));
                 Assert.Equal(30, reader.GetValue(6));
-                Assert.Equal(3000f, reader.GetValue(10));
+                Assert.Equal(4500f, reader.GetValue(10));
                 Assert.False(reader.Read());
             }
             // the store meets the missing server, logs it and releases the interval

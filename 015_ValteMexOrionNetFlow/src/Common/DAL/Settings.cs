@@ -20,7 +20,7 @@ namespace ValteMex.Orion.NetFlow.Common.DAL
             get
             {
                 int value;
-                return int.TryParse(GlobalSettingsDALCached.GetGlobalSetting("RetainUncompressedDataIn15MinuteIncrements", "0"), out value) ? value : 0;
+                return int.TryParse(GlobalSettingsDALCached.GetGlobalSetting("RetainUncompressedDataIn15MinuteIncrements", "4"), out value) ? value : 4;
             }
         }
     }
