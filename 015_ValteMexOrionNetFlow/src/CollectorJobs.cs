@@ -68,6 +68,10 @@ namespace ValteMex.Orion.NetFlow
             var summaryDAL = new NetFlowSummaryDAL();
             var collapses = new Collapse[] { new CollapseSummaryLevel(2, summaryDAL, engineSettings), new CollapseSummaryLevel(3, summaryDAL, engineSettings) };
             Scheduler.Instance.Add(new ScheduledTask("CollapseFlows", state => CollapseAll(collapses), null, TimeSpan.FromMinutes(15)));
+            if (Settings.NameResolvingEnabled)
+                Scheduler.Instance.Add(new ScheduledTask("ResolveNames", state => ResolveNames(new NetFlowAddressToResolveDAL(), new DNSNameResolutionService(), new FlowCorrelationDAL(),
+                    TimeSpan.FromDays(int.Parse(GlobalSettingsDALCached.GetGlobalSetting("CacheExpirationDays", "7"))),
+                    TimeSpan.FromDays(int.Parse(GlobalSettingsDALCached.GetGlobalSetting("CacheExpirationDaysNotResolved", "2")))), null, TimeSpan.FromMinutes(1)));
 
             if (MigrationDAL.GetTableList().Count > 0)
             {
@@ -84,6 +88,27 @@ namespace ValteMex.Orion.NetFlow
             host.AddServiceEndpoint(typeof(INTABusinessLayerService), new NetTcpBinding(SecurityMode.None), string.Empty);
             host.Open();
             return host;
+        }
+
+        /// <summary>
+        /// Resolves the addresses queued for name resolution (the endpoints' trigger queues them) and
+        /// stores their names, kept for the given time, shorter when no name is found.
+        /// </summary>
+        internal static int ResolveNames(INetFlowAddressToResolveDAL queue, INameResolutionService resolver, IFlowCorrelationDAL hosts, TimeSpan resolvedFor, TimeSpan unresolvedFor)
+        {
+            var addresses = new Dictionary<double, DNSFunction>();
+            if (!queue.TryGetNextXAddressesToResolve(addresses, Settings.GetInt("dns", "addressesPerRun", 100)))
+                return 0;
+            var names = new List<DNSObject>();
+            foreach (double ipSort in addresses.Keys)
+            {
+                string address = NetflowIPAddress.FromLong((long)ipSort).ToString();
+                string name = resolver.EndResolveIpAddress(resolver.BeginResolveIpAddress(address, null, null, true));
+                DateTime expiration = DateTime.Now.Add(name.Length > 0 ? resolvedFor : unresolvedFor);
+                names.Add(new DNSObject { IPAddress = address, IPAddressSort = (long)ipSort, Hostname = name, FullHostname = name, CacheExpiration = expiration, CacheDelete = expiration });
+            }
+            hosts.UpdateHosts(names);
+            return names.Count;
         }
 
         private static void CollapseAll(IEnumerable<Collapse> collapses)

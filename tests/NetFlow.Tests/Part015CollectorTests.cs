@@ -393,13 +393,34 @@ namespace NetFlow.Tests
             }
         }
 
-        [Fact]
-        public void EndpointNamesResolveThroughTheSystemResolver()
+        /// <summary>The queue of addresses to resolve and the stored names (SQL Server in the program).</summary>
+        private sealed class Names : INetFlowAddressToResolveDAL, IFlowCorrelationDAL
         {
-            INameResolutionService resolver = new DNSNameResolutionService();
-            string name = resolver.EndResolveIpAddress(resolver.BeginResolveIpAddress("127.0.0.1", null, null, true));
-            Assert.False(string.IsNullOrEmpty(name));
-            Assert.NotEqual("127.0.0.1", name);
+            public readonly List<DNSObject> Stored = new List<DNSObject>();
+            public void AddAddresses(IList<IPAddressToResolve> ipAddresses) { }
+            public void AddUpdateAddresses(IList<IPAddressToResolve> ipAddresses) { }
+            public bool TryGetNextAddressToResolve(out double ipAddress, out DNSFunction function) { throw new NotSupportedException(); }
+            public bool TryGetNextXAddressesToResolve(Dictionary<double, DNSFunction> addresses, int count) { addresses[2130706433] = DNSFunction.Scan; return Stored.Count == 0; }
+            public void InsertActiveEndpoints(System.Data.IDataReader reader, bool fireTrigger) { }
+            public void UpdateActiveEndpoints(System.Data.IDataReader reader) { }
+            public void UpdateHost(DNSObject dnsObject) { }
+            public void InsertHost(DNSObject dnsObject) { }
+            public void UpdateHosts(IList<DNSObject> dnsObjects) { Stored.AddRange(dnsObjects); }
+            public void InsertHosts(IList<DNSObject> dnsObjects) { }
+            public void CheckExpired(TimeSpan checkTreshold) { }
+        }
+
+        [Fact]
+        public void EndpointNamesResolveThroughTheSystemResolverAndAreStored()
+        {
+            var names = new Names();
+            Assert.Equal(1, CollectorJobs.ResolveNames(names, new DNSNameResolutionService(), names, TimeSpan.FromDays(7), TimeSpan.FromDays(2)));
+            DNSObject host = names.Stored.Single();
+            Assert.Equal("127.0.0.1", host.IPAddress);
+            Assert.False(string.IsNullOrEmpty(host.Hostname));
+            Assert.NotEqual("127.0.0.1", host.Hostname);
+            Assert.True(host.CacheExpiration > DateTime.Now.AddDays(6));
+            Assert.Equal(0, CollectorJobs.ResolveNames(names, new DNSNameResolutionService(), names, TimeSpan.FromDays(7), TimeSpan.FromDays(2)));
         }
 
         /// <summary>
