@@ -111,7 +111,7 @@ namespace NetFlow.Tests
             Assert.Equal(" (  (SourceCorrelation.Domain  LIKE  'a.com'  OR  DestCorrelation.Domain  LIKE  'a.com') ) ", Sql.FilterSqlBuilder.GetSqlWhere(new DomainFilter("D:a.com", np)));
             Assert.Contains("FlowCorrelationPostDNS AS DestCorrelation", Sql.FilterSqlBuilder.GetSqlJoin(new DomainFilter("D:a.com", np)));
             Assert.Equal(" (ToS NOT IN (8)) ", Sql.FilterSqlBuilder.GetSqlWhere(new TypeOfServiceFilter("TS:~8", np)));
-            Assert.Equal(" (SourceAS IN (100,200) OR DestAS IN (100,200)) ", Sql.FilterSqlBuilder.GetSqlWhere(new AutonomousSystemFilter("AS:100,200", np)));
+            Assert.Equal(" (SourceAS IN (100,200) OR DestAS IN (100,200)) ", Sql.FilterSqlBuilder.GetSqlWhere(new AutonomousSystemFilter("S:100,200", np)));
             Assert.Equal(" ((SourceAS = 1 AND DestAS = 2) OR (SourceAS = 2 AND DestAS = 1)) ", Sql.FilterSqlBuilder.GetSqlWhere(new AutonomousSystemConversationFilter("ASC:1-2", np)));
             Assert.Equal(" (  Protocol  <> 6  AND  Protocol  <> 17  ) ", Sql.FilterSqlBuilder.GetSqlWhere(new ProtocolFilter("P:~6,17", np)));
             Assert.Equal(" (StartTime >= '2026-12-01T10:00:00' AND StartTime < '2026-12-01T10:15:00')", Sql.FilterSqlBuilder.GetSqlWhere(new TimePeriodDbFilter(Start, Start.AddMinutes(15), 15, false, false)));

@@ -2,7 +2,7 @@ using ValteMex.Netflow.Reporting.Common.Filters;
 
 namespace ValteMex.Netflow.Reporting.Filters.SQL
 {
-    /// <summary>Autonomous systems "AS:100,200": the source system on the Tx side, the destination one on the Rx side.</summary>
+    /// <summary>Autonomous systems "S:100,200": the source system on the Tx side, the destination one on the Rx side.</summary>
     internal class AutonomousSystemFilterSqlProvider : FilterSqlProviderBase
     {
         protected override string Where(INetflowFilter filter, bool tx, bool rx)

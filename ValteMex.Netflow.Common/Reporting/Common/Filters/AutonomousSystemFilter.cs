@@ -3,11 +3,11 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
     public class AutonomousSystemFilter : NetflowFilterBase
     {
         public AutonomousSystemFilter(string filterID, IFiltersNameProvider filtersNameProvider = null)
-            : base(filterID, @"^[aA][sS]:~?\d+(,\d+)*$", filtersNameProvider)
+            : base(filterID, @"^[sS]:~?\d+(,\d+)*$", filtersNameProvider)
         {
         }
 
-        public override string Prefix { get { return "AS:"; } }
+        public override string Prefix { get { return "S:"; } }
 
         public override string GetName(string id)
         {

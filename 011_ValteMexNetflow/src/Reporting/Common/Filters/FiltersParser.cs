@@ -17,7 +17,7 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
             new Dictionary<string, Func<string, IFiltersNameProvider, INetflowFilter>>(StringComparer.OrdinalIgnoreCase)
             {
                 { "A:", (id, np) => new ApplicationFilter(id, np) },
-                { "AS:", (id, np) => new AutonomousSystemFilter(id, np) },
+                { "S:", (id, np) => new AutonomousSystemFilter(id, np) },
                 { "ASC:", (id, np) => new AutonomousSystemConversationFilter(id, np) },
                 { "C:", (id, np) => new ConversationFilter(id, np) },
                 { "CM:", (id, np) => new CBQoSClassMapFilter(id, np) },
