@@ -45,9 +45,9 @@ namespace NetFlow.Tests
             Directory.Delete(_dir, true);
         }
 
-        private void Configure(ComponentType type)
+        private void Configure(int componentId)
         {
-            IComponentInfo component = _plugin.Info.GetComponents().Single(c => c.Type == type);
+            IComponentInfo component = _plugin.Info.GetComponents().Single(c => c.ComponentId == componentId);
             _plugin.Configure(_host, component, (m, cur, max) => { }, (m, t) => (t == LogType.LogAndError ? _errors : _log).Add(m));
         }
 
@@ -60,8 +60,8 @@ namespace NetFlow.Tests
             File.WriteAllText(Path.Combine(_host.Info.Website.Folder, "web.config"), "<configuration><configSections/><system.web><pages><controls/></pages><compilation><assemblies/></compilation></system.web></configuration>");
             File.WriteAllText(_dir + "/URLRewrite.conf", "ignore-prefix /images");
 
-            Configure(ComponentType.Website);
-            Configure(ComponentType.Website);
+            Configure(2);
+            Configure(2);
 
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(File.ReadAllText(_host.Info.Website.Folder + "\\web.config"));
@@ -78,17 +78,17 @@ namespace NetFlow.Tests
             Directory.CreateDirectory(templates);
             File.WriteAllText(Path.Combine(templates, "cbqos.xml"), "<Template name='CBQoS'/>");
 
-            Configure(ComponentType.Database);
+            Configure(1);
 
             Assert.Contains(_log, m => m.StartsWith("BulkInsert file") && m.EndsWith("finished"));
-            Assert.Contains("Importing NTA templates failed!", _errors);
             Assert.Contains(_log, m => m.EndsWith("cbqos.xml"));
+            Assert.DoesNotContain("Importing NTA templates failed!", _errors);
         }
 
         [Fact]
         public void ServiceComponentReportsAFailedInstall()
         {
-            Configure(ComponentType.Service);
+            Configure(3);
 
             Assert.Contains(_log, m => m.Contains("NetFlowService") && m.Contains("NetFlowTrafficAnalysis\\NetFlowService.exe"));
             Assert.Contains("Could not install NetFlow Traffic Analyzer service.", _errors);
@@ -108,7 +108,7 @@ namespace NetFlow.Tests
             }
             Assert.True(scene.Asked > 0);
             // The version could not be read, so the module's configuration is not skipped.
-            Configure(ComponentType.Service);
+            Configure(3);
             Assert.Contains("Could not install NetFlow Traffic Analyzer service.", _errors);
         }
     }

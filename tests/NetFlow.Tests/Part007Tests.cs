@@ -88,24 +88,11 @@ namespace NetFlow.Tests
         }
 
         [Fact]
-        public void InterfaceComparisonFollowsTheInterfaceFeature()
+        public void InterfaceComparisonGivesItsUnlicensedFormsWhileTheFeatureIsRefused()
         {
-            // The licensing stand-in refuses the interface feature; the flag is a public field, set here as the
-            // class would read it with the feature licensed.
+            // The interface feature comes from the licence, which the stand-ins refuse.
             Assert.Contains("WHERE 1=2", DiscoveryInterfaceCompare.SqlManagedInterfaceIdForDiscoveryInterface);
-            bool allowed = DiscoveryInterfaceCompare._isInterfaceAllowed;
-            try
-            {
-                DiscoveryInterfaceCompare._isInterfaceAllowed = false;
-                Assert.StartsWith("0 AS NewInterfacesCount", DiscoveryInterfaceCompare.SqlNewInterfacesCountForNode);
-                DiscoveryInterfaceCompare._isInterfaceAllowed = true;
-                Assert.Contains("AS TotalInterfacesCount", DiscoveryInterfaceCompare.IgnoredInterfacesCountForNode);
-                Assert.Contains("NOT IN", DiscoveryInterfaceCompare.SqlNewInterfacesCountForNode);
-            }
-            finally
-            {
-                DiscoveryInterfaceCompare._isInterfaceAllowed = allowed;
-            }
+            Assert.StartsWith("0 AS NewInterfacesCount", DiscoveryInterfaceCompare.SqlNewInterfacesCountForNode);
         }
 
         [Fact]

@@ -10,9 +10,12 @@ namespace ValteMex.NPM.Base
         public PollerSchemaTemplate LoadFile(string path)
         {
             XmlDocument document = new XmlDocument();
-            document.Load(path);
+            using (Stream stream = File.OpenRead(path))
+            {
+                document.Load(stream);
+            }
             string name = document.DocumentElement.GetAttribute("name");
-            return new PollerSchemaTemplate(name.Length > 0 ? name : Path.GetFileNameWithoutExtension(path), document);
+            return new PollerSchemaTemplate(name.Length > 0 ? name : Path.GetFileNameWithoutExtension(path));
         }
     }
 }

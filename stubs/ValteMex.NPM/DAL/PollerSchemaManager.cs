@@ -1,22 +1,18 @@
-// Stand-in for the network monitor's custom-poller template store (the maker's platform, not available):
-// writes the template, by name, into the stand-in's table dbo.CustomPollerTemplates (Name, Template).
-using System.Data.SqlClient;
+// Stand-in for the network monitor's custom-poller template store (the maker's platform, not available). The
+// templates go into the network monitor's own custom-poller tables, which are not here and which the plug-in
+// does not name: this plain stand-in only logs the template it is handed.
+using ValteMex.Logging;
 using ValteMex.NPM.Base;
-using ValteMex.Orion.Common;
 
 namespace ValteMex.NPM.DAL
 {
     public class PollerSchemaManager
     {
+        private static readonly Log log = new Log();
+
         public void SaveTemplateToDB(PollerSchemaTemplate template)
         {
-            using (SqlCommand command = SqlHelper.GetTextCommand(
-                "DELETE FROM [dbo].[CustomPollerTemplates] WHERE [Name] = @Name; INSERT INTO [dbo].[CustomPollerTemplates] ([Name], [Template]) VALUES (@Name, @Template)"))
-            {
-                command.Parameters.AddWithValue("@Name", template.Name);
-                command.Parameters.AddWithValue("@Template", template.Document.OuterXml);
-                SqlHelper.ExecuteNonQuery(command);
-            }
+            log.InfoFormat("Custom-poller template \"{0}\" left to the network monitor's template store", template.Name);
         }
     }
 }

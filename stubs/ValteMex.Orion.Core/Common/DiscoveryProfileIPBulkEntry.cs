@@ -1,36 +1,25 @@
-// Stand-in for the platform's address-list row of a discovery profile (the maker's platform, not available): rows of
-// dbo.DiscoveryProfileIPBulk (ProfileID, IPAddress). Only the old discovery path, whose members are obsolete, uses it.
+// Stand-in for the platform's address list row of a discovery profile (the maker's platform, not available). Only the old
+// discovery path's [Obsolete(error)] members use it, so nothing can call it: a plain stand-in, signatures only.
+using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
 
 namespace ValteMex.Orion.Core.Common
 {
-    public class DiscoveryProfileIPBulkEntry : BaseEntry
+    public class DiscoveryProfileIPBulkEntry
     {
-        public int ID { get; private set; }
-        public int ProfileID { get; private set; }
-
         public static ICollection<DiscoveryProfileIPBulkEntry> GetIPBulkByProfile(int profileID)
         {
-            return Load<DiscoveryProfileIPBulkEntry>("SELECT ID, ProfileID FROM dbo.DiscoveryProfileIPBulk WHERE ProfileID = @ProfileID", new SqlParameter("@ProfileID", profileID));
+            throw new NotSupportedException();
         }
 
         public static int Insert(int profileID, string ipAddress)
         {
-            return InsertIdentity("INSERT INTO dbo.DiscoveryProfileIPBulk (ProfileID, IPAddress) VALUES (@ProfileID, @IPAddress)",
-                new SqlParameter("@ProfileID", profileID), new SqlParameter("@IPAddress", ipAddress));
+            throw new NotSupportedException();
         }
 
         public bool Delete()
         {
-            return ExecuteNonQuery("DELETE FROM dbo.DiscoveryProfileIPBulk WHERE ID = @ID", new[] { new SqlParameter("@ID", ID) }) > 0;
-        }
-
-        protected override void UpdateData(DataRow row)
-        {
-            ID = row.Field<int>("ID");
-            ProfileID = row.Field<int>("ProfileID");
+            throw new NotSupportedException();
         }
     }
 }

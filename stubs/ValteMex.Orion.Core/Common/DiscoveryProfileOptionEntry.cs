@@ -1,37 +1,26 @@
-// Stand-in for the platform's option row of a discovery profile (the maker's platform, not available): rows of
-// dbo.DiscoveryProfileOptions (ProfileID, OptionID). Only the old discovery path, whose members are obsolete, uses it.
+// Stand-in for the platform's option row of a discovery profile (the maker's platform, not available). Only the old
+// discovery path's [Obsolete(error)] members use it, so nothing can call it: a plain stand-in, signatures only.
+using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
 using ValteMex.Orion.Core.Models.Enums;
 
 namespace ValteMex.Orion.Core.Common
 {
-    public class DiscoveryProfileOptionEntry : BaseEntry
+    public class DiscoveryProfileOptionEntry
     {
-        public int ID { get; private set; }
-        public int ProfileID { get; private set; }
-
         public static ICollection<DiscoveryProfileOptionEntry> GetDiscoveryOptionsByProfile(int profileID)
         {
-            return Load<DiscoveryProfileOptionEntry>("SELECT ID, ProfileID FROM dbo.DiscoveryProfileOptions WHERE ProfileID = @ProfileID", new SqlParameter("@ProfileID", profileID));
+            throw new NotSupportedException();
         }
 
         public static int Insert(int profileID, DiscoveryProfileOption option)
         {
-            return InsertIdentity("INSERT INTO dbo.DiscoveryProfileOptions (ProfileID, OptionID) VALUES (@ProfileID, @OptionID)",
-                new SqlParameter("@ProfileID", profileID), new SqlParameter("@OptionID", (int)option));
+            throw new NotSupportedException();
         }
 
         public bool Delete()
         {
-            return ExecuteNonQuery("DELETE FROM dbo.DiscoveryProfileOptions WHERE ID = @ID", new[] { new SqlParameter("@ID", ID) }) > 0;
-        }
-
-        protected override void UpdateData(DataRow row)
-        {
-            ID = row.Field<int>("ID");
-            ProfileID = row.Field<int>("ProfileID");
+            throw new NotSupportedException();
         }
     }
 }

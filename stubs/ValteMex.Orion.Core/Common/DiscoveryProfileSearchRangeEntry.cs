@@ -1,36 +1,25 @@
-// Stand-in for the platform's address-range row of a discovery profile (the maker's platform, not available): rows of
-// dbo.DiscoveryProfileSearchRanges (IPFrom, IPTo, ProfileID). Only the old discovery path, whose members are obsolete, uses it.
+// Stand-in for the platform's address-range row of a discovery profile (the maker's platform, not available). Only the old
+// discovery path's [Obsolete(error)] members use it, so nothing can call it: a plain stand-in, signatures only.
+using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
 
 namespace ValteMex.Orion.Core.Common
 {
-    public class DiscoveryProfileSearchRangeEntry : BaseEntry
+    public class DiscoveryProfileSearchRangeEntry
     {
-        public int ID { get; private set; }
-        public int ProfileID { get; private set; }
-
         public static ICollection<DiscoveryProfileSearchRangeEntry> GetSearchRangesByProfile(int profileID)
         {
-            return Load<DiscoveryProfileSearchRangeEntry>("SELECT ID, ProfileID FROM dbo.DiscoveryProfileSearchRanges WHERE ProfileID = @ProfileID", new SqlParameter("@ProfileID", profileID));
+            throw new NotSupportedException();
         }
 
         public static int Insert(string ipFrom, string ipTo, int profileID)
         {
-            return InsertIdentity("INSERT INTO dbo.DiscoveryProfileSearchRanges (IPFrom, IPTo, ProfileID) VALUES (@IPFrom, @IPTo, @ProfileID)",
-                new SqlParameter("@IPFrom", ipFrom), new SqlParameter("@IPTo", ipTo), new SqlParameter("@ProfileID", profileID));
+            throw new NotSupportedException();
         }
 
         public bool Delete()
         {
-            return ExecuteNonQuery("DELETE FROM dbo.DiscoveryProfileSearchRanges WHERE ID = @ID", new[] { new SqlParameter("@ID", ID) }) > 0;
-        }
-
-        protected override void UpdateData(DataRow row)
-        {
-            ID = row.Field<int>("ID");
-            ProfileID = row.Field<int>("ProfileID");
+            throw new NotSupportedException();
         }
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for the platform's SNMPv3 credential of discovery (the maker's platform, not available): rows of
-// dbo.DiscoverySNMPCredentialsV3 (ID, UserName, Context, AuthPassword, PrivPassword, AuthLevel, AuthMethod,
-// EncryptionMethod, AuthIsKey, PrivIsKey). Only the old discovery path, whose members are obsolete, uses it.
-using System.Data.SqlClient;
+// Stand-in for the platform's SNMPv3 credential of discovery (the maker's platform, not available). Only the old
+// discovery path's [Obsolete(error)] members use it, so nothing can call it: a plain stand-in, signatures only.
+using System;
 
 namespace ValteMex.Orion.Core.Common
 {
@@ -13,25 +12,10 @@ namespace ValteMex.Orion.Core.Common
 
         public enum EncryptionMethods { None, DES, AES, AES192, AES256 }
 
-        /// <summary>Stores the credential and returns its new ID.</summary>
         public static int Insert(string userName, string context, string authPassword, string privPassword, AuthenticationLevels level,
             AuthenticationMethods authMethod, EncryptionMethods encryption, bool authIsKey, bool privIsKey)
         {
-            using (SqlCommand command = ValteMex.Orion.Common.SqlHelper.GetTextCommand(
-                "INSERT INTO dbo.DiscoverySNMPCredentialsV3 (UserName, Context, AuthPassword, PrivPassword, AuthLevel, AuthMethod, EncryptionMethod, AuthIsKey, PrivIsKey) " +
-                "VALUES (@UserName, @Context, @AuthPassword, @PrivPassword, @AuthLevel, @AuthMethod, @EncryptionMethod, @AuthIsKey, @PrivIsKey); SELECT CAST(SCOPE_IDENTITY() AS int)"))
-            {
-                command.Parameters.AddWithValue("@UserName", userName);
-                command.Parameters.AddWithValue("@Context", context);
-                command.Parameters.AddWithValue("@AuthPassword", authPassword);
-                command.Parameters.AddWithValue("@PrivPassword", privPassword);
-                command.Parameters.AddWithValue("@AuthLevel", (int)level);
-                command.Parameters.AddWithValue("@AuthMethod", (int)authMethod);
-                command.Parameters.AddWithValue("@EncryptionMethod", (int)encryption);
-                command.Parameters.AddWithValue("@AuthIsKey", authIsKey);
-                command.Parameters.AddWithValue("@PrivIsKey", privIsKey);
-                return (int)ValteMex.Orion.Common.SqlHelper.ExecuteScalar(command);
-            }
+            throw new NotSupportedException();
         }
     }
 }

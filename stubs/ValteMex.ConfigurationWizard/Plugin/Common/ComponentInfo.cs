@@ -1,4 +1,5 @@
-// Stand-in for the configuration wizard's component description (the maker's wizard, not available).
+// Stand-in for the configuration wizard's component description (the maker's wizard, not available): the wizard
+// shows the name, description and kind; the plug-in is handed the id back.
 namespace ValteMex.ConfigurationWizard.Plugin.Common
 {
     public class ComponentInfo : IComponentInfo
@@ -6,14 +7,8 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
         public ComponentInfo(int componentId, string name, string description, ComponentType type)
         {
             ComponentId = componentId;
-            Name = name;
-            Description = description;
-            Type = type;
         }
 
         public int ComponentId { get; }
-        public string Name { get; }
-        public string Description { get; }
-        public ComponentType Type { get; }
     }
 }

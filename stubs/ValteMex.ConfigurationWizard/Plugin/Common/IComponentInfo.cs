@@ -4,8 +4,5 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
     public interface IComponentInfo
     {
         int ComponentId { get; }
-        string Name { get; }
-        string Description { get; }
-        ComponentType Type { get; }
     }
 }

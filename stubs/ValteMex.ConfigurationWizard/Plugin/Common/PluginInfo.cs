@@ -1,5 +1,5 @@
 // Stand-in for the configuration wizard's plug-in description (the maker's wizard, not available): a module
-// starts unconfigured and in need of configuration; the host sets both as it goes.
+// starts unconfigured and in need of configuration.
 using System.Collections.Generic;
 
 namespace ValteMex.ConfigurationWizard.Plugin.Common
@@ -10,17 +10,12 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
 
         public PluginInfo(int moduleId, string name, string description)
         {
-            ModuleId = moduleId;
             Name = name;
-            Description = description;
-            NeedToConfigure = true;
         }
 
-        public int ModuleId { get; }
         public string Name { get; }
-        public string Description { get; }
-        public bool IsConfigured { get; set; }
-        public bool NeedToConfigure { get; set; }
+        public bool IsConfigured { get; }
+        public bool NeedToConfigure { get; } = true;
 
         public List<IComponentInfo> GetComponents()
         {
