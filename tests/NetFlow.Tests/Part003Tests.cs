@@ -18,6 +18,8 @@ namespace NetFlow.Tests
             Assert.Equal("NA:80;N:12", application.NetObjectID);
             Assert.Throws<ArgumentOutOfRangeException>(() => new NetflowApplication().NetObjectID = "NA:http;N:12");
             Assert.Throws<ArgumentException>(() => new NetflowApplication().NetObjectID = "NP:6;N:12");
+            // The key's filters parse before any query: a second flow source is refused.
+            Assert.Throws<ArgumentException>(() => new NetflowDomain().NetObjectID = "ND:example.com;N:1;N:2");
         }
 
         [Fact]
