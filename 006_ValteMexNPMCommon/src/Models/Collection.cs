@@ -21,11 +21,6 @@ namespace ValteMex.NPM.Common.Models
             get { return _values.Count; }
         }
 
-        public V this[K id]
-        {
-            get { return _values[id]; }
-        }
-
         public void Add(V item)
         {
             _values.Add(item.ID, item);
