@@ -6,17 +6,14 @@ namespace ValteMex.Orion.Core.Models.OldDiscoveryModels
         public DiscoveryInterface(int interfaceIndex, int interfaceType, string description, int operatingStatus, int interfaceStatus,
             string ifName, string physicalAddress, string alias)
         {
-            InterfaceIndex = interfaceIndex;
             InterfaceType = interfaceType;
             Description = description;
             OperatingStatus = operatingStatus;
             InterfaceStatus = interfaceStatus;
             IfName = ifName;
             PhysicalAddress = physicalAddress;
-            Alias = alias;
         }
 
-        public int InterfaceIndex { get; }
         public int InterfaceType { get; }
         public string InterfaceTypeDescription { get; set; }
         public string Description { get; }
@@ -24,6 +21,5 @@ namespace ValteMex.Orion.Core.Models.OldDiscoveryModels
         public int InterfaceStatus { get; }
         public string IfName { get; }
         public string PhysicalAddress { get; }
-        public string Alias { get; }
     }
 }

@@ -7,13 +7,11 @@ namespace ValteMex.Orion.Core.Models.OldDiscoveryModels
     {
         public DiscoveryVolume(int volumeIndex, VolumeType volumeType, string description, int volumeStatus)
         {
-            VolumeIndex = volumeIndex;
             VolumeType = volumeType;
             Description = description;
             VolumeStatus = volumeStatus;
         }
 
-        public int VolumeIndex { get; }
         public VolumeType VolumeType { get; }
         public string Description { get; }
         public int VolumeStatus { get; }
