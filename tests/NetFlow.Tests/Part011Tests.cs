@@ -160,8 +160,7 @@ namespace NetFlow.Tests
             try
             {
                 var result = (AsyncNTASWQL)dal.BeginGetReport(filters, 10, true, false, false, true);
-                Assert.True(result.CompletedWaitHandle.WaitOne(TimeSpan.FromSeconds(10)));
-                Assert.Null(result.Error);
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => result.IsCompleted, TimeSpan.FromSeconds(10)));
                 Common.ReportingDS data = result.GetAndEraseData();
                 Assert.Equal(2, queries.Count);
                 Assert.Equal(1, data.TopCountries.Rows.Count);

@@ -17,7 +17,7 @@ namespace ValteMex.Netflow.Reporting
                 return SqlHelper.ExecuteScalar(command);
         }
 
-        private static object GetScalar(string query, object value)
+        internal static object GetScalar(string query, object value)
         {
             using (SqlCommand command = SqlHelper.GetTextCommand(query))
             {

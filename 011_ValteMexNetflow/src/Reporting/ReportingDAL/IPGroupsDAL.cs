@@ -81,12 +81,12 @@ SELECT * FROM @TopGroups ORDER BY TotalBytes DESC
 
         public static double GetIPAddressRangeStart(long groupID)
         {
-            return Convert.ToDouble(GetSingleParameter("SELECT IPRangeStart FROM IPAddressGroups WHERE IPAddressGroupID=" + groupID));
+            return Convert.ToDouble(LookupFunctionsDAL.GetScalar("SELECT IPRangeStart FROM IPAddressGroups WHERE IPAddressGroupID=@Value", groupID));
         }
 
         public static double GetIPAddressRangeEnd(long groupID)
         {
-            return Convert.ToDouble(GetSingleParameter("SELECT IPRangeEnd FROM IPAddressGroups WHERE IPAddressGroupID=" + groupID));
+            return Convert.ToDouble(LookupFunctionsDAL.GetScalar("SELECT IPRangeEnd FROM IPAddressGroups WHERE IPAddressGroupID=@Value", groupID));
         }
 
         private static string GetGroupsJoin(FilterCollection filters, bool tx, bool rx)

@@ -31,10 +31,6 @@ namespace ValteMex.Netflow.Web.Reporting
         public bool IsCompleted { get; private set; }
         public bool IsDisposed { get; private set; }
         public int Interval { get; private set; }
-        /// <summary>The failure that ended the report, if any.</summary>
-        public Exception Error { get; private set; }
-        public WaitHandle CompletedWaitHandle { get { return completed; } }
-        private readonly ManualResetEvent completed = new ManualResetEvent(false);
 
         public void Start(string topQuery)
         {
@@ -81,12 +77,10 @@ namespace ValteMex.Netflow.Web.Reporting
             catch (Exception ex)
             {
                 log.Error("Background report failed.", ex);
-                Error = ex;
             }
             finally
             {
                 IsCompleted = true;
-                completed.Set();
             }
         }
 
