@@ -56,14 +56,29 @@ namespace ValteMex.Orion.NetFlow
             var endpoints = new IPAddressCache();
             var portStats = new UnmonitoredPortStats(AppContext.HostName);
             Scheduler.Instance.Add(new ScheduledTask("UnmonitoredPortStats", state => portStats.StatUpdate(), null, TimeSpan.FromMinutes(1)));
-            var processors = new PacketProcessorFactory(new NodeInterfaceCache(), new MonitoredProtocolCache(new MonitoredProtocolDAL()),
-                new MonitoredPortsProtocolsCache(new MonitoredPortsProtocolsDAL()), typesOfService, this, writer.Add, endpoints, portStats, CollectorJobs.InterfaceMapper);
-            var workflow = new NetFlowPacketWorkflowManager(new PacketFactoryHelper(), processors, this, writer);
+            var interfaces = new NodeInterfaceCache();
+            var protocols = new MonitoredProtocolCache(new MonitoredProtocolDAL());
+            var ports = new MonitoredPortsProtocolsCache(new MonitoredPortsProtocolsDAL());
+            ScheduleRefreshes(interfaces, protocols, ports, typesOfService);
+            var processors = new PacketProcessorFactory(interfaces, protocols, ports, typesOfService, this, writer.Add, endpoints, portStats, CollectorJobs.InterfaceMapper);
+            var workflow = new NetFlowPacketWorkflowManager(new PacketFactoryHelper(), processors, this, writer, Settings.NodeInterfaceIDCacheExpireTimeUnManaged);
             endpoints.FlushQueueCrossLimitEventHandler += (sender, e) =>
             {
                 if (e.OverLimit) workflow.SuspendPacketProcessing("IPAddressCache"); else workflow.ResumePacketProcessing("IPAddressCache");
             };
             Start(new IPEndPoint(IPAddress.Parse(Properties.Settings.Default.ListenAddress), port), workflow);
+        }
+
+        /// <summary>
+        /// Has the scheduler read the monitored protocols, ports and types of service again when they
+        /// change in the database, and forget the expired interfaces, so that a running collector sees changes.
+        /// </summary>
+        internal static void ScheduleRefreshes(INodeInterfaceCache interfaces, IMonitoredProtocolCache protocols, IMonitoredPortsProtocolsCache ports, IToSCollection typesOfService)
+        {
+            Scheduler.Instance.Add(new ScheduledTask("RefreshMonitoredProtocols", state => protocols.Refresh(), null, Settings.CacheRefreshTimer));
+            Scheduler.Instance.Add(new ScheduledTask("RefreshMonitoredPortsProtocols", state => ports.Refresh(), null, Settings.CacheRefreshTimer));
+            Scheduler.Instance.Add(new ScheduledTask("RefreshTypesOfService", state => typesOfService.Refresh(), null, Settings.CacheRefreshTimer));
+            Scheduler.Instance.Add(new ScheduledTask("CleanupInterfaceIDExpired", state => interfaces.CleanupInterfaceIDExpired(Settings.NodeInterfaceIDCacheExpireTime, Settings.NodeInterfaceIDCacheExpireTimeUnManaged), null, Settings.CacheRefreshTimer));
         }
 
         internal void Start(IPEndPoint endPoint, INetFlowPacketWorkflowManager workflow)

@@ -28,6 +28,9 @@ namespace ValteMex.Orion.NetFlow
 
         public static TimeSpan RefreshKeepAliveTimer { get { return TimeSpan.FromSeconds(GetInt("receiver", "refreshKeepAliveSeconds", 60)); } }
         public static TimeSpan UpdateModesTimer { get { return TimeSpan.FromMinutes(GetInt("receiver", "updateModesMinutes", 60)); } }
+        public static TimeSpan CacheRefreshTimer { get { return TimeSpan.FromSeconds(GetInt("receiver", "cacheRefreshSeconds", 60)); } }
+        public static TimeSpan NodeInterfaceIDCacheExpireTime { get { return TimeSpan.FromMinutes(GetInt("receiver", "nodeInterfaceExpireMinutes", 15)); } }
+        public static TimeSpan NodeInterfaceIDCacheExpireTimeUnManaged { get { return TimeSpan.FromMinutes(GetInt("receiver", "unmanagedExpireMinutes", 5)); } }
         public static TimeSpan CompressionEngineTimeout { get { return TimeSpan.FromMinutes(GetInt("receiver", "compressionEngineTimeoutMinutes", 15)); } }
         public static int DatabaseDefaultTransactionPortion { get { return GetInt("database", "defaultTransactionPortion", 10000); } }
         public static bool NameResolvingEnabled { get { return GetBool("dns", "nameResolvingEnabled", true); } }

@@ -255,7 +255,8 @@ namespace NetFlow.Tests
         /// <summary>The lookups the processor asks and the port statistics it feeds (the program's are in SQL Server).</summary>
         private sealed class Lookups : INodeInterfaceCache, IMonitoredProtocolCache, IMonitoredPortsProtocolsCache, IToSCollection, IUnmonitoredPortStats, IInterfaceIndexMapper
         {
-            public int Monitored, Unmonitored;
+            public int Monitored, Unmonitored, Refreshed;
+            public TimeSpan[] Expiries;
             public event EventHandler<UnmanagedNodeInterfaceWarningEventArgs> UnmanagedNodeInterfaceWarning;
 
             public NodeInterfaceID FindNodeInterface(int nodeID, int interfaceIndex, string nodeIPAddress)
@@ -268,9 +269,9 @@ namespace NetFlow.Tests
             public bool IsProtocolMonitored(byte protocolID) { return protocolID == 6 || protocolID == 17; }
             public bool IsProtocolForPortMonitored(int portId, int protocolId) { return portId == 80 && protocolId == 6; }
             public bool TryFindType(byte dscp, out int id) { id = dscp == 16 ? 2 : 0; return dscp == 16; }
-            public void CleanupInterfaceIDExpired(TimeSpan managed, TimeSpan unmanaged) { }
+            public void CleanupInterfaceIDExpired(TimeSpan managed, TimeSpan unmanaged) { Expiries = new[] { managed, unmanaged }; }
             public void Load() { }
-            public void Refresh() { }
+            public void Refresh() { Refreshed++; }
             public void IncrementPDUCount(int monitored, int unmonitored, int unmonitoredDropped) { Monitored += monitored; Unmonitored += unmonitored; }
             public void IncrementMonitoredPDUCount() { Monitored++; }
             public void IncrementUnmonitoredPDUCount() { Unmonitored++; }
@@ -324,6 +325,32 @@ namespace NetFlow.Tests
             // the store meets the missing server, logs it and releases the interval
             new CachedDetailsDataWriter(new NetFlowDetailDAL()).Store(first);
             Assert.Equal(Interval.FromDateTime(minute.AddMinutes(1)), CachedDetailsData.GetOldestLiveInterval(7));
+        }
+
+        /// <summary>The exporters' nodes (the program finds them in Nodes): none until one is set.</summary>
+        private sealed class Exporters : IPacketProcessorFactory
+        {
+            public NetFlowPacketProcessor Processor;
+            public NetFlowPacketProcessor CreatePacketProcessor(IPAddress nodeIPAddress) { return Processor; }
+        }
+
+        [Fact]
+        public void CachesAreRefreshedOnScheduleAndAnUnknownExporterIsLookedUpAgainAfterItsExpiry()
+        {
+            var lookups = new Lookups();
+            ReceiverApp.ScheduleRefreshes(lookups, lookups, lookups, lookups);
+            foreach (string task in new[] { "RefreshMonitoredProtocols", "RefreshMonitoredPortsProtocols", "RefreshTypesOfService", "CleanupInterfaceIDExpired" })
+                Scheduler.Instance[task].Run();
+            Assert.Equal(3, lookups.Refreshed);
+            Assert.Equal(new[] { TimeSpan.FromMinutes(15), TimeSpan.FromMinutes(5) }, lookups.Expiries);
+
+            var exporters = new Exporters();
+            var workflow = new NetFlowPacketWorkflowManager(null, exporters, new ReceiverApp(), null, TimeSpan.FromMilliseconds(300));
+            Assert.Null(workflow.FindProcessor(Exporter));
+            exporters.Processor = new NetFlowPacketProcessor(7, "127.0.0.1", lookups, lookups, lookups, lookups, new ReceiverApp(), null, null, lookups, lookups);
+            Assert.Null(workflow.FindProcessor(Exporter));
+            Thread.Sleep(400);
+            Assert.Same(exporters.Processor, workflow.FindProcessor(Exporter));
         }
 
         /// <summary>The test host has no entry assembly to find the file beside, so the DAL reads the shipped file here.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using ValteMex.Orion.Common;
@@ -7,7 +8,7 @@ namespace ValteMex.Orion.NetFlow.Workflow
     /// <summary>
     /// Parses each received datagram through the packet factories and hands its flows to the
     /// processor of the exporting address, made once per address; an address of no managed node is
-    /// reported and its datagrams dropped.
+    /// reported and its datagrams dropped, and looked up again once the unmanaged expiry has passed.
     /// </summary>
     internal class NetFlowPacketWorkflowManager : INetFlowPacketWorkflowManager
     {
@@ -16,14 +17,17 @@ namespace ValteMex.Orion.NetFlow.Workflow
         private readonly IPacketEventHandler _events;
         private readonly CachedDetailsDataWriter _writer;
         private readonly Dictionary<IPAddress, NetFlowPacketProcessor> _processors = new Dictionary<IPAddress, NetFlowPacketProcessor>();
+        private readonly Dictionary<IPAddress, DateTime> _lookedUp = new Dictionary<IPAddress, DateTime>();
         private readonly HashSet<string> _suspended = new HashSet<string>();
+        private readonly TimeSpan _unmanagedExpiry;
 
-        public NetFlowPacketWorkflowManager(PacketFactoryHelper packetFactory, IPacketProcessorFactory processorFactory, IPacketEventHandler events, CachedDetailsDataWriter writer)
+        public NetFlowPacketWorkflowManager(PacketFactoryHelper packetFactory, IPacketProcessorFactory processorFactory, IPacketEventHandler events, CachedDetailsDataWriter writer, TimeSpan unmanagedExpiry)
         {
             _packetFactory = packetFactory;
             _processorFactory = processorFactory;
             _events = events;
             _writer = writer;
+            _unmanagedExpiry = unmanagedExpiry;
         }
 
         public bool ProcessPacket(RawFlowPacket packet)
@@ -36,16 +40,7 @@ namespace ValteMex.Orion.NetFlow.Workflow
             if (!_packetFactory.TryParsePacket(packet, out flowPacket))
                 return false;
 
-            NetFlowPacketProcessor processor;
-            lock (_processors)
-            {
-                if (!_processors.TryGetValue(packet.SourceAddress, out processor))
-                {
-                    processor = _processorFactory.CreatePacketProcessor(packet.SourceAddress);
-                    _processors[packet.SourceAddress] = processor;
-                }
-            }
-
+            NetFlowPacketProcessor processor = FindProcessor(packet.SourceAddress);
             if (processor == null)
             {
                 SWPerfMonCounters.IncrementCounter("Packet Dropped: Unmanaged Node", 1);
@@ -54,6 +49,21 @@ namespace ValteMex.Orion.NetFlow.Workflow
             }
             processor.Process(flowPacket);
             return true;
+        }
+
+        internal NetFlowPacketProcessor FindProcessor(IPAddress address)
+        {
+            NetFlowPacketProcessor processor;
+            lock (_processors)
+            {
+                if (!_processors.TryGetValue(address, out processor) || processor == null && DateTime.Now - _lookedUp[address] > _unmanagedExpiry)
+                {
+                    processor = _processorFactory.CreatePacketProcessor(address);
+                    _processors[address] = processor;
+                    _lookedUp[address] = DateTime.Now;
+                }
+            }
+            return processor;
         }
 
         public void Shutdown()
