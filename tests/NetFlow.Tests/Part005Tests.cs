@@ -59,7 +59,11 @@ namespace NetFlow.Tests
         {
             var conversation = new ReportingDAL.ConversationTotalBytesDAL();
             var type = new Dictionary<string, string> { { "ConversationType", "1" } };
-            IFilterCollection filters = Filters("C:167772161-167772162;N:5;P:6;L1:US;FD:Both");
+            // As the web generation sends it (its period as the database reads it), read back as a clone is.
+            var sent = new UniversalFilterCollection("C:167772161-167772162;N:5;T:2026-12-01T10:00:00~2026-12-01T11:00:00,15,1,0;P:6;L1:US;FD:Both",
+                Reporting005::ValteMex.Netflow.Reporting.Filters.FiltersNameProvider.Instance, FiltersParser.Instance);
+            Assert.IsType<TimePeriodDbFilter>(sent.PeriodFilter);
+            var filters = (IFilterCollection)sent.Clone();
             string top = conversation.GetTopQuery(filters, 10, true, true, type, false, "167772161");
             AssertComplete(top);
             Assert.Contains("@Nodes = '5'", top);
@@ -77,7 +81,7 @@ namespace NetFlow.Tests
             IFilterCollection grouped = Filters("G:~3,4;I:12;FD:Ingress");
             string groupsTop = groups.GetTopQuery(grouped, 5, true, true, null, true, null);
             AssertComplete(groupsTop);
-            Assert.Contains("SELECT TOP 5 GroupID", groupsTop);
+            Assert.Contains("SELECT TOP 6 GroupID", groupsTop);
             Assert.Contains("GROUP BY GroupID WITH ROLLUP", groupsTop);
             Assert.Contains("INSERT INTO #Groups SELECT IPAddressGroupID FROM IPAddressGroups WHERE IPAddressGroupID IN (3,4)", groupsTop);
             Assert.Contains("AND IPAddressGroupID IN (SELECT IPAddressGroupID FROM #Groups)) AND Groups.IPAddressGroupID NOT IN (SELECT IPAddressGroupID FROM #Groups))", groupsTop);

@@ -113,7 +113,7 @@ CREATE TABLE #DetailDump
 
         /// <summary>
         /// A top batch: count items ([DTCOUNT], -1 all); isAbsolute adds the total of all items
-        /// ([DTROLLUP], the [DTABSOLUTEUNION] block, left out otherwise); a topKey breaks the item down by
+        /// ([DTROLLUP], one more row in [DTCOUNT]; the [DTABSOLUTEUNION] block, left out otherwise); a topKey breaks the item down by
         /// node and interface ([DT(TOPXX)INTERFACENODE*], [DTWITHROLLUP]).
         /// </summary>
         public static string FinalizeUnifiedQuery(string sql, IFilterCollection filters, int topCount, bool isAbsolute, string topKey, NativeFilterInfo nativeFilterInfo = null)
@@ -123,7 +123,7 @@ CREATE TABLE #DetailDump
             if (start >= 0 && end > start)
                 sql = isAbsolute ? sql.Replace("[DTABSOLUTEUNIONEND]", string.Empty).Replace("[DTABSOLUTEUNION]", string.Empty)
                     : sql.Remove(start, end + "[DTABSOLUTEUNIONEND]".Length - start);
-            sql = sql.Replace("[DTCOUNT]", topCount < 0 ? "100 PERCENT" : topCount.ToString(CultureInfo.InvariantCulture))
+            sql = sql.Replace("[DTCOUNT]", topCount < 0 ? "100 PERCENT" : (isAbsolute ? topCount + 1 : topCount).ToString(CultureInfo.InvariantCulture))
                 .Replace("[DTROLLUP]", isAbsolute ? "WITH ROLLUP" : string.Empty)
                 .Replace("[DTWITHROLLUP]", byInterface ? "WITH ROLLUP" : string.Empty)
                 .Replace("[DTINTERFACENODESELECT]", byInterface ? "InterfaceID, NodeID," : "NULL AS InterfaceID, NULL AS NodeID,")

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using ValteMex.Netflow.Web.Reporting.Filters;
 
@@ -7,7 +8,8 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
 {
     /// <summary>
     /// Parses the web filter ids: elements joined by ";", each a prefix and its ids. "T:" gives the
-    /// web time period (TimePeriodUiFilter), so the parser lives beside it in ValteMex.Netflow.
+    /// web time period (TimePeriodUiFilter), so the parser lives beside it in ValteMex.Netflow; its
+    /// database form ("T:start~end,sampleMinutes,isLastInterval,canUseAggregated") a TimePeriodDbFilter.
     /// </summary>
     public class FiltersParser : IFiltersParser
     {
@@ -29,7 +31,7 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
                 { "L1:", (id, np) => new CountryFilter(id, np) },
                 { "N:", (id, np) => new NodeFilter(id, np) },
                 { "P:", (id, np) => new ProtocolFilter(id, np) },
-                { "T:", (id, np) => new TimePeriodUiFilter(id) },
+                { "T:", (id, np) => id.Contains(",") ? ParseDbPeriod(id) : (INetflowFilter)new TimePeriodUiFilter(id) },
                 { "TS:", (id, np) => new TypeOfServiceFilter(id, np) },
             };
 
@@ -46,6 +48,16 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
             if (colon < 0 || !creators.TryGetValue(filterID.Substring(0, colon + 1), out create))
                 throw new ArgumentException(string.Format("Failure to parse filter string \"{0}\".", filterID));
             return create(filterID, filtersNameProvider);
+        }
+
+        /// <summary>The id TimePeriodDbFilter.FilterID writes; the times are UTC.</summary>
+        private static TimePeriodDbFilter ParseDbPeriod(string filterID)
+        {
+            string[] parts = filterID.Substring(2).Split('~', ',');
+            const DateTimeStyles utc = DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal;
+            return new TimePeriodDbFilter(DateTime.ParseExact(parts[0], "s", CultureInfo.InvariantCulture, utc),
+                DateTime.ParseExact(parts[1], "s", CultureInfo.InvariantCulture, utc),
+                int.Parse(parts[2], CultureInfo.InvariantCulture), parts[3] == "1", parts[4] == "1");
         }
 
         /// <summary>"P" gives "P:"; a prefix that has its colon stays as it is.</summary>

@@ -55,7 +55,10 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
             get { return FilterIdWithOwnTimePeriodFilter(null, false); }
         }
 
-        /// <summary>Source, view definitions, period, the other filters, then the direction if asked for.</summary>
+        /// <summary>
+        /// The view definition first (so the id parses back to the same view), then source, view
+        /// definitions, period, the other filters, then the direction if asked for.
+        /// </summary>
         public string FilterIdWithOwnTimePeriodFilter(Func<ITimePeriodFilter, ITimePeriodFilter> ownTimePeriodFilterProvider, bool includeAlwaysFlowDirection)
         {
             var ids = new List<string>();
@@ -66,6 +69,8 @@ namespace ValteMex.Netflow.Reporting.Common.Filters
             ids.AddRange(filters.Values.Where(f => !f.IsViewDefinition).Select(f => f.FilterID));
             if (includeAlwaysFlowDirection && !FlowDirectionIsSetManually)
                 ids.Add(FlowDirectionFilter.CreateFlowDirectionFilterFromEnum(FlowDirection).FilterID);
+            if (ViewDefinitionFilter != null && ids.Remove(ViewDefinitionFilter.FilterID))
+                ids.Insert(0, ViewDefinitionFilter.FilterID);
             return string.Join(";", ids);
         }
 
