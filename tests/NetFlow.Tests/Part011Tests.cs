@@ -9,6 +9,7 @@ using ValteMex.Netflow.Web.Reporting;
 using ValteMex.Netflow.Web.Reporting.Filters;
 using Xunit;
 using Common = ValteMex.Netflow.Reporting.Common;
+using FilterCollection = ValteMex.Netflow.Reporting.FilterCollection;
 using WebDAL = ValteMex.Netflow.Web.Reporting.ReportingDAL;
 
 namespace NetFlow.Tests
@@ -95,6 +96,56 @@ namespace NetFlow.Tests
                 .Invoke(new ValteMex.Netflow.Reporting.ReportingDAL.CBQoSDAL { StatsId = "cbQosCMDropByte64" }, new object[] { filters, 5, false, true });
             Assert.Contains("SELECT TOP 5 p.PolicyID AS ClassID", top);
             Assert.Contains("WHERE '2024-03-01T10:00:00' <= s.EndDate AND '2024-03-01T12:00:00' >= s.StartDate  AND d.StatsName = N'cbQosCMDropByte64' AND p.InterfaceID = 12 AND p.Direction = 1", top);
+        }
+
+        private class ApplicationsReportUnderTest : TopApplicationsReport
+        {
+            public string Query(FilterCollection filters) { return CreateQuery(5, filters); }
+        }
+
+        // The SQL generation's period rules read node 5's oldest detail interval (an hour ago) and the summary
+        // periods; here as their caches hold them after one read.
+        private static FilterCollection NodeFiveFilters(int startHoursAgo, int endHoursAgo)
+        {
+            Environment.SetEnvironmentVariable("ORION_CONNECTION_STRING", "Data Source=127.0.0.1,1;Connect Timeout=1;Initial Catalog=NetFlow;Integrated Security=false;User ID=x;Password=x;Enlist=false");
+            object cache = typeof(ValteMex.Netflow.Common.GlobalSettingsDALCached).GetField("cache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            foreach (var setting in new[] { new[] { "RetainCompressedDataInDays", "30" }, new[] { "CollapseTrigger2InHours", "24" }, new[] { "CollapseTrigger3InDays", "3" }, new[] { "PercentagesCalculationType", "Relative" } })
+                cache.GetType().GetMethod("StoreValue").Invoke(cache, setting);
+            Type views = typeof(ValteMex.Netflow.Reporting.DAL.NetFlowDetailViewsDAL);
+            object record = Activator.CreateInstance(views.GetNestedType("DetailViewRecord", System.Reflection.BindingFlags.NonPublic));
+            record.GetType().GetField("OldestValidInterval").SetValue(record, TimePeriodSettingsHelper.GetInterval(DateTime.Now.AddHours(-1)));
+            record.GetType().GetField("LastUpdate").SetValue(record, DateTime.Now);
+            ((IDictionary)views.GetField("_viewIntervals", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))[5L] = record;
+            string format = "yyyy-MM-dd HH:mm";
+            return new FilterCollection("N:5;T:" + DateTime.Now.AddHours(-startHoursAgo).ToString(format) + "~" + DateTime.Now.AddHours(-endHoursAgo).ToString(format), false);
+        }
+
+        [Fact]
+        public void TopApplicationsOverDetailAndSummariesIsValidTSql()
+        {
+            string sql = new ApplicationsReportUnderTest().Query(NodeFiveFilters(48, 0));
+            Assert.Contains("NetFlowDetail_5 data", sql);
+            Assert.Contains("NetFlowSummary1 data", sql);
+            Assert.Contains("NetFlowSummary2 data", sql);
+            // The parser takes a union of TOP ... ORDER BY parts inside a derived table, which SQL Server refuses;
+            // it applies that rule to a union standing alone, so the union inside FlowStats is parsed on its own too.
+            int start = sql.IndexOf("FROM (") + 6;
+            foreach (string batch in new[] { sql, sql.Substring(start, sql.LastIndexOf(") AS FlowStats") - start) })
+            {
+                IList<Microsoft.SqlServer.TransactSql.ScriptDom.ParseError> errors;
+                new Microsoft.SqlServer.TransactSql.ScriptDom.TSql150Parser(false).Parse(new System.IO.StringReader(batch), out errors);
+                Assert.Empty(errors);
+            }
+        }
+
+        [Fact]
+        public void TopReportOverAnOldPeriodRunsItsQuery()
+        {
+            FilterCollection lastWeek = NodeFiveFilters(24 * 10, 24 * 9);
+            Assert.DoesNotContain("NetFlowDetail_5", new ApplicationsReportUnderTest().Query(lastWeek));
+            // Only the summaries are read: nothing to look up, the query itself meets the missing server.
+            Exception failure = Assert.Throws<Exception>(() => new TopApplicationsReport(5, lastWeek));
+            Assert.IsType<System.Data.SqlClient.SqlException>(failure.InnerException);
         }
 
         [Fact]

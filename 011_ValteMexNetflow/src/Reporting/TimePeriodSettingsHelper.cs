@@ -151,10 +151,13 @@ namespace ValteMex.Netflow.Reporting
         /// <summary>
         /// Rewrites a query over the node's detail table (NetflowDetail_N) as the UNION ALL of the
         /// same query over the detail and summary tables that hold the period, as
-        /// FormatQueryForRetention chooses them. Callers sum and group the result again.
+        /// FormatQueryForRetention chooses them. Callers sum and group the result again. Each
+        /// part of the union (a TOP ... ORDER BY part among them) is read as a derived table.
         /// </summary>
         public static string TransformSimpleSQLForSummary(string sql, FilterCollection filters)
         {
+            sql = " SELECT * FROM ( " + System.Text.RegularExpressions.Regex.Replace(sql, @"\bUNION\s+ALL\b", " ) AS part UNION ALL SELECT * FROM ( ",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase) + " ) AS part ";
             string format = System.Text.RegularExpressions.Regex.Replace(sql.Replace("{", "{{").Replace("}", "}}"),
                 @"NetflowDetail_" + filters.NetflowSource.NodeID + @"\b", "{0}", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             return FormatQueryForRetention(format, filters);

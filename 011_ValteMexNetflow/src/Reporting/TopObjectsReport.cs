@@ -31,7 +31,7 @@ namespace ValteMex.Netflow.Reporting
             _rows.Add(row);
         }
 
-        /// <summary>Runs the query with a reader when the node's detail table exists; rows past rowCount only add to the totals.</summary>
+        /// <summary>Runs the query with a reader when the node's detail view exists or only summaries are read; rows past rowCount only add to the totals.</summary>
         protected void Load(int rowCount, FilterCollection filters)
         {
             int queryLimit = NetflowSettingsDAL.GetPercentageType() == PercentageType.Absolute ? 100 : rowCount;
@@ -52,13 +52,13 @@ namespace ValteMex.Netflow.Reporting
             }
         }
 
-        /// <summary>True when the per-node detail table the query reads (NetflowDetail_N) exists.</summary>
+        /// <summary>True when the per-node detail view the query reads (NetflowDetail_N, 015 keeps it as a view over the detail tables) exists, or the query reads only summary tables.</summary>
         public static bool TableExists(string sql)
         {
-            return ObjectExists(sql, "U");
+            return ObjectExists(sql, "V");
         }
 
-        /// <summary>True when the per-node detail view the query reads (NetflowDetail_N) exists.</summary>
+        /// <summary>True when the per-node detail view the query reads (NetflowDetail_N) exists, or the query reads only summary tables.</summary>
         public static bool ViewExists(string sql)
         {
             return ObjectExists(sql, "V");
@@ -68,7 +68,7 @@ namespace ValteMex.Netflow.Reporting
         {
             Match match = DetailTableRegex.Match(sql);
             if (!match.Success)
-                return false;
+                return true;
             using (SqlCommand command = SqlHelper.GetTextCommand("SELECT CASE WHEN OBJECT_ID(@Name, @Type) IS NULL THEN 0 ELSE 1 END"))
             {
                 command.Parameters.AddWithValue("@Name", "dbo." + match.Value);
