@@ -451,9 +451,9 @@ namespace NetFlow.Tests
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.1", new[] { "1029", "VOICE" } },
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.2", new[] { "1029", "" } },
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.3", new[] { "1029", "2" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.7", new[] { "1044.1061", "123456" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.11", new[] { "1044.1061", "120000" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.18", new[] { "1044.1061", "3456" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.6", new[] { "1044.1061", "123456" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.10", new[] { "1044.1061", "120000" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.17", new[] { "1044.1061", "3456" } },
             };
             var results = new SnmpJobResults { RetrieveTime = new DateTime(2026, 12, 14, 7, 0, 0) };
             foreach (SnmpRequest request in requests.AllRequests)
@@ -519,7 +519,7 @@ namespace NetFlow.Tests
             Assert.Equal("net.pipe://localhost/orion/nta/pollingjobseventscbqosv2", job.NotificationAddress);
             Assert.Equal("ENGINE1", job.Job.LegacyEngine);
             Assert.Equal("127.0.0.1", configuration.IpAddress);
-            Assert.Contains(configuration.Requests, r => r.OID == "1.3.6.1.4.1.9.9.166.1.15.1.1.11");
+            Assert.Contains(configuration.Requests, r => r.OID == "1.3.6.1.4.1.9.9.166.1.15.1.1.10");
             Assert.Single(factory.CreateAvailablityPollJob(7, new RSACryptoServiceProvider(1024), out node).Job.JobDetailConfiguration
                 .Split(new[] { "1.3.6.1.4.1.9.9.166." }, StringSplitOptions.None).Skip(1));
 

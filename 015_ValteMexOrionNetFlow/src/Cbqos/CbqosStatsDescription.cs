@@ -9,9 +9,9 @@ namespace ValteMex.Orion.NetFlow.Cbqos
     {
         public static readonly IList<CbqosStatsDescription> Values = new[]
         {
-            new CbqosStatsDescription(1, "cbQosCMPrePolicyByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.7"),
-            new CbqosStatsDescription(2, "cbQosCMPostPolicyByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.11"),
-            new CbqosStatsDescription(3, "cbQosCMDropByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.18")
+            new CbqosStatsDescription(1, "cbQosCMPrePolicyByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.6"),
+            new CbqosStatsDescription(2, "cbQosCMPostPolicyByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.10"),
+            new CbqosStatsDescription(3, "cbQosCMDropByte64", "1.3.6.1.4.1.9.9.166.1.15.1.1.17")
         };
 
         private CbqosStatsDescription(int id, string name, string requestOid)
