@@ -143,10 +143,8 @@ namespace ValteMex.Orion.NetFlow
 	{
 		Bytes = 1,
 		Packets = 2,
-		_Discard = 3,
 		Protocol = 4,
 		ToS = 5,
-		_Discard1 = 6,
 		SourcePort = 7,
 		SourceAddress = 8,
 		InterfaceRx = 10,

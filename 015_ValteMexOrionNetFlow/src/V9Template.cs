@@ -213,13 +213,9 @@ namespace ValteMex.Orion.NetFlow
                     break;
                 case V9TemplateField.Packets:
                     break;
-                case V9TemplateField._Discard:
-                    break;
                 case V9TemplateField.Protocol:
                     break;
                 case V9TemplateField.ToS:
-                    break;
-                case V9TemplateField._Discard1:
                     break;
                 case V9TemplateField.DestPort:
                     minLength = 2;

@@ -139,6 +139,11 @@ namespace NetFlow.Tests
             AssertFlow(packet.Single(), 7, 1500);
             Assert.True(Parse(factory, V9Header().Add(V9Data()).Add(V9Data()), out packet));
             Assert.Equal(2, packet.PDURecordCount);
+            // a router's template of the ten known fields alone (no flows, no TCP flags)
+            var plain = new Datagram().U16(0, 4 + 4 + 10 * 4, 257, 10).U16(1, 4, 2, 4, 4, 1, 5, 1, 7, 2, 8, 4, 10, 2, 11, 2, 12, 4, 14, 2);
+            var plainData = new Datagram().U16(257, 4 + 26 + 2).U32(1500, 7).U8(6, 16).U16(1024).U8(10, 0, 0, 1).U16(3, 80).U8(192, 168, 1, 2).U16(4).U8(0, 0);
+            Assert.True(Parse(factory, V9Header().Add(plain).Add(plainData), out packet));
+            AssertFlow(packet.Single(), 7, 1500);
         }
 
         // a flow sample holding a raw Ethernet header record and an IPv4 record of another flow
