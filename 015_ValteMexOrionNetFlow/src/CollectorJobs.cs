@@ -102,7 +102,7 @@ namespace ValteMex.Orion.NetFlow
             var names = new List<DNSObject>();
             foreach (double ipSort in addresses.Keys)
             {
-                string address = NetflowIPAddress.FromLong((long)ipSort).ToString();
+                string address = NetflowIPAddress.FromLong((uint)CommonPacketHelper.IPAddressLongToInt((long)ipSort)).ToString();
                 string name = resolver.EndResolveIpAddress(resolver.BeginResolveIpAddress(address, null, null, true));
                 DateTime expiration = DateTime.Now.Add(name.Length > 0 ? resolvedFor : unresolvedFor);
                 names.Add(new DNSObject { IPAddress = address, IPAddressSort = (long)ipSort, Hostname = name, FullHostname = name, CacheExpiration = expiration, CacheDelete = expiration });

@@ -728,7 +728,7 @@ namespace NetFlow.Tests
             public void AddAddresses(IList<IPAddressToResolve> ipAddresses) { }
             public void AddUpdateAddresses(IList<IPAddressToResolve> ipAddresses) { }
             public bool TryGetNextAddressToResolve(out double ipAddress, out DNSFunction function) { throw new NotSupportedException(); }
-            public bool TryGetNextXAddressesToResolve(Dictionary<double, DNSFunction> addresses, int count) { addresses[2130706433] = DNSFunction.Scan; return Stored.Count == 0; }
+            public bool TryGetNextXAddressesToResolve(Dictionary<double, DNSFunction> addresses, int count) { addresses[127000000001] = DNSFunction.Scan; return Stored.Count == 0; }
             public void InsertActiveEndpoints(System.Data.IDataReader reader, bool fireTrigger) { }
             public void UpdateActiveEndpoints(System.Data.IDataReader reader) { }
             public void UpdateHost(DNSObject dnsObject) { }
