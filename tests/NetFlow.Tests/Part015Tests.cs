@@ -804,11 +804,17 @@ namespace NetFlow.Tests
             collapse.Enabled = false;
             Assert.Equal(0, collapse.CollapseFlows());
 
+            // the end is raised on failure too: the run's log tells an aborted run from a completed one
+            var log = new log4net.Appender.MemoryAppender();
+            var repository = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(ValteMex.Logging.Log).Assembly);
+            log4net.Config.BasicConfigurator.Configure(repository, log);
             var migration = new MigrationDatabaseHelper(5, 1000, 20, 10);
-            bool completed = false;
-            migration.MigrationCompleted += (sender, e) => completed = true;
+            bool? completed = null;
+            migration.MigrationCompleted += (sender, e) => completed = !log.GetEvents().Any(l => l.Level >= log4net.Core.Level.Error);
             migration.StartMigration(new ManualResetEvent(false));
-            Assert.True(completed);
+            repository.Root.RemoveAppender(log);
+            Assert.Equal(false, completed);
+            Assert.Contains(log.GetEvents(), l => l.RenderedMessage == "Postponed migration has aborted!");
         }
     }
 }
