@@ -139,6 +139,11 @@ namespace NetFlow.Tests
             AssertFlow(packet.Single(), 7, 1500);
             Assert.True(Parse(factory, V9Header().Add(V9Data()).Add(V9Data()), out packet));
             Assert.Equal(2, packet.PDURecordCount);
+            // a router's template of the ten known fields alone (no flows, no TCP flags)
+            var plain = new Datagram().U16(0, 4 + 4 + 10 * 4, 257, 10).U16(1, 4, 2, 4, 4, 1, 5, 1, 7, 2, 8, 4, 10, 2, 11, 2, 12, 4, 14, 2);
+            var plainData = new Datagram().U16(257, 4 + 26 + 2).U32(1500, 7).U8(6, 16).U16(1024).U8(10, 0, 0, 1).U16(3, 80).U8(192, 168, 1, 2).U16(4).U8(0, 0);
+            Assert.True(Parse(factory, V9Header().Add(plain).Add(plainData), out packet));
+            AssertFlow(packet.Single(), 7, 1500);
         }
 
         // a flow sample holding a raw Ethernet header record and an IPv4 record of another flow
@@ -478,9 +483,9 @@ namespace NetFlow.Tests
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.1", new[] { "1029", "VOICE" } },
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.2", new[] { "1029", "" } },
                 { "1.3.6.1.4.1.9.9.166.1.7.1.1.3", new[] { "1029", "2" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.7", new[] { "1044.1061", "123456" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.11", new[] { "1044.1061", "120000" } },
-                { "1.3.6.1.4.1.9.9.166.1.15.1.1.18", new[] { "1044.1061", "3456" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.6", new[] { "1044.1061", "123456" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.10", new[] { "1044.1061", "120000" } },
+                { "1.3.6.1.4.1.9.9.166.1.15.1.1.17", new[] { "1044.1061", "3456" } },
             };
             var results = new SnmpJobResults { RetrieveTime = new DateTime(2026, 12, 14, 7, 0, 0) };
             foreach (SnmpRequest request in requests.AllRequests)
@@ -546,7 +551,7 @@ namespace NetFlow.Tests
             Assert.Equal("net.pipe://localhost/orion/nta/pollingjobseventscbqosv2", job.NotificationAddress);
             Assert.Equal("ENGINE1", job.Job.LegacyEngine);
             Assert.Equal("127.0.0.1", configuration.IpAddress);
-            Assert.Contains(configuration.Requests, r => r.OID == "1.3.6.1.4.1.9.9.166.1.15.1.1.11");
+            Assert.Contains(configuration.Requests, r => r.OID == "1.3.6.1.4.1.9.9.166.1.15.1.1.10");
             Assert.Single(factory.CreateAvailablityPollJob(7, new RSACryptoServiceProvider(1024), out node).Job.JobDetailConfiguration
                 .Split(new[] { "1.3.6.1.4.1.9.9.166." }, StringSplitOptions.None).Skip(1));
 
@@ -750,7 +755,7 @@ namespace NetFlow.Tests
             public void AddAddresses(IList<IPAddressToResolve> ipAddresses) { }
             public void AddUpdateAddresses(IList<IPAddressToResolve> ipAddresses) { }
             public bool TryGetNextAddressToResolve(out double ipAddress, out DNSFunction function) { throw new NotSupportedException(); }
-            public bool TryGetNextXAddressesToResolve(Dictionary<double, DNSFunction> addresses, int count) { addresses[2130706433] = DNSFunction.Scan; return Stored.Count == 0; }
+            public bool TryGetNextXAddressesToResolve(Dictionary<double, DNSFunction> addresses, int count) { addresses[127000000001] = DNSFunction.Scan; return Stored.Count == 0; }
             public void InsertActiveEndpoints(System.Data.IDataReader reader, bool fireTrigger) { }
             public void UpdateActiveEndpoints(System.Data.IDataReader reader) { }
             public void UpdateHost(DNSObject dnsObject) { }
@@ -826,11 +831,17 @@ namespace NetFlow.Tests
             collapse.Enabled = false;
             Assert.Equal(0, collapse.CollapseFlows());
 
+            // the end is raised on failure too: the run's log tells an aborted run from a completed one
+            var log = new log4net.Appender.MemoryAppender();
+            var repository = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(ValteMex.Logging.Log).Assembly);
+            log4net.Config.BasicConfigurator.Configure(repository, log);
             var migration = new MigrationDatabaseHelper(5, 1000, 20, 10);
-            bool completed = false;
-            migration.MigrationCompleted += (sender, e) => completed = true;
+            bool? completed = null;
+            migration.MigrationCompleted += (sender, e) => completed = !log.GetEvents().Any(l => l.Level >= log4net.Core.Level.Error);
             migration.StartMigration(new ManualResetEvent(false));
-            Assert.True(completed);
+            repository.Root.RemoveAppender(log);
+            Assert.Equal(false, completed);
+            Assert.Contains(log.GetEvents(), l => l.RenderedMessage == "Postponed migration has aborted!");
         }
     }
 }
