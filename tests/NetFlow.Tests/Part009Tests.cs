@@ -53,6 +53,10 @@ namespace NetFlow.Tests
                     "The NetFlow Database Maintenance Wizard has successfully completed"
                 }, lines);
                 Assert.True(next.Enabled);
+                // The scene shows whole (its progress bar inside the body row) and the frame fills the form.
+                Control scene = form.Controls.Find("progressBar1", true).Single().Parent;
+                Assert.InRange(scene.Bottom, 0, scene.Parent.ClientSize.Height);
+                Assert.Equal(form.ClientSize.Height, form.Controls[0].Height);
 
                 next.PerformClick();
                 Assert.Equal("NetFlow Database Maintenance Completed", TextOf(form, "lblBanner"));
