@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
+using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Discovery;
 using ValteMex.Orion.Core.Discovery.BL;
 using ValteMex.Orion.Core.Discovery.DAL;
 using ValteMex.Orion.Core.Discovery.DataAccess;
 using ValteMex.Orion.Core.Discovery.PolledEntities;
 using ValteMex.Orion.Core.Models.Discovery;
+using ValteMex.Orion.Core.Models.Enums;
 using ValteMex.Orion.Core.Models.OldDiscoveryModels;
 using ValteMex.Orion.Discovery.Contract.DiscoveryPlugin;
 using Xunit;
@@ -32,6 +36,12 @@ namespace NetFlow.Tests
             }
         }
 
+        private class ProfileRow : DiscoveryProfileEntry
+        {
+            public SqlParameter[] Sent() { return Parameters(); }
+            public void Read(DataRow row) { UpdateData(row); }
+        }
+
         private readonly Plugin _plugin = new Plugin();
 
         public Part007Tests()
@@ -53,6 +63,29 @@ namespace NetFlow.Tests
             Assert.Throws<ArgumentException>(() => dal.CreateNewConfiguration(new DiscoveryConfiguration { ProfileID = 3 }, out credentials));
             Assert.Throws<ArgumentNullException>(() => dal.StoreDiscoveryConfiguration(new DiscoveryConfiguration()));
             Assert.ThrowsAny<System.Data.SqlClient.SqlException>(() => dal.CreateNewConfiguration(new DiscoveryConfiguration { Name = "lab" }, out credentials));
+        }
+
+        [Fact]
+        public void ProfileDatesSqlServerCannotHoldAreSentAsNullAndReadBackUnset()
+        {
+            // The placeholder row's LastRun is DateTime.MaxValue; a new configuration leaves ScheduleRunAtTime at
+            // DateTime.MinValue and Description at null (a null value is not sent at all).
+            var created = new DiscoveryConfiguration { Name = "lab" };
+            var profile = new ProfileRow { Name = created.Name, Description = created.Description, LastRun = DateTime.MaxValue,
+                                           ScheduleRunAtTime = created.ScheduleRunAtTime, Status = created.Status };
+            SqlParameter[] sent = profile.Sent();
+            Assert.Equal(new object[] { DBNull.Value, DBNull.Value, DBNull.Value },
+                         sent.Where(p => new[] { "@Description", "@LastRun", "@ScheduleRunAtTime" }.Contains(p.ParameterName)).Select(p => p.Value));
+
+            // The row as stored from those parameters reads back with the dates unset.
+            var table = new DataTable();
+            table.Columns.Add("ProfileID", typeof(int));
+            foreach (SqlParameter p in sent)
+                table.Columns.Add(p.ParameterName.Substring(1), p.Value is DBNull ? typeof(object) : p.Value.GetType());
+            table.Rows.Add(new object[] { 4 }.Concat(sent.Select(p => p.Value)).ToArray());
+            var read = new ProfileRow();
+            read.Read(table.Rows[0]);
+            Assert.Equal(new[] { DateTime.MinValue, DateTime.MinValue }, new[] { read.LastRun, read.ScheduleRunAtTime });
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Data.SqlTypes;
 using ValteMex.Orion.Core.Models.Discovery;
 using ValteMex.Orion.Core.Models.Enums;
 
@@ -91,12 +92,12 @@ namespace ValteMex.Orion.Core.Common
             return ExecuteNonQuery("DELETE FROM dbo.DiscoveryProfiles WHERE ProfileID = @ProfileID", new[] { new SqlParameter("@ProfileID", ProfileID) }) > 0;
         }
 
-        private SqlParameter[] Parameters()
+        protected SqlParameter[] Parameters()
         {
             return new[]
             {
-                new SqlParameter("@Name", Name), new SqlParameter("@Description", Description), new SqlParameter("@EngineID", EngineID),
-                new SqlParameter("@LastRun", LastRun), new SqlParameter("@RuntimeInSeconds", RuntimeInSeconds),
+                new SqlParameter("@Name", Name), new SqlParameter("@Description", (object)Description ?? DBNull.Value), new SqlParameter("@EngineID", EngineID),
+                new SqlParameter("@LastRun", SqlDate(LastRun)), new SqlParameter("@RuntimeInSeconds", RuntimeInSeconds),
                 new SqlParameter("@Status", (int)Status.Status), new SqlParameter("@StatusDescription", Status.Description ?? string.Empty),
                 new SqlParameter("@JobID", JobID), new SqlParameter("@SNMPTimeout", SNMPTimeout), new SqlParameter("@SearchTimeout", SearchTimeout),
                 new SqlParameter("@SNMPRetries", SNMPRetries), new SqlParameter("@HopCount", HopCount), new SqlParameter("@SIPPort", SIPPort),
@@ -104,10 +105,19 @@ namespace ValteMex.Orion.Core.Common
                 new SqlParameter("@ImportUpInterface", ImportUpInterface), new SqlParameter("@ImportDownInterface", ImportDownInterface),
                 new SqlParameter("@ImportShutdownInterface", ImportShutdownInterface), new SqlParameter("@PollESX", PollESX),
                 new SqlParameter("@SelectionMethod", (int)SelectionMethod), new SqlParameter("@JobTimeout", JobTimeout),
-                new SqlParameter("@ScheduleRunAtTime", ScheduleRunAtTime), new SqlParameter("@ScheduleRunFrequency", ScheduleRunFrequency),
+                new SqlParameter("@ScheduleRunAtTime", SqlDate(ScheduleRunAtTime)), new SqlParameter("@ScheduleRunFrequency", ScheduleRunFrequency),
                 new SqlParameter("@Active", Active), new SqlParameter("@PluginConfigurations", (object)PluginConfigurations ?? DBNull.Value),
                 new SqlParameter("@SNMPOnly", SNMPOnly)
             };
+        }
+
+        /// <summary>
+        /// SQL Server's datetime holds 1753-01-01 to 9999-12-31 23:59:59.997: a date outside (DateTime.MinValue of a
+        /// profile not yet run or scheduled, DateTime.MaxValue of the placeholder row) goes as NULL, read back as DateTime.MinValue.
+        /// </summary>
+        private static object SqlDate(DateTime value)
+        {
+            return value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value ? (object)DBNull.Value : value;
         }
 
         protected override void UpdateData(DataRow row)
@@ -116,7 +126,7 @@ namespace ValteMex.Orion.Core.Common
             Name = row.Field<string>("Name");
             Description = row.Field<string>("Description");
             EngineID = row.Field<int>("EngineID");
-            LastRun = row.Field<DateTime>("LastRun");
+            LastRun = row.Field<DateTime?>("LastRun") ?? DateTime.MinValue;
             RuntimeInSeconds = row.Field<int>("RuntimeInSeconds");
             Status = new DiscoveryComplexStatus((DiscoveryStatus)row.Field<int>("Status"), row.Field<string>("StatusDescription"));
             JobID = row.Field<Guid>("JobID");
@@ -133,7 +143,7 @@ namespace ValteMex.Orion.Core.Common
             PollESX = row.Field<bool>("PollESX");
             SelectionMethod = (DiscoverySelectionMethod)row.Field<int>("SelectionMethod");
             JobTimeout = row.Field<int>("JobTimeout");
-            ScheduleRunAtTime = row.Field<DateTime>("ScheduleRunAtTime");
+            ScheduleRunAtTime = row.Field<DateTime?>("ScheduleRunAtTime") ?? DateTime.MinValue;
             ScheduleRunFrequency = row.Field<int>("ScheduleRunFrequency");
             Active = row.Field<bool>("Active");
             PluginConfigurations = row.Field<string>("PluginConfigurations");
