@@ -54,8 +54,8 @@ namespace NetFlow.Tests
         [Fact]
         public void WebsiteComponentMergesAjaxConfigAndAddsRewriteLineOnce()
         {
-            // The helper joins "<folder>\web.config". On Linux, XmlDocument.Load reads it through a URI
-            // (site/web.config) and Save writes the name as given: one file beside the folder.
+            // The helper joins "<folder>\web.config": under MONO_IOMAP=all (as .ci/run) Mono maps it to
+            // site/web.config; without it Save writes a file of that name beside the folder.
             Directory.CreateDirectory(_host.Info.Website.Folder);
             File.WriteAllText(Path.Combine(_host.Info.Website.Folder, "web.config"), "<configuration><configSections/><system.web><pages><controls/></pages><compilation><assemblies/></compilation></system.web></configuration>");
             File.WriteAllText(_dir + "/URLRewrite.conf", "ignore-prefix /images");
