@@ -49,6 +49,7 @@ namespace ValteMex.Netflow.Web
                     // Filters are built from the key minus its first character, e.g. "S:65001;F1"
                     // for "NS:65001;F1".
                     _filters = FiltersHelper.CreateFilterCollection(netObjectId.Substring(1));
+                    base._filters = new WebFilters(_filters);
                 }
                 catch (Exception e)
                 {

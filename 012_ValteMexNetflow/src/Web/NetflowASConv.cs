@@ -32,6 +32,7 @@ namespace ValteMex.Netflow.Web
                 _asNumber1 = Convert.ToInt32(match.Groups[1].Value);
                 _asNumber2 = Convert.ToInt32(match.Groups[2].Value);
                 _filters = FiltersHelper.CreateFilterCollection(netObjectId.Substring(1));
+                base._filters = new WebFilters(_filters);
             }
             catch (Exception e)
             {

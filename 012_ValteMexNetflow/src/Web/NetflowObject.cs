@@ -539,5 +539,30 @@ namespace ValteMex.Netflow.Web
 				}
 			}
 		}
+
+		/// <summary>
+		/// The filters of an object of the web reporting generation (NetflowAS, NetflowASConv,
+		/// NetflowSummaryFilters) as the members here read them: its own filter id, source, period and
+		/// direction. That generation writes its reports, so the SQL generation's throw.
+		/// </summary>
+		protected class WebFilters : FilterCollection
+		{
+			private readonly ValteMex.Netflow.Reporting.Common.Filters.IFilterCollection _web;
+			private readonly INetflowSourceFilter _source;
+
+			public WebFilters(ValteMex.Netflow.Reporting.Common.Filters.IFilterCollection web)
+			{
+				_web = web;
+				if (web.NetflowSource != null)
+					_source = web.NetflowSource is ValteMex.Netflow.Reporting.Common.Filters.INetflowInterfaceFilter
+						? (INetflowSourceFilter)new InterfaceFilter(web.NetflowSource.FilterID) : new NodeFilter(web.NetflowSource.FilterID);
+				PeriodFilter = new TimePeriodFilter(web.PeriodFilter.FilterID);
+				FlowDirection = web.FlowDirection;
+			}
+
+			public override string FilterID { get { return _web.FilterID; } }
+			public override INetflowSourceFilter NetflowSource { get { return _source; } }
+			public override string FilterSQL { get { throw new NotSupportedException("The web reporting generation reports this object."); } }
+		}
 	}
 }

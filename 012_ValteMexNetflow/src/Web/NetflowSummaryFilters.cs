@@ -32,6 +32,7 @@ namespace ValteMex.Netflow.Web
                 {
                     filterCollection.FlowDirection = (FlowDirectionFilter.FlowDirectionType)Enum.Parse(typeof(FlowDirectionFilter.FlowDirectionType), GlobalSettingsDALCached.DefaultSummaryFlowDirection);
                 }
+                base._filters = new WebFilters(filterCollection);
 
 		    }
 		    else
