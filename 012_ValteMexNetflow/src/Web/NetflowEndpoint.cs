@@ -27,7 +27,7 @@ namespace ValteMex.Netflow.Web
                 string address = Regex.Match(netObjectId, @"^NE:((\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3})|(\d+))").Value.Substring(3);
                 _ipSort = address.Contains(".") ? Utils.IPSortFromIP(address) : address;
                 _hostname = LookupFunctionsDAL.LookupHostname(_ipSort);
-                _filters = new FilterCollection(netObjectId.Substring(1));
+                _filters = new FilterCollection("E:" + _ipSort + netObjectId.Substring(3 + address.Length));
             }
             catch (Exception ex)
             {
