@@ -130,14 +130,19 @@ GROUP BY AppID";
 
         /// <summary>
         /// An application collides with each other enabled application that monitors one of its ports
-        /// in one of its protocols; true when there is none. Runs in the caller's transaction.
+        /// in one of its protocols where neither is limited to IP address groups or a range of the
+        /// one's groups overlaps a range of the other's; true when there is none. Runs in the caller's
+        /// transaction.
         /// </summary>
         public bool VerifyApplication(int appID, out ApplicationCollisionsCollection collisions, SqlConnection connection, SqlTransaction transaction)
         {
             collisions = new ApplicationCollisionsCollection();
             string sql = "SELECT o.AppID, o.Port, o.TCP & a.TCP, o.UDP & a.UDP FROM (" + AppPorts + ") AS a JOIN (" + AppPorts + ") AS o " +
                          "ON o.Port = a.Port AND o.AppID <> a.AppID AND o.Enabled = 1 AND ((o.TCP & a.TCP) = 1 OR (o.UDP & a.UDP) = 1) " +
-                         "WHERE a.AppID = @AppID ORDER BY o.Port, o.AppID";
+                         "WHERE a.AppID = @AppID AND (NOT EXISTS (SELECT 1 FROM NetFlowAppIPGroups WHERE AppID IN (@AppID, o.AppID)) OR EXISTS (" +
+                         "SELECT 1 FROM NetFlowAppIPGroups ag JOIN NetFlowIPGroupRanges ar ON ar.IPGroupID = ag.IPGroupID, " +
+                         "NetFlowAppIPGroups og JOIN NetFlowIPGroupRanges r ON r.IPGroupID = og.IPGroupID " +
+                         "WHERE ag.AppID = @AppID AND og.AppID = o.AppID AND ar.Low <= r.High AND r.Low <= ar.High)) ORDER BY o.Port, o.AppID";
             using (SqlCommand command = SqlHelper.GetTextCommand(sql))
             {
                 command.Parameters.AddWithValue("@AppID", appID);
