@@ -65,20 +65,22 @@ namespace ValteMex.Netflow.Web.Chart2
             chart.RenderControl(htw);
             string tempId = ClientID + "_tmpChart";
             string currentImage = tw.ToString().Replace("<img", string.Format("<img id='{0}'", tempId));
-            if (string.IsNullOrEmpty(previousImage.Value))
+            string storedImage = Context.Session[tempId] as string;
+            if (string.IsNullOrEmpty(previousImage.Value) || storedImage == null)
             {
                 // first load - only current image
                 output.Write(currentImage);
             }
             else
             {
-                output.Write(previousImage.Value);
+                output.Write(storedImage);
                 string fakeImageLoader = tw.ToString().
                     Replace("<img",
                     string.Format("<img style='display:none' onload=\"document.getElementById('{0}').src=this.src\" ", tempId));
                 output.Write(fakeImageLoader);
             }
             previousImage.Value = currentImage;
+            Context.Session[tempId] = currentImage;
 
             Controls.Remove(chart);
 
@@ -600,6 +602,7 @@ namespace ValteMex.Netflow.Web.Chart2
         private void AdjustYAxis(DataTable data)
         {
             int max = 0;
+            if (data == null) return;
 
             foreach (DataRow dr in data.Rows)
             {
