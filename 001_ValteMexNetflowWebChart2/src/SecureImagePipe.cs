@@ -284,7 +284,7 @@ namespace ValteMex.Netflow.Web.Chart2
         protected void CleanUpSession()
         {
             long currentTicks = DateTime.Now.Ticks;
-            double ticksPerMilliSecond = 0;
+            double minutesPerTick = 1.0 / TimeSpan.TicksPerMinute;
 
             List<string> removeList = new List<string>();
             // Group 1 holds the digits between "NTACHART_" and the next character. For a key like
@@ -300,9 +300,9 @@ namespace ValteMex.Netflow.Web.Chart2
                 if (match.Success && match.Groups.Count == 2 && match.Groups[1].Success)
                 {
                     long ticks = 0;
-                    // The tick difference is scaled by ticksPerMilliSecond and the entry is
+                    // The tick difference is scaled to minutes and the entry is
                     // removed when the result reaches 20.
-                    if (Int64.TryParse(match.Groups[1].Value, out ticks) && ((currentTicks - ticks) * ticksPerMilliSecond >= 20))
+                    if (Int64.TryParse(match.Groups[1].Value, out ticks) && ((currentTicks - ticks) * minutesPerTick >= 20))
                         removeList.Add(key);
                 }
             }
