@@ -162,7 +162,7 @@ namespace NetflowCOMInterop
                     // Unknown names yield an empty string rather than an error.
                     return string.Empty;
             }
-            return MacroParser.ParseMacro(macroName, Value, Cooked, HTML);
+            return MacroParser.ParseMacro(methodName, Value, Cooked, HTML);
         }
 
         //TOTAL BYTES
