@@ -168,8 +168,8 @@ namespace NetflowCOMInterop
                     // tell a missing property from an empty one.
                     return string.Empty;
             }
-            // The computed cases pass macroName here, whereas the earlier returns pass methodName.
-            return MacroParser.ParseMacro(macroName, Value, Cooked, HTML);
+            // The computed cases pass methodName here, as the earlier returns do.
+            return MacroParser.ParseMacro(methodName, Value, Cooked, HTML);
         }
 
         //TOTAL BYTES
