@@ -152,30 +152,29 @@ namespace NetflowCOMInterop
                         // transmitted cases below use the source column instead.
                         long bytes = ScalarReports.GetTotalBytes(_filters, string.Format(" (DestIPSort={0}) ", _ipSort));
                         value = bytes.ToString();
-                        // Unlike the other cases, these pass the property name as the macro, so
-                        // formatting is chosen by the name itself.
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        // As in the other cases, the method suffix chooses the formatting.
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 case "totaltraffictxbytes":
                     {
                         long bytes = ScalarReports.GetTotalBytes(_filters, string.Format(" (SourceIPSort={0}) ", _ipSort));
                         value = bytes.ToString();
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 case "totaltrafficrxpackets":
                     {
                         long packets = ScalarReports.GetTotalPackets(_filters, string.Format(" (DestIPSort={0}) ", _ipSort));
                         value = packets.ToString();
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 case "totaltraffictxpackets":
                     {
                         long packets = ScalarReports.GetTotalPackets(_filters, string.Format(" (SourceIPSort={0}) ", _ipSort));
                         value = packets.ToString();
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 case "lasttransmittedtraffic":
@@ -184,14 +183,14 @@ namespace NetflowCOMInterop
                         // The time is formatted with the current culture's default DateTime format
                         // before macro parsing.
                         value = time.ToString();
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 case "lastreceivedtraffic":
                     {
                         DateTime time = ScalarReports.GetLastTrafficTime(_filters, string.Format(" (DestIPSort={0}) ", _ipSort));
                         value = time.ToString();
-                        return MacroParser.ParseMacro(name, value, Cooked, HTML);
+                        return MacroParser.ParseMacro(macro, value, Cooked, HTML);
                     }
 
                 default:
