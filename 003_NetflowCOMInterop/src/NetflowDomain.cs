@@ -116,35 +116,34 @@ namespace NetflowCOMInterop
                     long rxbytes = Net.ScalarReports.GetTotalBytes(_filters,
                         string.Format(" (DestCorrelation.Domain='{0}') ", _domain));
                     propValue = rxbytes.ToString();
-                    // Formatting is keyed on propName here, not propMethod, so these totals always
-                    // get the byte or packet formatting of their own name.
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    // Formatting is keyed on propMethod, as in the cases above.
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 case "totaltraffictxbytes":
                     long txbytes = Net.ScalarReports.GetTotalBytes(_filters,
                         string.Format(" (SourceCorrelation.Domain='{0}') ", _domain));
                     propValue = txbytes.ToString();
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 case "totaltrafficrxpackets":
                     long rxpkts = Net.ScalarReports.GetTotalPackets(_filters,
                         string.Format(" (DestCorrelation.Domain='{0}') ", _domain));
                     propValue = rxpkts.ToString();
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 case "totaltraffictxpackets":
                     long txpkts = Net.ScalarReports.GetTotalPackets(_filters,
                         string.Format(" (SourceCorrelation.Domain='{0}') ", _domain));
                     propValue = txpkts.ToString();
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 case "lastreceivedtraffic":
                     DateTime lastRXTime = Net.ScalarReports.GetLastTrafficTime(_filters,
                         string.Format(" (DestCorrelation.Domain='{0}') ", _domain));
                     // Uses the current culture's default date format.
                     propValue = lastRXTime.ToString();
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 case "lasttransmittedtraffic":
                     DateTime lastTXTime = Net.ScalarReports.GetLastTrafficTime(_filters,
                         string.Format(" (SourceCorrelation.Domain='{0}') ", _domain));
                     propValue = lastTXTime.ToString();
-                    return MacroParser.ParseMacro(propName, propValue, Cooked, HTML);
+                    return MacroParser.ParseMacro(propMethod, propValue, Cooked, HTML);
                 default:
                     myLog.DebugFormat("Could not find property \"{0}\"", propName);
                     return string.Empty;
