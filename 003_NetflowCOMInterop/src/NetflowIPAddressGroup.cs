@@ -131,40 +131,39 @@ namespace NetflowCOMInterop
                         // transmit cases below use the source-side correlation instead.
                         long bytes = ScalarReports.GetTotalBytes(_filters, string.Format(" (DestCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = bytes.ToString();
-                        // These traffic cases pass propertyName, not strMacro, as the macro
-                        // argument, so any method suffix on the requested property is not applied
-                        // here.
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        // These traffic cases pass strMacro, so a method suffix on the requested
+                        // property is applied here too.
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 case "totaltraffictxbytes":
                     {
                         long bytes = ScalarReports.GetTotalBytes(_filters, string.Format(" (SourceCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = bytes.ToString();
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 case "totaltrafficrxpackets":
                     {
                         long packets = ScalarReports.GetTotalPackets(_filters, string.Format(" (DestCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = packets.ToString();
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 case "totaltraffictxpackets":
                     {
                         long packets = ScalarReports.GetTotalPackets(_filters, string.Format(" (SourceCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = packets.ToString();
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 case "lastreceivedtraffic":
                     {
                         DateTime lastTime = ScalarReports.GetLastTrafficTime(_filters, string.Format(" (DestCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = lastTime.ToString();
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 case "lasttransmittedtraffic":
                     {
                         DateTime lastTime = ScalarReports.GetLastTrafficTime(_filters, string.Format(" (SourceCorrelation.IPAddressGroupID='{0}') ", _groupID ));
                         propertyValue = lastTime.ToString();
-                        return MacroParser.ParseMacro(propertyName, propertyValue, Cooked, HTML);
+                        return MacroParser.ParseMacro(strMacro, propertyValue, Cooked, HTML);
                     }
                 default:
                     myLog.DebugFormat("Could not find property \"{0}\"", propertyName);
