@@ -37,7 +37,7 @@ namespace NetflowCOMInterop
                         // for example "ND:example.com,mail.example.com"; Substring(3) strips the
                         // "ND:" prefix. If nothing matches, Value is empty and Substring(3)
                         // throws, which the catch logs and rethrows.
-                        string pattern = @"^ND:[\w-]+(\.\w+)+(,[\w-]+(\.\w+)+)*";
+                        string pattern = @"^ND:[\w-]+(\.[\w-]+)+(,[\w-]+(\.[\w-]+)+)*";
                         _domain = Regex.Match(value, pattern).Value.Substring(3);
                         // Substring(1) drops only the leading "N", so the filter collection
                         // receives the key starting at "D:".
