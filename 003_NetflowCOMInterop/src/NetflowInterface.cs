@@ -216,7 +216,7 @@ namespace NetflowCOMInterop
                     .Append("</a> - ");
 
                 // This second link has no space between the menu attributes and href.
-                title.Append("<a ").Append(menu).Append("href=\"/NetPerfMon/View.asp?View=NetflowNodeDetails&NetObject=NI:")
+                title.Append("<a ").Append(menu).Append("href=\"/NetPerfMon/View.asp?View=NetflowInterfaceDetails&NetObject=NI:")
                     .Append(_interface.InterfaceID).Append("\">")
                     .Append(Name)
                     .Append("</a>");
