@@ -166,7 +166,8 @@ namespace NetflowCOMInterop
 
             if (excludePeriod)
             {
-                filterid = filterid.Substring(0, filterid.LastIndexOf(";"));
+                int periodIndex = filterid.LastIndexOf(";");
+                filterid = periodIndex >= 0 ? filterid.Substring(0, periodIndex) : string.Empty;
             }
 
             return filterid;
