@@ -297,7 +297,7 @@ CREATE TABLE #EndpointIPSorts(
     IPAddressSort bigint NOT NULL PRIMARY KEY CLUSTERED);
 
 INSERT INTO #EndpointIPSorts 
-SELECT TOP {1} {0}.IPAddressSort
+SELECT DISTINCT TOP {1} {0}.IPAddressSort
 FROM {0}", sqlTable, maxSearchResults);
 
             // Group searches keep every address that falls inside the range of an enabled group,
