@@ -307,8 +307,8 @@ namespace ValteMex.NPM.Common
               break;
           }
           // Every occurrence of the same call text is replaced with the result, formatted in the
-          // current culture.
-          expression = expression.Replace(functionString, result.ToString());
+          // invariant culture.
+          expression = expression.Replace(functionString, result.ToString(CultureInfo.InvariantCulture));
         }
       }
       #endregion
