@@ -41,8 +41,8 @@ namespace ValteMex.NPM.Common.Models
 				case 3: return 60.0*60.0;
 				case 4: return 60.0*60.0*24.0;
 				case 5: return 60.0*60.0*24.0*7;
-				case 6: return 60.0*60.0*24.0*364.25/12;
-				case 7: return 60.0*60.0*24.0*364.25;
+				case 6: return 60.0*60.0*24.0*365.25/12;
+				case 7: return 60.0*60.0*24.0*365.25;
 				case 8: return 1.0/10.0; // deci
 				case 9: return 1.0/100.0; // centi
 				case 10: return 1.0/1000.0; // mili
