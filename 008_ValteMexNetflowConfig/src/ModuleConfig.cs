@@ -158,6 +158,8 @@ namespace ValteMex.Netflow.Config
                                 {
                                     foreach( XmlNode child in loadByIntervalsNode.ChildNodes )
                                     {
+                                        if (child.NodeType != XmlNodeType.Element)
+                                            continue;
                                         // Child names are used as dictionary keys; a repeated
                                         // element name overwrites the earlier entry, and a value
                                         // that is not "true" or "false" counts as true.
