@@ -110,17 +110,17 @@ namespace ValteMex.Netflow.Reporting
                 result.AppendFormat("{0}(", op);
                 // The unknown application matches ports that are absent from both enabled
                 // single-port and multi-port application lists. Its ingress and egress tests are
-                // always joined with OR.
+                // joined with OR, or test IN joined with AND when exclusive.
                 if (applicationId.Port == -1)
                 {
                     if (ingress)
-                        result.Append("SourcePort NOT IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ");
+                        result.Append("SourcePort " + (_exclusive ? "IN" : "NOT IN") + " (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ");
                     if (egress)
                     {
                         if (ingress)
-                            result.Append(" OR ");
+                            result.Append(outSQL);
 
-                        result.AppendFormat("DestPort NOT IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ");
+                        result.Append("DestPort " + (_exclusive ? "IN" : "NOT IN") + " (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ");
                     }
                 }
                 else
