@@ -457,7 +457,7 @@ DROP TABLE #AppAggregate;
 
             string condition1 = "";
             string condition2 = "";
-            if (appFilter != null)
+            if (appFilter != null && !appFilter.IsExclusive)
                 if (appFilter.ExistUnknownApplication)
                 {
                     // When the filter asks for unknown applications, only ports with no enabled
