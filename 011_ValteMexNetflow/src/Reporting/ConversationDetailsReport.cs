@@ -120,10 +120,12 @@ namespace ValteMex.Netflow.Reporting
 
         protected override void LoadFromDataReader(IDataReader reader, int rowCount)
         {
-            // rowCount is not applied here. Any row limit has to come from the query itself.
-            while (reader.Read())
+            // A positive rowCount limits the rows loaded. 0 loads every row.
+            int loaded = 0;
+            while ((rowCount <= 0 || loaded < rowCount) && reader.Read())
             {
                 Add(new ConversationDetailsRow(reader));
+                loaded++;
             }
         }
 
