@@ -14,7 +14,7 @@ namespace ValteMex.Netflow.Reporting
         /// comma-separated names, each containing at least one dot.
         /// </summary>
         private const string _REGEX_ID = 
-        @"^[dD]:~?[\w-]+(\.[\w-]+)+(,[\w-]+(\.\w+)+)*$";
+        @"^[dD]:~?[\w-]+(\.[\w-]+)+(,[\w-]+(\.[\w-]+)+)*$";
 
         private string _filterID;
         private readonly bool _exclusive;
