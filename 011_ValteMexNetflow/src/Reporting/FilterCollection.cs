@@ -117,14 +117,16 @@ namespace ValteMex.Netflow.Reporting
         public FilterCollection(string filterID)
         {
             // Removes the "Q:" element and its trailing semicolon. For "N:1;Q:x;T:Today" it
-            // removes "Q:x;". If no semicolon follows, the count is 0, so nothing is removed and
-            // ParseFilter later returns null for that element.
+            // removes "Q:x;". If no semicolon follows, the element and the semicolon before it
+            // are removed up to the end of the string.
             var qIndex = filterID.IndexOf("Q:");
             if (qIndex > -1)
             {
                 //we deliberately ignore the Q: part of the filter
                 var semicolonIndex = filterID.IndexOf(';', qIndex);
-                filterID = filterID.Remove(qIndex, semicolonIndex > -1 ? semicolonIndex - qIndex + 1 : 0);
+                filterID = semicolonIndex > -1
+                    ? filterID.Remove(qIndex, semicolonIndex - qIndex + 1)
+                    : filterID.Remove(qIndex > 0 ? qIndex - 1 : qIndex);
             }
             _filters = new Dictionary<string, INetflowFilter>();
             _adjustTimePeriod = true;
@@ -156,7 +158,7 @@ namespace ValteMex.Netflow.Reporting
                 _adjustTimePeriod = value;
                 if (PeriodFilter != null)
                 {
-                    PeriodFilter = new TimePeriodFilter(PeriodFilter.FilterID);
+                    PeriodFilter = new TimePeriodFilter((_origPeriod ?? PeriodFilter).FilterID);
                 }
             }
         }
@@ -378,7 +380,7 @@ namespace ValteMex.Netflow.Reporting
         public string GetFilterID(bool removePeriod)
         {
             if (removePeriod)
-                return Regex.Replace(FilterID, "T:.*", string.Empty);
+                return Regex.Replace(FilterID, ";T:[^;]*", string.Empty);
             else
                 return FilterID;
 
