@@ -57,6 +57,7 @@ namespace ValteMex.Netflow.Reporting
                 strFilter += joinString + " Protocol " + comparitor + Convert.ToInt32(protocol) + " ";
                 joinString = separator;
             }
+            if (_protocols.Count == 0) strFilter = _exclusive ? " 1 = 1 " : " 1 = 0 ";
             return " ( " + strFilter + " ) ";
         }
 
