@@ -172,7 +172,7 @@ SELECT * FROM @TopTos ORDER BY TotalBytes DESC
         {
             ReportingDS toSList = new ReportingDS();
 
-            ReportingDS.ZeroFill(table, toSList.TopToS, filters.Period);
+            ReportingDS.ZeroFill(table, toSList.ToSDetail, filters.Period);
 
             string tosIDList = string.Empty;
 
