@@ -102,8 +102,7 @@ namespace ValteMex.Netflow.Reporting
  			// with this source value still exists.
  			sqlOuter.Append(" CASE WHEN ((0=(SELECT Count(AppID) FROM MultiPortApps WHERE AppID = SourceMPA.AppID)) AND (0=(SELECT Count(Port) FROM ServicePorts WHERE Port = SourcePort)) ) THEN 1 ELSE 0 END AS Deleted ");
             sqlOuter.Append("FROM ( ");
-            // This overload passes only the table name, so the {1} placeholder must not appear in
-            // the format.
+            // This overload passes the table name and an empty {1}.
             sqlOuter.Append(TimePeriodSettingsHelper.FormatQueryForRetention(sqlInner.ToString(), filters));
             sqlOuter.Append(" ) AS FlowStats ");
             sqlOuter.Append(" LEFT OUTER JOIN TransportProtocols ON FlowStats.Protocol = TransportProtocols.ProtocolID ");

@@ -95,11 +95,11 @@ namespace ValteMex.Netflow.Reporting
 
             StringBuilder sb = new StringBuilder();
             // The detail table is queried only if part of the period is at or after the oldest
-            // detail interval. The format gets a single argument here, so it must not use {1}.
+            // detail interval. The format gets an empty second argument here.
             if ((oldestDetailInterval <= startOfIntervals) || (oldestDetailInterval <= endOfIntervals))
             {
-                // do NOT request the second placeholder
-                sb.AppendFormat(format, string.Format("NetFlowDetail_{0} data", filters.NetflowSource.NodeID));
+                // the second placeholder is left empty
+                sb.AppendFormat(format, string.Format("NetFlowDetail_{0} data", filters.NetflowSource.NodeID), string.Empty);
             }
 
             // set some variables used in determining the query sources
