@@ -77,9 +77,9 @@ namespace ValteMex.Netflow.Reporting
             innerQuery.AppendFormat(" WHERE SourceIPSort='{0}' AND ", safeIPSort);
             innerQuery.Append(filters.FilterSQL);
             innerQuery.Append(" GROUP BY DestIPSort ");
-            // TOP with this ORDER BY ranks by DestIPSort before bytes. Each half is then summed
+            // TOP with this ORDER BY ranks by bytes, highest first. Each half is then summed
             // again per IPSort in the outer query.
-            innerQuery.Append(" ORDER BY DestIPSort, SUM(TotalBytes) DESC ");
+            innerQuery.Append(" ORDER BY SUM(TotalBytes) DESC, DestIPSort ");
             innerQuery.Append(" \n UNION ALL \n ");
 
             innerQuery.AppendFormat(" SELECT TOP {0} ", rowCount);
@@ -93,7 +93,7 @@ namespace ValteMex.Netflow.Reporting
             innerQuery.AppendFormat(" WHERE DestIPSort='{0}' AND ", safeIPSort);
             innerQuery.Append(filters.FilterSQL);
             innerQuery.Append(" GROUP BY SourceIPSort ");
-            innerQuery.Append(" ORDER BY SourceIPSort, SUM(TotalBytes) DESC ");
+            innerQuery.Append(" ORDER BY SUM(TotalBytes) DESC, SourceIPSort ");
 
             query.Append(" SELECT TOP ").Append(rowCount);
             query.Append(" SUM(TotalBytes) AS TotalBytes, SUM(TotalPackets) AS TotalPackets,");
