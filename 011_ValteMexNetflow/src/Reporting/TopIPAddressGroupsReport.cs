@@ -66,9 +66,9 @@ namespace ValteMex.Netflow.Reporting
             // Group 0 is left out of the ranking.
             sbInnerQuery.Append(" WHERE Groups.IPAddressGroupID <> 0 AND ").Append(filters.FilterSQL);
             sbInnerQuery.Append(" GROUP BY Groups.IPAddressGroupID ");
-            // TOP is applied after this order, so each half picks the lowest group IDs rather than
-            // the largest byte counts.
-            sbInnerQuery.Append(" ORDER BY Groups.IPAddressGroupID, SUM(TotalBytes) DESC ");
+            // TOP is applied after this order, so each half keeps the groups with the largest byte
+            // counts.
+            sbInnerQuery.Append(" ORDER BY SUM(TotalBytes) DESC ");
 
             sbInnerQuery.Append(" \n UNION ALL \n ");
 
@@ -84,7 +84,7 @@ namespace ValteMex.Netflow.Reporting
             sbInnerQuery.Append(" (SourceIPSort NOT BETWEEN Groups.IPRangeStart AND Groups.IPRangeEnd) AND ");
             sbInnerQuery.Append(filters.FilterSQL);
             sbInnerQuery.Append(" GROUP BY Groups.IPAddressGroupID ");
-            sbInnerQuery.Append(" ORDER BY Groups.IPAddressGroupID, SUM(TotalBytes) DESC ");
+            sbInnerQuery.Append(" ORDER BY SUM(TotalBytes) DESC ");
 
             // Sums the destination and source halves per group, then keeps the top rowCount groups
             // by bytes.
