@@ -75,7 +75,7 @@ namespace ValteMex.Netflow.Reporting
             allDest.Append(" WHERE DestCorrelation.Domain <> '' AND ").Append(filters.FilterSQL);
             allDest.Append(" GROUP BY DestCorrelation.Domain ");
 
-            allDest.Append(" ORDER BY DestCorrelation.Domain, SUM(TotalBytes) DESC ");
+            allDest.Append(" ORDER BY SUM(TotalBytes) DESC ");
 
 
             //Part for source
@@ -91,7 +91,7 @@ namespace ValteMex.Netflow.Reporting
             allDest.Append(" WHERE SourceCorrelation.Domain <> '' AND ").Append(filters.FilterSQL);
             allDest.Append(" GROUP BY SourceCorrelation.Domain ");
 
-            allDest.Append(" ORDER BY SourceCorrelation.Domain, SUM(TotalBytes) DESC ");
+            allDest.Append(" ORDER BY SUM(TotalBytes) DESC ");
 
             
             //2) Apply grouping to final results and sort for each group
