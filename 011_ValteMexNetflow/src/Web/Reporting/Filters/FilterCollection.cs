@@ -158,8 +158,8 @@ namespace ValteMex.Netflow.Web.Reporting.Filters
         public TFilterType GetFilter<TFilterType>(bool throwExceptionIfNotFound = false)
         {
             // The period lives outside the dictionary, so it is checked first; the test requires
-            // TFilterType to be the period's own type or a subtype of it.
-            if (PeriodFilter != null && PeriodFilter.GetType().IsAssignableFrom(typeof(TFilterType)))
+            // TFilterType to be the period's own type or a base type or interface of it.
+            if (PeriodFilter != null && typeof(TFilterType).IsAssignableFrom(PeriodFilter.GetType()))
             {
                 return (TFilterType)PeriodFilter;
             }
