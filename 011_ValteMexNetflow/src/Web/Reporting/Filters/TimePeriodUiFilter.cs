@@ -413,10 +413,10 @@ namespace ValteMex.Netflow.Web.Reporting.Filters
                 case "month":
                     // The range is the time since midnight on day 1 of the current month, plus the
                     // full length of each earlier month counted. For March 15 at 10:00 with "last
-                    // 2 months", it is 15 days plus February's days, plus 10 hours.
+                    // 2 months", it is 14 days plus February's days, plus 10 hours.
                     var hours = now.Hour;
                     var minutes = now.Minute;
-                    var days = now.Day;
+                    var days = now.Day - 1;
                     var year = now.Year;
                     var month = now.Month;
                     for(int i = 1; i < timeValue; i++)
@@ -428,6 +428,8 @@ namespace ValteMex.Netflow.Web.Reporting.Filters
                         }
                         days += DateTime.DaysInMonth(year, month);
                     }
+                    if(days == 0 && hours == 0 && minutes == 0)
+                        days = DateTime.DaysInMonth(now.AddMonths(-1).Year, now.AddMonths(-1).Month); // show whole previous month if its midnight on the first now
                     TimeRange = new TimeSpan(days, hours, minutes, 0);
                     periodUnit = RelativeTimePeriodUnit.Months;
                     break;
