@@ -29,10 +29,10 @@ namespace ValteMex.Netflow.Web.Reporting.ReportingDAL
 
         protected override string BuildTopQuery(IFilterCollection filters, int count, bool tx, bool rx, string topKey)
         {
-            // The column list ends in ", ", so an empty data clause leaves a trailing comma before
-            // FROM.
-            string swqlQuery = @"SELECT TopKey, KeyName, NodeID, InterfaceID, TotalBytes, TotalPackets, " +
-                               GetSelectDataClause(filters) +
+            // The comma before the data columns is added only when the data clause is not empty.
+            string selectDataClause = GetSelectDataClause(filters);
+            string swqlQuery = @"SELECT TopKey, KeyName, NodeID, InterfaceID, TotalBytes, TotalPackets" +
+                               (string.IsNullOrEmpty(selectDataClause) ? string.Empty : ", " + selectDataClause) +
                                string.Format(@" FROM Orion.NetFlow.ConversationTotalBytesTop(Filter='{0}', Limit={1}, ConversationType='{2}', TopKey='{3}')",
                                              GetSwisFilterId(filters),
                                              count,
