@@ -16,10 +16,10 @@ namespace ValteMex.Netflow.DAL
 		private static string updateQuery = " UPDATE FlowEngines     \r\n                                               SET NetFlowPort = @Port\r\n                                               WHERE ServerName=@ServerName ";
 
         /// <summary>
-        /// LIKE makes % and _ in the server name act as wildcards, so a single call may remove
-        /// several rows.
+        /// Removes the rows whose ServerName equals the given name exactly; % and _ are
+        /// matched literally.
         /// </summary>
-        const string QUERY_DELETE = " DELETE FROM FlowEngines      \r\n                                               WHERE ServerName LIKE @ServerName ";
+        const string QUERY_DELETE = " DELETE FROM FlowEngines      \r\n                                               WHERE ServerName = @ServerName ";
 
         public static DataTable GetData()
         {
