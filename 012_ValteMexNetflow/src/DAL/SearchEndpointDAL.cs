@@ -90,16 +90,16 @@ namespace ValteMex.Netflow.DAL
 		/// <returns>ID</returns>
 		private static string GetID(string sampleTable)
 		{
-			string clearedTableName = sampleTable;
+			string clearedTableName = "[" + sampleTable.Replace("]", "]]") + "]";
 
 			using (SqlConnection myConnection = DatabaseFunctions.OpenNewDatabaseConnection())
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
 					command.Connection = myConnection;
-					// SQL Server does not take a parameter as a table name, so this command fails
-					// when run and the caller ignores that failure.
-					command.CommandText = @" Select Top 1 SourceIPSort AS ID From @SampleTable ";
+					// SQL Server does not take a parameter as a table name, so the quoted table
+					// name is placed in the command text.
+					command.CommandText = @" Select Top 1 SourceIPSort AS ID From " + clearedTableName + " ";
 					command.Parameters.AddWithValue("@SampleTable", clearedTableName);
 
 					using (SqlDataReader dataReader = command.ExecuteReader())
@@ -108,9 +108,8 @@ namespace ValteMex.Netflow.DAL
 						{
 							while (dataReader.Read())
 							{
-								// The query aliases the column as ID, so reading "SourceIPSort" by
-								// name would not find it.
-								return (string)dataReader["SourceIPSort"];
+								// The query aliases the column as ID, so it is read by that name.
+								return (string)dataReader["ID"];
 							}
 						}
 						else
