@@ -64,13 +64,13 @@ namespace ValteMex.Netflow.DAL
             }
 
 
-            // The range check trims input but the captures below use the untrimmed string.
+            // The range check and the captures below both use the trimmed string.
             if (field.Equals("IPAddress", StringComparison.InvariantCultureIgnoreCase)
                 && (IPRangeRegex.IsMatch(searchStr.Trim())))
             {
                 // IP Range specified
-                string ip1 = IPRangeRegex.Replace(searchStr, "$1");
-                string ip2 = IPRangeRegex.Replace(searchStr, "$2");
+                string ip1 = IPRangeRegex.Replace(searchStr.Trim(), "$1");
+                string ip2 = IPRangeRegex.Replace(searchStr.Trim(), "$2");
 
                 string ip1val = Utils.IPSortFromIP(ip1);
                 string ip2val = Utils.IPSortFromIP(ip2);
@@ -136,7 +136,7 @@ namespace ValteMex.Netflow.DAL
                          WHERE a.IPAddress = b.IPAddressSort AND 
                                a.InterfaceId = i.InterfaceID AND 
                                i.NodeID = n.NodeID AND i.InterfaceID=ns.InterfaceID AND ns.Enabled=1
-                         ORDER BY Hostname, NodeCaption, InterfaceCaption ");
+                         ORDER BY Hostname, IPSort, NodeCaption, InterfaceCaption ");
 
             return strBuilder.ToString();
         }
@@ -193,7 +193,7 @@ namespace ValteMex.Netflow.DAL
 
                         bufIP = hostname;
                         itemIPAddress = new Item((string)reader["IPAddress"]);
-                        itemIPAddress.Hostname = (string)reader["HostName"];
+                        itemIPAddress.Hostname = reader["HostName"] as string ?? String.Empty;
 
                         dataBLockSortCount = dataBLockSortCount + 1;
                     }
