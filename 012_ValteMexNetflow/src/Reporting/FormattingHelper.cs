@@ -43,10 +43,12 @@ namespace ValteMex.Netflow.Reporting
 			{
 				if(addDelimiter) sb.Append(", ");
 				if (quote) sb.Append(quoteChar);
-				// Values are written as they stand, with no escaping, and a null value gives an
+				// Values have any quote character doubled, and a null value gives an
 				// empty entry; an empty report gives an empty string, which callers read as "no
 				// restriction".
-				sb.Append(Convert.ToString(row.GetValue(entityName)));
+				string value = Convert.ToString(row.GetValue(entityName));
+				if (quote) value = value.Replace(quoteChar, quoteChar + quoteChar);
+				sb.Append(value);
 				if (quote) sb.Append(quoteChar);
 
 				addDelimiter = true; 
