@@ -35,9 +35,14 @@ namespace ValteMex.Netflow.Reporting
             int ord = 1;
             foreach (INetflowReportRow row in report)
             {
-                // Returns -1 if the report has a row with no matching column, and SetOrdinal on it
-                // then throws.
+                // Returns -1 if the report has a row with no matching column; such a row is
+                // skipped.
                 int colNumber = table.Columns.IndexOf(row.GetValue(key).ToString());
+                if (colNumber < 0)
+                {
+                    continue;
+                }
+
                 if (colNumber != ord)
                 {
                     table.Columns[colNumber].SetOrdinal(ord);
