@@ -42,9 +42,9 @@ namespace ValteMex.Netflow.Reporting
 
 						using(SqlDataReader rd = reportCommand.ExecuteReader())
 						{
-							// Columns are keyed by ToSName rather than the ID, so two ToS values
-							// with the same name, or ToS values with no name, fall into one column
-							// where the later value overwrites the earlier one.
+							// Columns are keyed by ToSName rather than the ID; the query sums ToS values
+							// with the same name, or with no name, into one row per slot, so that
+							// column holds their total.
 							FormattingHelper<INetflowReportRow>.Pivot(out returnTable, rd, "DT", "ToSName", "TotalBytes");
 						}
 					}
@@ -108,7 +108,7 @@ namespace ValteMex.Netflow.Reporting
 			query.Append(" SELECT ");
 			query.AppendFormat(" {0} AS DT, SUM(TotalBytes) AS TotalBytes, SUM(TotalPackets) AS TotalPackets, ", 
                 groupByFlowStatDateFieldSkeleton);
-			query.Append("      FlowStats.ToS, TypesOfService.ToSName FROM ( ");
+			query.Append("      MIN(FlowStats.ToS) AS ToS, TypesOfService.ToSName FROM ( ");
             query.Append(TimePeriodSettingsHelper.TransformSimpleSQLForSummary(subquery.ToString(), filters));
 			query.Append(" ) AS FlowStats ");
 			query.Append(" LEFT OUTER JOIN TypesOfService ON TypesOfService.ToSID = FlowStats.ToS ");
@@ -119,7 +119,7 @@ namespace ValteMex.Netflow.Reporting
 				query.AppendFormat(" where FlowStats.ToS in ( {0} ) ", entitiesList);
 			}
 
-			query.AppendFormat(" GROUP BY {0}, FlowStats.ToS, TypesOfService.ToSName ", groupByFlowStatDateFieldSkeleton);
+			query.AppendFormat(" GROUP BY {0}, TypesOfService.ToSName ", groupByFlowStatDateFieldSkeleton);
 			// Ordering by DT keeps rows of one slot together, which Pivot needs.
 			query.Append(" ORDER BY DT, SUM(TotalBytes) DESC ");
 
