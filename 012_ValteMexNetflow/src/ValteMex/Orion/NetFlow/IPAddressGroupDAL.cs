@@ -291,12 +291,13 @@ WHERE g.IPGroupID=@IPGroupID";
 
             const string sqlTemp = @"SELECT g.IPGroupID, g.Name, g.Enabled, r.Low, r.High, r.RangeID
 FROM NetFlowIPGroups g
-    LEFT JOIN NetFlowIPGroupRanges r ON r.IPGroupID=g.IPGroupID {0}
+    LEFT JOIN NetFlowIPGroupRanges r ON r.IPGroupID=g.IPGroupID
+{0}
 ORDER BY g.IPGroupID";
 
-            // The enabled filter goes into the join's ON clause, not a WHERE, so it is formatted
+            // The enabled filter goes into a WHERE clause, not the join's ON clause, so it is formatted
             // in as a fixed string.
-            string sql = string.Format(sqlTemp, enabledOnly ? "AND g.Enabled=1" : string.Empty);
+            string sql = string.Format(sqlTemp, enabledOnly ? "WHERE g.Enabled=1" : string.Empty);
 
             using (SqlCommand cmd = SqlHelper.GetTextCommand(sql))
             {
