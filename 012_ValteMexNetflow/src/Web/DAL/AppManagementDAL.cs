@@ -413,6 +413,24 @@ DROP TABLE {0}";
 			}
 		}
 
+		private void DeleteSinglePortApps( IList<int> apps, bool tcp, bool udp )
+		{
+			if( apps == null || apps.Count == 0 )
+			{
+				return;
+			}
+
+			string query = string.Format(
+				CultureInfo.InvariantCulture, @"DELETE FROM ServicePorts WHERE Port IN ({0}) AND TCP = @tcp AND UDP = @udp", GetParametersList( apps ) );
+
+			using( SqlCommand cmd = SqlHelper.GetTextCommand( query ) )
+			{
+				cmd.Parameters.AddWithValue( "@tcp", tcp );
+				cmd.Parameters.AddWithValue( "@udp", udp );
+				SqlHelper.ExecuteNonQuery( cmd );
+			}
+		}
+
 		private static string GetParametersList( IList<int> values )
 		{
 			if( values == null || values.Count == 0 )
@@ -501,7 +519,7 @@ DROP TABLE {0}";
 INSERT INTO MultiPortApps (AppName, TCP, UDP) VALUES
 (@desc, @tcp, @udp)
 
-SELECT IDENT_CURRENT('MultiPortApps')
+SELECT SCOPE_IDENTITY()
 ";
             using (
 				SqlCommand cmd = SqlHelper.GetTextCommand(insertQry))
@@ -591,7 +609,7 @@ SELECT IDENT_CURRENT('MultiPortApps')
 						singlePorts.Add(row.Port);
 					}
 
-					DeleteSinglePortApps(singlePorts);
+					DeleteSinglePortApps(singlePorts, true, false);
 
 					// For existing TCP and UDP, we clear out the TCP conflict (not the whole app.)
 					singlePorts.Clear();
@@ -621,7 +639,7 @@ SELECT IDENT_CURRENT('MultiPortApps')
 					singlePorts.Add(row.Port);
 				}
 
-				DeleteSinglePortApps(singlePorts);
+				DeleteSinglePortApps(singlePorts, false, true);
 
 				singlePorts.Clear();
 
