@@ -124,7 +124,7 @@ WHERE AccountID=@account AND MenuBarID != 'none'";
             int position;
             // Appends after the current last entry, so positions 1 to 4 give 5.
             const string selectNextPosition = @"
-SELECT MAX(Position)+1 FROM MenuBars WHERE MenuName=@menu";
+SELECT ISNULL(MAX(Position), 0)+1 FROM MenuBars WHERE MenuName=@menu";
             using (var selCmd = SqlHelper.GetTextCommand(selectNextPosition))
             {
                 selCmd.Parameters.AddWithValue("@menu", text);
