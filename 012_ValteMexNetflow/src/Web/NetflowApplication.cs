@@ -130,6 +130,7 @@ namespace ValteMex.Netflow.Web
             innerQuery.Append("\n UNION ALL \n");
             innerQuery.AppendFormat(" SELECT {0} AS DateTime, NULL AS RecvBytes, SUM(TotalBytes) AS XmitBytes ", dateTimeSql);
             innerQuery.Append(" FROM {0}").Append(" ");
+            if (this._filters.RequiresCorrelationJoin) innerQuery.Append(this._filters.GetCorrelationJoin());
 
             if (this._appID.Port != -1)
             {
