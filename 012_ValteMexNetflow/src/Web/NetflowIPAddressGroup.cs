@@ -226,6 +226,7 @@ namespace ValteMex.Netflow.Web
             // destination falls in the group. There is no send half here.
             innerQuery.Append(" SELECT COUNT(DISTINCT SourceIPSort) AS Visitors, ").Append(dateTimeSql).Append(" AS DateTime ");
             innerQuery.Append(" FROM {0}").Append(" ");
+            if (this._filters.RequiresCorrelationJoin) innerQuery.Append(this._filters.GetCorrelationJoin());
 
             innerQuery.Append(_filters.GetGroupsJoin(GropJoinType.DestIpAddress_SourceIpAddress_SourceGroupsTable));
             innerQuery.Append(String.Format(" WHERE (Groups.IPAddressGroupID={0}) AND ", this._groupID));
