@@ -25,7 +25,11 @@ namespace ValteMex.Netflow.Web.UI
                 if (this.Resource == null)
                     return string.Empty;
 
-                return this.NetObject.Period;
+                NetflowObject netObject = this.NetObject;
+                if (netObject == null)
+                    return string.Empty;
+
+                return netObject.Period;
             }
         }
 
