@@ -96,6 +96,7 @@ namespace ValteMex.Netflow.Web.Utility
 					// New datetime.
 					chartData.Rows.Add(dataRow);
 					dataRow = chartData.NewRow();
+					dataRow[0] = row[1];
 				}
 
 				// Only add this data if column exists
@@ -112,9 +113,15 @@ namespace ValteMex.Netflow.Web.Utility
             // (2)". The rename runs through topTable order, so every key column must already
             // exist.
             Dictionary<string, int> usedNames = new Dictionary<string, int>(StringComparer.InvariantCultureIgnoreCase);
+            HashSet<string> renamedKeys = new HashSet<string>();
 
             foreach (IReportRow row in topTable.Rows)
             {
+                if (!renamedKeys.Add(row.Key.ToString()))
+                {
+                    continue;
+                }
+
                 if (usedNames.ContainsKey(row.Name))
                 {
                     usedNames[row.Name]++;
@@ -150,8 +157,11 @@ namespace ValteMex.Netflow.Web.Utility
 					long total = 0;
                     for (int k = 1; k < row.ItemArray.Length; k++)
 					{
-						// A null cell gives an empty string here, and long.Parse throws on it.
-						total += long.Parse(row[k].ToString());
+						// A null cell counts as zero.
+						if (!row.IsNull(k))
+						{
+							total += long.Parse(row[k].ToString());
+						}
 					}
 
 					if (total == 0)
