@@ -138,7 +138,10 @@ namespace ValteMex.JobEngine
             }
 
             Credential other = obj as Credential;
-            return (CredentialType == other.CredentialType && Data == other.Data);
+            // Name and InnerXml, as an element read back from XML carries an xmlns="" the original lacks.
+            XmlElement data = Data, otherData = other.Data;
+            return (CredentialType == other.CredentialType &&
+                    (data == null ? otherData == null : otherData != null && data.Name == otherData.Name && data.InnerXml == otherData.InnerXml));
         }
 
         /// <summary>
@@ -160,7 +163,7 @@ namespace ValteMex.JobEngine
                 return true;
             }
 
-            if (rhs == null || lhs == null)
+            if (object.ReferenceEquals(rhs, null) || object.ReferenceEquals(lhs, null))
             {
                 return false;
             }
@@ -188,7 +191,7 @@ namespace ValteMex.JobEngine
 
         public override int GetHashCode()
         {
-            return CredentialType.GetHashCode() ^ (credentials == null ? 0 : credentials.GetHashCode());
+            return CredentialType.GetHashCode() ^ (credentials == null ? 0 : Data.InnerXml.GetHashCode());
         }
 
         [OnDeserializing]
