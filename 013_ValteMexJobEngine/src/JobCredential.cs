@@ -210,8 +210,7 @@ namespace ValteMex.JobEngine
         /// </summary>
         public override int GetHashCode()
         {
-            // Combines the member hashes; UserNameCredential hashes by reference, so equal
-            // JobCredentials with username members can hash differently.
+            // Combines the member hashes, which follow their Equals, so equal JobCredentials hash alike.
             return this.CredentialType.GetHashCode() ^ GetUserNameHashCode() ^ GetCertificateHashCode();
         }
 

@@ -41,13 +41,10 @@ namespace ValteMex.JobEngine
         /// </summary>
         public UserNameCredential(UserNameCredential copy)
         {
-            this.userName = new byte[copy.userName.Length];
-            copy.userName.CopyTo(this.userName, 0);
-            // Only ciphertext is copied, not the key; the copy creates its own fresh key on first
-            // use, so decrypting these bytes there would use the wrong key. A null copy throws
-            // NullReferenceException.
-            this.password = new byte[copy.password.Length];
-            copy.password.CopyTo(this.password, 0);
+            this.userName = this.Encrypt(copy.UserName);
+            // The values are decrypted and encrypted again under this instance's own key. A null
+            // copy throws NullReferenceException.
+            this.password = this.Encrypt(copy.Password);
             this.securityType = copy.SecurityType;
         }
 
@@ -275,9 +272,8 @@ namespace ValteMex.JobEngine
         /// </summary>
         public override int GetHashCode()
         {
-            // Hashes the array references, not their contents, so two credentials that are Equal
-            // still get different hash codes; do not use them as dictionary keys.
-            return this.userName.GetHashCode() ^ this.password.GetHashCode() ^ this.securityType.GetHashCode();
+            // Hashes the decrypted values, matching Equals, so equal credentials get equal hash codes.
+            return this.UserName.GetHashCode() ^ this.Password.GetHashCode() ^ this.securityType.GetHashCode();
         }
     }
 }
