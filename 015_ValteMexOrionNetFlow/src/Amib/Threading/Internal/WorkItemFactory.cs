@@ -204,7 +204,7 @@ namespace Amib.Threading.Internal
         /// </summary>
         private static void ValidateCallback(Delegate callback)
         {
-			if(callback.GetInvocationList().Length > 1)
+			if(callback != null && callback.GetInvocationList().Length > 1)
 			{
                 throw new NotSupportedException("SmartThreadPool doesn't support delegates chains");
 			}
