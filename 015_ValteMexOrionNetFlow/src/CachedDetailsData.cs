@@ -58,7 +58,7 @@ namespace ValteMex.Orion.NetFlow
                 throw new ArgumentNullException("item");
 
             // object was already released, skipping
-            if (item._objectState == -1)
+            if (item._objectState != 1)
                 return;
 
             // object is being released, it was once created
