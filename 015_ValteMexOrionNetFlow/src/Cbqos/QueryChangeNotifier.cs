@@ -158,6 +158,8 @@ namespace ValteMex.Orion.NetFlow.Cbqos
                 foreach (var pair in results)
                     deletedKeys.Add(pair.Key);
 
+                try
+                {
                 using (var reader = dataProvider.GetDataReader(sqlQuery))
                 {
                     while (reader.Read())
@@ -188,6 +190,13 @@ namespace ValteMex.Orion.NetFlow.Cbqos
                             results[key] = hashcode;
                         }
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    // An incomplete read cannot show which rows are gone, so no deletions are reported.
+                    Log.Info("Checking database for query changes failed: " + ex);
+                    deletedKeys.Clear();
                 }
 
                 // Deleted keys are removed only after the whole result set is read; that way a key
