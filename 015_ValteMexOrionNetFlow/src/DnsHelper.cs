@@ -4,6 +4,7 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using System.Collections.Generic;
 
 namespace ValteMex.Orion.NetFlow
 {
@@ -414,8 +415,7 @@ namespace ValteMex.Orion.NetFlow
 
 
         /// <summary>
-        /// Only the host name is copied. Aliases and AddressList stay unset, so callers get no
-        /// addresses from a forward lookup.
+        /// Copies the host name, the aliases and the address list from the native hostent.
         /// </summary>
         private static IPHostEntry NativeToHostEntry(IntPtr nativePointer)
         {
@@ -427,6 +427,31 @@ namespace ValteMex.Orion.NetFlow
             {
                 ipHostEntry.HostName = Marshal.PtrToStringAnsi(hostent.h_name);
             }
+
+            var addresses = new List<IPAddress>();
+            IntPtr currentAddress = hostent.h_addr_list;
+            IntPtr nativeAddress = Marshal.ReadIntPtr(currentAddress);
+            while (nativeAddress != IntPtr.Zero)
+            {
+                // IPv4 only, 4 bytes each: the C library's hostent holds h_length as an int, not a short.
+                var bytes = new byte[4];
+                Marshal.Copy(nativeAddress, bytes, 0, bytes.Length);
+                addresses.Add(new IPAddress(bytes));
+                currentAddress = IntPtrHelper.Add(currentAddress, IntPtr.Size);
+                nativeAddress = Marshal.ReadIntPtr(currentAddress);
+            }
+            ipHostEntry.AddressList = addresses.ToArray();
+
+            var aliases = new List<string>();
+            IntPtr currentAlias = hostent.h_aliases;
+            IntPtr nativeAlias = Marshal.ReadIntPtr(currentAlias);
+            while (nativeAlias != IntPtr.Zero)
+            {
+                aliases.Add(Marshal.PtrToStringAnsi(nativeAlias));
+                currentAlias = IntPtrHelper.Add(currentAlias, IntPtr.Size);
+                nativeAlias = Marshal.ReadIntPtr(currentAlias);
+            }
+            ipHostEntry.Aliases = aliases.ToArray();
 
             return ipHostEntry;
         }
