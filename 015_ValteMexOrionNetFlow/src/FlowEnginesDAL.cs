@@ -110,7 +110,7 @@ namespace ValteMex.Orion.NetFlow
 
             using (SqlCommand cmd = SqlHelper.GetTextCommand(sqlCommand))
             {
-                var compressionEngine = (string)SqlHelper.ExecuteScalar(cmd);
+                var compressionEngine = SqlHelper.ExecuteScalar(cmd) as string;
                 return String.Compare(hostName, compressionEngine, StringComparison.InvariantCultureIgnoreCase) == 0;
             }
         }
