@@ -38,8 +38,8 @@ namespace ValteMex.Orion.NetFlow
 				{
 				    while (reader.Read())
 				    {
-                        // Add throws on a repeated key, and GetString throws on a NULL value.
-                        result.Add(reader.GetString(0), reader.GetString(1));
+                        // Add throws on a repeated key, and a NULL value comes back as an empty string.
+                        result.Add(reader.GetString(0), reader.IsDBNull(1) ? string.Empty : reader.GetString(1));
 				    }
 				}
 				return result;
