@@ -189,7 +189,7 @@ namespace ValteMex.Orion.NetFlow
 	        lock (SyncObject)
 	        {
 		        var pendingInsert = Find(ip);
-				if (!pendingInsert)
+				if (!pendingInsert && _slots > 0)
 				{
 					// is the cache full of not
 					if (_totalItems < _maxCapacity)
