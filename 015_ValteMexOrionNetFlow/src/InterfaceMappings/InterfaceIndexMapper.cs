@@ -194,7 +194,17 @@ namespace ValteMex.Orion.NetFlow.InterfaceMappings
 
         private void GetIfMappingAndUpdateStateDictInThread(int nodeId)
         {
-            var interfaceMapping = GetInterfacesMapping(nodeId);
+            Dictionary<int, int> interfaceMapping;
+            try
+            {
+                interfaceMapping = GetInterfacesMapping(nodeId);
+            }
+            catch (Exception ex)
+            {
+                log.Error(string.Format("Unable to retrieve interface mapping for NodeID '{0}'.", nodeId), ex);
+                interfaceMapping = new Dictionary<int, int>();
+            }
+
             if (interfaceMapping == null)
             {
                 log.InfoFormat("No interface mapping retrieved for NodeID '{0}'.", nodeId);
