@@ -46,7 +46,7 @@ namespace ValteMex.Orion.NetFlow
                 if (PduLimit != 0)
                 {
                     PduLimit -= limitstep;
-                    if (PduLimit < 0)
+                    if (PduLimit < 0 && limitstep != 0)
                     {
                         PduLimit = 0;
                     }
