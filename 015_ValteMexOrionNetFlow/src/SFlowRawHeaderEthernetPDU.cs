@@ -115,6 +115,7 @@ namespace ValteMex.Orion.NetFlow
             //  Decode IP or IPX header.
             //----------------------------------------
             SFlowRawHeaderPDU ipPDU = null;
+            FlowBuffer ipBufferVector = null;
             
             //IP
             if(frameType == 0x0800)
@@ -152,7 +153,7 @@ namespace ValteMex.Orion.NetFlow
 
                 // The IPv4 decoder receives a view starting at the IP header, so its offsets are
                 // relative to that point.
-                FlowBuffer ipBufferVector = new FlowBuffer(headerBuffer, offset, headerBuffer.Length - offset);
+                ipBufferVector = new FlowBuffer(headerBuffer, offset, headerBuffer.Length - offset);
 
                 ipPDU = new SFlowRawHeaderIPv4PDU(ipBufferVector, reportingIPAddress, sampleRate, inputInterface, outputInterface, sysUpTime);
             }
@@ -178,7 +179,7 @@ namespace ValteMex.Orion.NetFlow
 
             // All address, port and protocol properties below delegate to the wrapped IPv4
             // decoder.
-            return new SFlowRawHeaderEthernetPDU(headerBuffer, reportingIPAddress, sampleRate, inputInterface, outputInterface, sysUpTime, ipPDU);
+            return new SFlowRawHeaderEthernetPDU(ipBufferVector, reportingIPAddress, sampleRate, inputInterface, outputInterface, sysUpTime, ipPDU);
         }
 
         private SFlowRawHeaderPDU _IpInformation;
