@@ -14,8 +14,8 @@ namespace ValteMex.Orion.NetFlow
 	internal sealed class SFlowV5Packet : IFlowPacket
 	{
 		/// <summary>
-		/// Sequence and uptime are read as signed 32-bit values, so numbers above int.MaxValue come
-		/// out negative.
+		/// Sequence and uptime are read as unsigned 32-bit values, so numbers above int.MaxValue stay
+		/// positive.
 		/// </summary>
 		public long FlowSequence { get { return flowSequence; } }
 
@@ -164,9 +164,9 @@ namespace ValteMex.Orion.NetFlow
 			offset += sizeof(Int32);
 
 			// Read Flow Sequence
-			flowSequence = ReadInt(ref offset); 
+			flowSequence = (uint)ReadInt(ref offset); 
 			// Read uptime
-			sysUpTime = ReadInt(ref offset);
+			sysUpTime = (uint)ReadInt(ref offset);
 
 			// Read Number of Samples in this datagram
 			int numFlowSamples = ReadInt(ref offset);
