@@ -66,8 +66,8 @@ namespace ValteMex.Orion.NetFlow
             if (version != _version)
                 throw new UnsupportedProtocolVersionException("SFlow", version);
             SkipAddress(ref offset);
-            _flowSequence = ReadInt(ref offset);
-            _sysUpTime = ReadInt(ref offset);
+            _flowSequence = (uint)ReadInt(ref offset);
+            _sysUpTime = (uint)ReadInt(ref offset);
             int samples = ReadInt(ref offset);
             long reportingIP = ReportingIP;
 
