@@ -126,7 +126,7 @@ namespace ValteMex.Orion.NetFlow
                     }
                 }
                 else if (reader.IsStartElement("Description"))
-                    Description = reader.ReadContentAsString();
+                    Description = reader.ReadString();
             }
         }
 
