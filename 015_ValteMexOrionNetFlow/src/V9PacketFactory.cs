@@ -41,7 +41,11 @@ namespace ValteMex.Orion.NetFlow
             {
                 // Any other failure is reported to Error listeners as a message, and the packet is
                 // rejected.
-                Error(this, new ReceiverExceptionEventArgs(String.Format("Exception caught in V9PacketFactory: {0}", exc.Message)));
+                ReceiverExceptionEventHandler error = Error;
+                if (error != null)
+                {
+                    error(this, new ReceiverExceptionEventArgs(String.Format("Exception caught in V9PacketFactory: {0}", exc.Message)));
+                }
                 return false;
             }
 
