@@ -31,7 +31,8 @@ namespace ValteMex.Orion.NetFlow
 			{
 				// Construction failures are reported through Error and turned into a false return
 				// rather than thrown to the receiver.
-				Error(this, new ReceiverExceptionEventArgs("Exception caught in NetFlowV1PacketFactory: " + e.Message));
+				if (Error != null)
+					Error(this, new ReceiverExceptionEventArgs("Exception caught in NetFlowV1PacketFactory: " + e.Message));
 				return false;
 			}
 
