@@ -216,9 +216,11 @@ namespace ValteMex.Netflow.SNMPDiscovery
 
         public Node GetNode(int nodeId)
         {
-            // The proxy made here is not disposed, unlike in SynchronizaAssignedPollers.
-            NPMBusinessLayerProxy businessProxy = NPMBusinessLayerProxy.CreateNPMBusinessLayerProxy(HandleNPMBusinessLayerException);
-            return businessProxy.GetNode(nodeId);
+            // The proxy made here is disposed, as in SynchronizaAssignedPollers.
+            using (NPMBusinessLayerProxy businessProxy = NPMBusinessLayerProxy.CreateNPMBusinessLayerProxy(HandleNPMBusinessLayerException))
+            {
+                return businessProxy.GetNode(nodeId);
+            }
         }
 
         public int SNMPTimeout {get{return _snmpTimeout;}}
