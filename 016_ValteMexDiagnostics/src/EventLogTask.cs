@@ -121,9 +121,8 @@ namespace ValteMex.Diagnostics
 
                 entryCounter++;
 
-                // The check follows the write, so MaxEntryCount 5 yields 6 rows and the default 0
-                // yields one.
-                if (entryCounter > maxEntryCount)
+                // MaxEntryCount 5 yields 5 rows; the default 0 exports every entry.
+                if (maxEntryCount > 0 && entryCounter >= maxEntryCount)
                     break;
             }
         }
