@@ -22,6 +22,12 @@ namespace ValteMex.Diagnostics
 
         public void OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) 
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(this, e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Close();
+                return;
+            }
             // The bar is filled before closing, since reports stop before 100.
             progressBar.Value = 100;
             Close();
