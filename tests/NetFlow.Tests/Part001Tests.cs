@@ -95,6 +95,9 @@ namespace NetFlow.Tests
             Assert.Equal("<BYTES_L>", ultra.Axis.Y.Labels.ItemFormatString);
             var context = new Hashtable { { "DATA_VALUE", 1500000.0 } };
             Assert.Equal(1.5.ToString() + " MB", ((IRenderLabel)ultra.LabelHash["BYTES_L"]).ToString(context));
+
+            // A unique visitors chart with no data set renders, hidden.
+            Assert.False(Rendered(new PageChart { ID = "visitors", ChartType = Chart.ChartTypes.UniqueVisitors }, out html).Visible);
         }
 
         [Fact]
