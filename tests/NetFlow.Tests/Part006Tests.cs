@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -103,6 +104,11 @@ namespace NetFlow.Tests
             Assert.Equal("40 / 2", engine.ParseColumnFunctions("columnsum({ifSpeed}) / 2", results));
             Assert.Equal("Unbalanced parenthesis", engine.Evaluate("(1 + 2"));
             Assert.Equal("Error", engine.Evaluate("1, 2"));
+            // A function's result goes back into the formula in the invariant culture, so an enclosing call reads it whole.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal("2", engine.Evaluate("sum(avg(1, 2), 0.5)")); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
