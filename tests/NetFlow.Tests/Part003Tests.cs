@@ -22,6 +22,20 @@ namespace NetFlow.Tests
             Assert.Throws<ArgumentException>(() => new NetflowDomain().NetObjectID = "ND:example.com;N:1;N:2");
         }
 
+        // An application whose key has set its filters (the key's name lookup needs the database).
+        private class KeyedApplication : NetflowApplication
+        {
+            public KeyedApplication(string filterId) { _filters = new ValteMex.Netflow.Reporting.FilterCollection(filterId, false); }
+        }
+
+        [Fact]
+        public void LimitationLeavesNothingOfASourceAndPeriodKey()
+        {
+            var application = new KeyedApplication("N:12;T:Today");
+            Assert.Equal("T:Today", application.Limitation(true, false));
+            Assert.Equal("", application.Limitation(true, true));
+        }
+
         [Fact]
         public void MacrosSplitAndFormatValues()
         {
