@@ -138,6 +138,44 @@ namespace NetFlow.Tests
             }
         }
 
+        private class ConversationsReportUnderTest : TopConversationsReport
+        {
+            public string Query(FilterCollection filters) { return CreateQuery(5, filters); }
+        }
+
+        private class GroupsReportUnderTest : TopIPAddressGroupsReport
+        {
+            public string Query(FilterCollection filters) { return CreateQuery(5, filters); }
+        }
+
+        private class DomainsReportUnderTest : TopDomainsReport
+        {
+            public string Query(FilterCollection filters) { return CreateQuery(5, filters); }
+        }
+
+        [Fact]
+        public void TopReportsRankByBytesAndFiltersKeepWhatTheyAreMeantTo()
+        {
+            FilterCollection filters = NodeFiveFilters(48, 0);
+            foreach (string sql in new[] { new ConversationsReportUnderTest().Query(filters), new GroupsReportUnderTest().Query(filters), new DomainsReportUnderTest().Query(filters) })
+                Assert.DoesNotContain(", SUM(TotalBytes) DESC", sql);
+
+            string unknown = new ApplicationFilter("A:~-1").FilterSQL(true, true);
+            Assert.Contains("SourcePort IN (SELECT Port FROM ServicePorts WHERE Enabled=1", unknown);
+            Assert.Contains(" AND DestPort IN (SELECT Port FROM ServicePorts WHERE Enabled=1", unknown);
+
+            var withQuery = new FilterCollection("N:5;T:Last 15 Minutes;FD:Ingress;Q:x");
+            Assert.Equal("N:5;FD:Ingress", withQuery.GetFilterID(true));
+            Assert.NotNull(FiltersHelper.CreateFilterCollection("N:5;T:Last 5 Hours;FD:Both").GetFilter<Common.Filters.ITimePeriodFilter>());
+        }
+
+        [Fact]
+        public void MonthPeriodsStartOnTheFirstOfTheMonth()
+        {
+            Assert.Equal(new DateTime(2024, 2, 1), new TimePeriodUiFilter("T:Last 2 Months", () => new DateTime(2024, 3, 15, 10, 0, 0)).StartTime);
+            Assert.Equal(new DateTime(2024, 2, 1), new TimePeriodUiFilter("T:Last 1 Months", () => new DateTime(2024, 3, 1)).StartTime);
+        }
+
         [Fact]
         public void TopReportOverAnOldPeriodRunsItsQuery()
         {
