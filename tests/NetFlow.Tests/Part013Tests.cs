@@ -92,6 +92,21 @@ namespace NetFlow.Tests
         }
 
         [Fact]
+        public void CopiedAndDeserializedCredentialsEqualTheirOriginals()
+        {
+            UserNameCredential original = new UserNameCredential("admin", "secret");
+            UserNameCredential copy = new UserNameCredential(original);
+            Assert.Equal("secret", copy.Password);
+            Assert.True(original == copy);
+            Assert.Equal(original.GetHashCode(), copy.GetHashCode());
+
+            Credential credential = new Credential(new UserNamePasswordCredential("admin", "secret"), new RSACryptoServiceProvider(1024));
+            Credential back = JobDescription.FromXml(JobDescription.ToXml(new JobDescription { TypeName = "job", Credential = credential })).Credential;
+            Assert.True(credential == back);
+            Assert.Equal(credential.GetHashCode(), back.GetHashCode());
+        }
+
+        [Fact]
         public void JobEngineCertificateAndIdentityAreVerified()
         {
             Assert.Equal("ValteMex JobEngine Security", JobEngineCertVerifier.AllowedMachineName);
