@@ -169,6 +169,40 @@ namespace NetFlow.Tests
             Assert.Equal(100 * 512, udp.NumberOfLayer3Octets);
         }
 
+        // a short sampled frame whose destination MAC starts 3c (its low nibble read as an IP header length is 48 bytes)
+        [Fact]
+        public void SFlowShortFrameComesOutAsFlowWhateverItsMac()
+        {
+            var frame = new Datagram().U8(0x3c, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 2).U16(0x0800)
+                .U8(0x45, 16).U16(1500).U32(0).U8(64, 6).U16(0).U8(10, 0, 0, 1).U8(192, 168, 1, 2).U16(1024, 80);
+            var header = new Datagram().U32(1, 1518, 0, frame.Length).Add(frame).U8(0, 0);
+            var sample = new Datagram().U32(1, 7, 512, 0, 0, 3, 4, 1).U32(1, header.Length).Add(header);
+            var datagram = new Datagram().U32(5, 1).U8(127, 0, 0, 1).U32(0, 9, 1000, 1).U32(1, sample.Length).Add(sample);
+
+            IFlowPacket packet;
+            Assert.True(Parse(new SFlowV5PacketFactory(), datagram, out packet));
+            AssertFlow(packet.Single(), 512, 1500 * 512);
+        }
+
+        [Fact]
+        public void PacketFactoriesWithoutErrorListenerRefuseBrokenDatagrams()
+        {
+            IFlowPacket packet;
+            // two records declared, one sent
+            Assert.False(Parse(new NetFlowV1PacketFactory(), new Datagram().U16(1, 2).U32(0, 0, 0).Add(NetFlowRecord()), out packet));
+            Assert.False(Parse(new V9PacketFactory(), new Datagram().U16(9, 1).U32(1000, 0, 1), out packet));
+        }
+
+        [Fact]
+        public void TemplateSchemaWithDescriptionKeepsTheRest()
+        {
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml("<FlowTemplateSchema><Description>routers</Description><Versions><Version>9</Version></Versions></FlowTemplateSchema>");
+            var schema = (FlowTemplateSchema)new System.Xml.Serialization.XmlSerializer(typeof(FlowTemplateSchema)).Deserialize(new System.Xml.XmlNodeReader(document.DocumentElement));
+            Assert.Equal("routers", schema.Description);
+            Assert.True(schema.SupportVersion(9));
+        }
+
         [Fact]
         public void SFlowV4DatagramComesOutAsFlowsPastExtendedData()
         {
