@@ -763,6 +763,39 @@ namespace NetFlow.Tests
             Assert.Equal(new[] { 1 }, removed);
         }
 
+        /// <summary>The nodes query: the database is unreachable at the first poll, then answers.</summary>
+        private sealed class UnreachableOnce : IQueryChangeDataProvider
+        {
+            private int polls;
+            public System.Data.IDataReader GetDataReader(string sqlQuery)
+            {
+                if (polls++ == 0)
+                    throw new InvalidOperationException("no database");
+                var table = new System.Data.DataTable();
+                table.Columns.Add("NodeID", typeof(int));
+                table.Columns.Add("IP_Address", typeof(string));
+                table.Rows.Add(1, "10.0.0.1");
+                return table.CreateDataReader();
+            }
+        }
+
+        [Fact]
+        public void SnmpPollerWatchOutlivesAFailedPoll()
+        {
+            var added = new ManualResetEvent(false);
+            var notifier = new NodeInterfaceChangeNotifier(1, new UnreachableOnce());
+            notifier.NodeChangedOrAdded += (sender, e) => added.Set();
+            notifier.Start();
+            try
+            {
+                Assert.True(added.WaitOne(5000));
+            }
+            finally
+            {
+                notifier.Stop();
+            }
+        }
+
         [Fact]
         public void CustomPollerDiscoveryAsksTheDeviceWhetherItHasTheTable()
         {
