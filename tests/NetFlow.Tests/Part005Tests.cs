@@ -111,6 +111,8 @@ namespace NetFlow.Tests
             Assert.Equal(" ( ((SourcePort  =  22  OR  DestPort  =  22 )AND (Protocol = 6 OR Protocol = 0)) OR ((SourcePort  =  80  OR  DestPort  =  80 )AND (Protocol = 6 OR Protocol = 17)) ) ",
                 Sql.FilterSqlBuilder.GetSqlWhere(new ApplicationFilter("A:22.T,80", np)));
             Assert.Equal(" ( ((SourcePort  <>  22 )) ) ", Sql.FilterSqlBuilder.GetSqlWhereTx(new ApplicationFilter("A:~22", np)));
+            Assert.StartsWith(" ( (SourcePort IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1)  AND DestPort IN (",
+                Sql.FilterSqlBuilder.GetSqlWhere(new ApplicationFilter("A:~-1", np)));
             Assert.Equal(" (DestIPSort NOT IN (1,2)) ", Sql.FilterSqlBuilder.GetSqlWhereRx(new EndpointFilter("E:~1,2", np)));
             Assert.Equal(" (  (SourceCorrelation.Domain  LIKE  'a.com'  OR  DestCorrelation.Domain  LIKE  'a.com') ) ", Sql.FilterSqlBuilder.GetSqlWhere(new DomainFilter("D:a.com", np)));
             Assert.Contains("FlowCorrelationPostDNS AS DestCorrelation", Sql.FilterSqlBuilder.GetSqlJoin(new DomainFilter("D:a.com", np)));

@@ -10,7 +10,7 @@ namespace ValteMex.Netflow.Reporting.Filters.SQL
     /// </summary>
     internal class ApplicationFilterSqlProvider : FilterSqlProviderBase
     {
-        private const string UnknownPorts = "NOT IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ";
+        private const string UnknownPorts = "IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) ";
 
         protected override string Where(INetflowFilter filter, bool tx, bool rx)
         {
@@ -28,10 +28,12 @@ namespace ValteMex.Netflow.Reporting.Filters.SQL
                 result.AppendFormat("{0}(", op);
                 if (port == -1)
                 {
+                    // Excluding the unknown application keeps flows whose ports are known.
+                    string unknown = (exclusive ? "" : "NOT ") + UnknownPorts;
                     if (tx)
-                        result.Append("SourcePort " + UnknownPorts);
+                        result.Append("SourcePort " + unknown);
                     if (rx)
-                        result.Append((tx ? " OR " : "") + "DestPort " + UnknownPorts);
+                        result.Append((tx ? outSQL : "") + "DestPort " + unknown);
                 }
                 else
                 {
