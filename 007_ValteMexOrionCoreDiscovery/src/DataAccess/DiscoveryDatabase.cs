@@ -135,18 +135,18 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 			{
 				item.Delete();
 			}
-			foreach (IPAddressRange item2 in configuration.AddressRange)
+			foreach (IPAddressRange range in configuration.AddressRange)
 			{
-				string strIpFrom = item2.RangeBegin;
-				string strIpTo = item2.RangeEnd;
+				string strIpFrom = range.RangeBegin;
+				string strIpTo = range.RangeEnd;
 				DiscoveryProfileSearchRangeEntry.Insert(strIpFrom, strIpTo, configuration.ProfileID.Value);
 			}
 
 
 			ICollection<DiscoveryProfileSubnetEntry> subnetsByProfile = DiscoveryProfileSubnetEntry.GetSubnetsByProfile(configuration.ProfileID.Value);
-			foreach (DiscoveryProfileSubnetEntry item3 in subnetsByProfile)
+			foreach (DiscoveryProfileSubnetEntry subnetEntry in subnetsByProfile)
 			{
-				item3.Delete();
+				subnetEntry.Delete();
 			}
 			foreach (Subnet subnet in configuration.SubnetList)
 			{
@@ -154,10 +154,10 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 			}
 
 
-			ICollection<DiscoveryProfileIPBulkEntry> iPBulkByProfile = DiscoveryProfileIPBulkEntry.GetIPBulkByProfile(configuration.ProfileID.Value);
-			foreach (DiscoveryProfileIPBulkEntry item4 in iPBulkByProfile)
+			ICollection<DiscoveryProfileIPBulkEntry> ipBulkByProfile = DiscoveryProfileIPBulkEntry.GetIPBulkByProfile(configuration.ProfileID.Value);
+			foreach (DiscoveryProfileIPBulkEntry bulkEntry in ipBulkByProfile)
 			{
-				item4.Delete();
+				bulkEntry.Delete();
 			}
 			foreach (string bulk in configuration.BulkList)
 			{
@@ -208,23 +208,23 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 
 			// Option rows are only deleted here, not re-inserted.
 			ICollection<DiscoveryProfileOptionEntry> discoveryOptionsByProfile = DiscoveryProfileOptionEntry.GetDiscoveryOptionsByProfile(configuration.ProfileID.Value);
-			foreach (DiscoveryProfileOptionEntry item5 in discoveryOptionsByProfile)
+			foreach (DiscoveryProfileOptionEntry optionEntry in discoveryOptionsByProfile)
 			{
-				item5.Delete();
+				optionEntry.Delete();
 			}
 
 
 			// Both the v1/v2c and the v3 credential links are cleared before reinsertion, because
 			// an entry's version may have changed between saves.
 			ICollection<DiscoveryProfileCredentialsEntry> credentialsByProfile = DiscoveryProfileCredentialsEntry.GetCredentialsByProfile(configuration.ProfileID.Value);
-			foreach (DiscoveryProfileCredentialsEntry item6 in credentialsByProfile)
+			foreach (DiscoveryProfileCredentialsEntry credentialEntry in credentialsByProfile)
 			{
-				item6.Delete();
+				credentialEntry.Delete();
 			}
-			ICollection<DiscoveryProfileCredentialsV3Entry> credentialsByProfile2 = DiscoveryProfileCredentialsV3Entry.GetCredentialsByProfile(configuration.ProfileID.Value);
-			foreach (DiscoveryProfileCredentialsV3Entry item7 in credentialsByProfile2)
+			ICollection<DiscoveryProfileCredentialsV3Entry> credentialsV3ByProfile = DiscoveryProfileCredentialsV3Entry.GetCredentialsByProfile(configuration.ProfileID.Value);
+			foreach (DiscoveryProfileCredentialsV3Entry credentialV3Entry in credentialsV3ByProfile)
 			{
-				item7.Delete();
+				credentialV3Entry.Delete();
 			}
 
 			if (configuration.Snmp.Count > 0)
@@ -236,19 +236,19 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 					configuration.Snmp[i].OrderID = i;
 				}
 			}
-			foreach (SnmpEntry item8 in configuration.Snmp)
+			foreach (SnmpEntry snmpEntry in configuration.Snmp)
 			{
 				// Community-string versions only need the name; every other version falls through
 				// to the v3 path below.
-				if (item8.Version == SNMPVersion.SNMP1 || item8.Version == SNMPVersion.SNMP2)
+				if (snmpEntry.Version == SNMPVersion.SNMP1 || snmpEntry.Version == SNMPVersion.SNMP2)
 				{
-					if (item8.Version == SNMPVersion.SNMP1)
+					if (snmpEntry.Version == SNMPVersion.SNMP1)
 					{
-						DiscoveryProfileCredentialsEntry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsEntry.Insert(BaseSNMPCredentials.SnmpVersions.SNMPv1, item8.Name), item8.Selected, item8.OrderID);
+						DiscoveryProfileCredentialsEntry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsEntry.Insert(BaseSNMPCredentials.SnmpVersions.SNMPv1, snmpEntry.Name), snmpEntry.Selected, snmpEntry.OrderID);
 					}
 					else
 					{
-						DiscoveryProfileCredentialsEntry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsEntry.Insert(BaseSNMPCredentials.SnmpVersions.SNMPv2c, item8.Name), item8.Selected, item8.OrderID);
+						DiscoveryProfileCredentialsEntry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsEntry.Insert(BaseSNMPCredentials.SnmpVersions.SNMPv2c, snmpEntry.Name), snmpEntry.Selected, snmpEntry.OrderID);
 					}
 					continue;
 				}
@@ -257,7 +257,7 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 
 				// Unmatched authentication levels default to no auth and no privacy.
 				DiscoverySNMPCredentialsV3Entry.AuthenticationLevels authenticationLevels = DiscoverySNMPCredentialsV3Entry.AuthenticationLevels.NoAuthNoPriv;
-				switch (item8.AuthLevel)
+				switch (snmpEntry.AuthLevel)
 				{
 					case SnmpAuthenticationLevel.AuthPriv:
 						authenticationLevels = DiscoverySNMPCredentialsV3Entry.AuthenticationLevels.AuthPriv;
@@ -269,9 +269,9 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 				DiscoverySNMPCredentialsV3Entry.AuthenticationMethods authenticationMethods = DiscoverySNMPCredentialsV3Entry.AuthenticationMethods.None;
 				// An authentication method is only recorded when the level is not the zero value;
 				// otherwise it stays None even if one was set.
-				if (item8.AuthLevel != 0)
+				if (snmpEntry.AuthLevel != 0)
 				{
-					switch (item8.AuthMethod)
+					switch (snmpEntry.AuthMethod)
 					{
 						case SnmpAuthMethod.SHA:
 							authenticationMethods = DiscoverySNMPCredentialsV3Entry.AuthenticationMethods.SHA;
@@ -284,9 +284,9 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 				DiscoverySNMPCredentialsV3Entry.EncryptionMethods encryptionMethods = DiscoverySNMPCredentialsV3Entry.EncryptionMethods.None;
 				// An encryption method is only kept for AuthPriv; at lower levels any chosen
 				// privacy method is dropped.
-				if (item8.AuthLevel == SnmpAuthenticationLevel.AuthPriv)
+				if (snmpEntry.AuthLevel == SnmpAuthenticationLevel.AuthPriv)
 				{
-					switch (item8.PrivMethod)
+					switch (snmpEntry.PrivMethod)
 					{
 						case SnmpPrivMethod.AES:
 							encryptionMethods = DiscoverySNMPCredentialsV3Entry.EncryptionMethods.AES;
@@ -302,7 +302,7 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 							break;
 					}
 				}
-				DiscoveryProfileCredentialsV3Entry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsV3Entry.Insert(item8.UserName, item8.Context, item8.AuthPassword, item8.PrivPassword, authenticationLevels, authenticationMethods, encryptionMethods, item8.AuthIsKey, item8.PrivIsKey), item8.Selected, item8.OrderID);
+				DiscoveryProfileCredentialsV3Entry.Insert(configuration.ProfileID.Value, DiscoverySNMPCredentialsV3Entry.Insert(snmpEntry.UserName, snmpEntry.Context, snmpEntry.AuthPassword, snmpEntry.PrivPassword, authenticationLevels, authenticationMethods, encryptionMethods, snmpEntry.AuthIsKey, snmpEntry.PrivIsKey), snmpEntry.Selected, snmpEntry.OrderID);
 			}
 		}
 
@@ -383,7 +383,7 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 			Guid nodeGuid = discNode.NodeID;
 			int profileID = discNode.ProfileID;
 			int? managedNodeId = discNode.ManagedNodeId;
-			bool flag = false;
+			bool includeIgnored = false;
 			// Nodes carrying the IgnoreKeep status have their interfaces and volumes looked up as
 			// new nodes.
 			bool asNewNodes = DiscoveryNodeStatusCompare.Contains(discNode.InputStatus, DiscoveryNodeStatus.IgnoreKeep);
@@ -394,7 +394,7 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 				// Interfaces are only read when the feature is allowed; volumes are always read.
 				if (_isInterfaceAllowed)
 				{
-					ICollection<DiscoveryNodePhysicalIfEntry> ifsByNode = DiscoveryNodePhysicalIfEntry.GetIfsByNode(nodeGuid, profileID, managedNodeId, flag, asNewNodes);
+					ICollection<DiscoveryNodePhysicalIfEntry> ifsByNode = DiscoveryNodePhysicalIfEntry.GetIfsByNode(nodeGuid, profileID, managedNodeId, includeIgnored, asNewNodes);
 					foreach (DiscoveryNodePhysicalIfEntry item in ifsByNode)
 					{
 						DiscoveryInterface discoveryInterface = new DiscoveryInterface(item.IfID, item.Type, item.Description, item.OperatingStatus, item.InterfaceStatus, item.IfxName, item.PhysicalAddress, item.IfxAlias);
@@ -402,11 +402,11 @@ namespace ValteMex.Orion.Core.Discovery.DataAccess
 						discNode.Interfaces.Add(discoveryInterface);
 					}
 				}
-				ICollection<DiscoveryNodeStorageEntry> storageByNode = DiscoveryNodeStorageEntry.GetStorageByNode(nodeGuid, profileID, managedNodeId, flag, asNewNodes);
-				foreach (DiscoveryNodeStorageEntry item2 in storageByNode)
+				ICollection<DiscoveryNodeStorageEntry> storageByNode = DiscoveryNodeStorageEntry.GetStorageByNode(nodeGuid, profileID, managedNodeId, includeIgnored, asNewNodes);
+				foreach (DiscoveryNodeStorageEntry storage in storageByNode)
 				{
-					DiscoveryVolume item = new DiscoveryVolume(item2.StorageID, (global::ValteMex.Common.Snmp.VolumeType)item2.Type, item2.Description, item2.VolumeStatus);
-					discNode.Volumes.Add(item);
+					DiscoveryVolume volume = new DiscoveryVolume(storage.StorageID, (global::ValteMex.Common.Snmp.VolumeType)storage.Type, storage.Description, storage.VolumeStatus);
+					discNode.Volumes.Add(volume);
 				}
 				discNode.InterfacesVolumesLoaded = true;
 			}
