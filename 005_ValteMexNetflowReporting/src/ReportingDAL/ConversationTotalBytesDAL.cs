@@ -322,20 +322,20 @@ DROP TABLE #TopTransferredDataPre");
         {
             CheckCorrectConversationFilter(filters);
 
-            string résultQuery = string.Empty;
+            string resultQuery = string.Empty;
 
             var filterDTFilterSrc = "[DTFILTER_SRC]";
             var filterDTFilterDst = "[DTFILTER_DST]";
 
-            résultQuery = string.Format(@"
+            resultQuery = string.Format(@"
 SELECT {0} AS TopKey, [DTFIELD] as StartTime, [SUM_TEMPLATE]
 FROM [DTDATA]
 [DTJOIN]
 WHERE  (1=1) [JOINFILTERS] {1} AND {2}
 GROUP BY [DTFIELDGROUPING]
 ", "''" + GetSourceKey(filters) + "''", filterDTFilterDst, "[FROM_1]");
-            résultQuery += string.Format(@"{0}{0}UNION ALL{0}{0}", Environment.NewLine);
-            résultQuery += string.Format(@"
+            resultQuery += string.Format(@"{0}{0}UNION ALL{0}{0}", Environment.NewLine);
+            resultQuery += string.Format(@"
 SELECT {0} AS TopKey, [DTFIELD] as StartTime, [SUM_TEMPLATE]
 FROM [DTDATA]
 [DTJOIN]
@@ -345,7 +345,7 @@ GROUP BY [DTFIELDGROUPING]
 
             if (absolute)
             {
-                résultQuery = string.Format(@"
+                resultQuery = string.Format(@"
 SELECT TopKey, StartTime, SUM(TotalBytes) AS TotalBytes
 FROM 
 (
@@ -353,15 +353,15 @@ FROM
 ) A
 GROUP BY StartTime, TopKey WITH ROLLUP
 HAVING StartTime IS NOT NULL
-", résultQuery);
+", resultQuery);
             }
 
-            résultQuery = ApplyNativeFilter(résultQuery, filters);
-            résultQuery = résultQuery.Replace("[SUM_TEMPLATE]", "SUM(TotalBytes) AS TotalBytes");
-            résultQuery = résultQuery.Replace("[DTDATA]", SqlTemplates.GetDetailInnerTopXxSelect());
+            resultQuery = ApplyNativeFilter(resultQuery, filters);
+            resultQuery = resultQuery.Replace("[SUM_TEMPLATE]", "SUM(TotalBytes) AS TotalBytes");
+            resultQuery = resultQuery.Replace("[DTDATA]", SqlTemplates.GetDetailInnerTopXxSelect());
 
             NativeFilterInfo nativeFilterInfo = new NativeFilterInfo(NativeFilterType);
-            string finalizedQuery = SqlTemplates.FinalizeDetailQuery(résultQuery,
+            string finalizedQuery = SqlTemplates.FinalizeDetailQuery(resultQuery,
 @"
 -- Transferred Bytes/Packets Detail Report
 -- [DTFILTERSID]
