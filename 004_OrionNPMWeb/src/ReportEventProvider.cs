@@ -59,14 +59,14 @@ namespace OrionNPMWeb
                 {
                     this.Init();
                 }
-                __Report_SinkHelper _Report_SinkHelper = new __Report_SinkHelper();
+                __Report_SinkHelper sinkHelper = new __Report_SinkHelper();
                 int dwCookie = 0;
                 // Each subscriber gets its own sink and cookie. The cookie is stored so
                 // remove_Changed can unadvise exactly this sink.
-                this.m_ConnectionPoint.Advise(_Report_SinkHelper, out dwCookie);
-                _Report_SinkHelper.m_dwCookie = dwCookie;
-                _Report_SinkHelper.m_ChangedDelegate = handler;
-                this.m_aEventSinkHelpers.Add(_Report_SinkHelper);
+                this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
+                sinkHelper.m_dwCookie = dwCookie;
+                sinkHelper.m_ChangedDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -86,13 +86,13 @@ namespace OrionNPMWeb
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int i = 0; i < count; i++)
                     {
-                        __Report_SinkHelper _Report_SinkHelper = (__Report_SinkHelper)this.m_aEventSinkHelpers[i];
+                        __Report_SinkHelper sinkHelper = (__Report_SinkHelper)this.m_aEventSinkHelpers[i];
                         // Only the first helper holding an equal delegate is unadvised; a handler
                         // added twice needs two removals, and an unknown handler changes nothing.
-                        if (_Report_SinkHelper.m_ChangedDelegate != null && _Report_SinkHelper.m_ChangedDelegate == handler)
+                        if (sinkHelper.m_ChangedDelegate != null && sinkHelper.m_ChangedDelegate == handler)
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            int dwCookie = _Report_SinkHelper.m_dwCookie;
+                            int dwCookie = sinkHelper.m_dwCookie;
                             this.m_ConnectionPoint.Unadvise(dwCookie);
                             // count was read before RemoveAt, so a value of 1 means the list is
                             // now empty. The connection point is then released and both fields are
