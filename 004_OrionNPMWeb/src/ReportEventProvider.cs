@@ -38,7 +38,7 @@ namespace OrionNPMWeb
                 6, 190, 110, 61, 118, 116
             });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
-            this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)connectionPoint;
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
         }
 
@@ -97,8 +97,7 @@ namespace OrionNPMWeb
                             // count was read before RemoveAt, so a value of 1 means the list is
                             // now empty. The connection point is then released and both fields are
                             // reset, so the next add_Changed runs Init again.
-                            bool flag = count <= 1;
-                            if (flag)
+                            if (count <= 1)
                             {
                                 global::System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
