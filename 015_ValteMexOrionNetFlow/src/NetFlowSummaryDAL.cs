@@ -53,7 +53,7 @@ namespace ValteMex.Orion.NetFlow
 			string sqlDeleteTemplate = string.Format(@"DELETE FROM {0}
 				WHERE [Interval] BETWEEN @StartInterval AND @EndInterval", sourceTable);
 
-			using (SqlCommand dbCommand = (SqlCommand)SqlHelper.GetTextCommand(sqlDeleteTemplate))
+			using (SqlCommand dbCommand = SqlHelper.GetTextCommand(sqlDeleteTemplate))
 			{
 				dbCommand.Parameters.AddWithValue(@"StartInterval", startInterval);
 				dbCommand.Parameters.AddWithValue(@"EndInterval", endInterval);
@@ -79,7 +79,7 @@ namespace ValteMex.Orion.NetFlow
 		{
 			const string nextIntervalTemplate = "SELECT MIN(Interval) FROM {0} WHERE Interval>@LastProcessed";
 			string nextIntervalSQL = string.Format(nextIntervalTemplate,GetTableName(collapseLevel));
-			using (SqlCommand dbCommand = (SqlCommand)SqlHelper.GetTextCommand(nextIntervalSQL))
+			using (SqlCommand dbCommand = SqlHelper.GetTextCommand(nextIntervalSQL))
 			{
 				dbCommand.Parameters.AddWithValue(@"LastProcessed", lastProcessed);
 				object minTime = SqlHelper.ExecuteScalar(dbCommand,connection);
@@ -103,7 +103,7 @@ namespace ValteMex.Orion.NetFlow
 
 		private static int CollapseFlows(int startInterval, int endInterval, string sourceTable, string destinationTable, SqlConnection connection, SqlTransaction transaction)
 		{
-			using (SqlCommand dbCommand = (SqlCommand)SqlHelper.GetStoredProcCommand("swsp_NetFlowSummaryCollapseQuery"))
+			using (SqlCommand dbCommand = SqlHelper.GetStoredProcCommand("swsp_NetFlowSummaryCollapseQuery"))
 			{
 				dbCommand.Parameters.Add("@SourceTable", SqlDbType.VarChar, 30).Value = sourceTable;
 				dbCommand.Parameters.Add("@DestinationTable", SqlDbType.VarChar, 30).Value = destinationTable;
