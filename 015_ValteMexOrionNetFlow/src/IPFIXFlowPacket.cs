@@ -83,18 +83,18 @@ namespace ValteMex.Orion.NetFlow
                 ushort setID = CommonPacketHelper.DecodeUInt16(_rawBuffer, offset);
                 ushort dataSetLength = CommonPacketHelper.DecodeUInt16(_rawBuffer, offset + DataSetHeaderOffset.Length);
 
-                if ((int)dataSetLength < 1)
+                if (dataSetLength < 1)
                     break;
 
                 if (setID == 2)
                     ProcessTemplateDataSet(offset, observationDomainID);
                 else
                 {
-                    if (setID != 3 && setID > (ushort)255)
+                    if (setID != 3 && setID > 255)
                         ProcessFlowDataSet(offset, observationDomainID);
                 }
 
-                offset += (int)dataSetLength;
+                offset += dataSetLength;
             }
         }
 
