@@ -418,7 +418,7 @@ namespace NetFlow.Tests
             Assert.False(TemplateSchemaManager.Instance.IsKnownElement(5, 8));
         }
 
-        // the collector's jobs beside the packet path (issue 5)
+        // the collector's jobs beside the packet path
         private static readonly string SchedulerAddress = "net.tcp://localhost:" + FreePort() + "/jobscheduler";
 
         private static int FreePort()
