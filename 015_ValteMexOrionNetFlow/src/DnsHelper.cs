@@ -493,14 +493,14 @@ namespace ValteMex.Orion.NetFlow
                 throw new ArgumentNullException("address");
             }
             string result = "";
-            string str2 = IPAddressToDnsName(address);
+            string queryName = IPAddressToDnsName(address);
             var ppQueryResults = IntPtr.Zero;
             try
             {
                 // A zero return is success. The pointer is also checked, because a successful
                 // query can still return no records.
-                var num = DnsQuery(ref str2, QueryTypes.DNS_TYPE_PTR, QueryOptions.DNS_QUERY_BYPASS_CACHE, 0, ref ppQueryResults, 0);
-                if ((num == 0) && !ppQueryResults.Equals(IntPtr.Zero))
+                var status = DnsQuery(ref queryName, QueryTypes.DNS_TYPE_PTR, QueryOptions.DNS_QUERY_BYPASS_CACHE, 0, ref ppQueryResults, 0);
+                if ((status == 0) && !ppQueryResults.Equals(IntPtr.Zero))
                 {
                     var pHostName = ((PtrRecord)Marshal.PtrToStructure(ppQueryResults, typeof(PtrRecord))).pHostName;
                     // DnsQuery_W returns Unicode strings, so PtrToStringAuto reads the name
