@@ -300,10 +300,13 @@ namespace ValteMex.NPM.Common
                   result = value;
               break;
             case "truncate":
-              // truncate needs a value and a digit count. It rounds rather than cuts, so
-              // truncate(2.567,1) gives 2.6. With one argument the result stays 0.
+              // truncate needs a value and a digit count. It cuts the digits after the count, so
+              // truncate(2.567,1) gives 2.5. With one argument the result stays 0.
               if (values.Count > 1)
-                result = Math.Round(values[0], Convert.ToInt32(values[1]));
+              {
+                decimal scale = (decimal)Math.Pow(10, Convert.ToInt32(values[1]));
+                result = (double)(Math.Truncate((decimal)values[0] * scale) / scale);
+              }
               break;
           }
           // Every occurrence of the same call text is replaced with the result, formatted in the

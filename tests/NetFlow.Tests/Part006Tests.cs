@@ -98,7 +98,7 @@ namespace NetFlow.Tests
             Assert.Equal("16", engine.Evaluate("({a}*8)/1024", resolve));
             Assert.Equal("7", engine.Evaluate("max(1, ${x}, 3)", resolve));
             Assert.Equal("3", engine.Evaluate("avg(2, 4) + min(5, 1) - sum(1, 0)"));
-            Assert.Equal("2.6", engine.Evaluate("truncate(2.567, 1)"));
+            Assert.Equal("2.5", engine.Evaluate("truncate(2.567, 1)"));
             Assert.Equal("2", engine.Evaluate("xtokilo(2048)"));
             Hashtable results = new Hashtable { { "ifSpeed", new Dictionary<string, string> { { "1", "10" }, { "2", "30" } } } };
             Assert.Equal("40 / 2", engine.ParseColumnFunctions("columnsum({ifSpeed}) / 2", results));
