@@ -50,10 +50,11 @@ namespace ValteMex.Netflow.Reporting
 
 						using(SqlDataReader rd = reportCommand.ExecuteReader())
 						{
-							FormattingHelper<INetflowReportRow>.Pivot(out returnTable, rd, "DT", "Hostname", "TotalBytes");
-							// Reorders columns to match the rank in the top report; columns stay
-							// named by hostname.
-							ReportHelper.FixTableColumnOrder(returnTable, topReport, "Hostname");
+							// Columns are named by IPSort, so addresses without a hostname, or with the
+							// same one, keep a column each.
+							FormattingHelper<INetflowReportRow>.Pivot(out returnTable, rd, "DT", "IPSort", "TotalBytes");
+							// Reorders columns to match the rank in the top report.
+							ReportHelper.FixTableColumnOrder(returnTable, topReport, "IPSort");
 						}
 					}
 				}
@@ -172,7 +173,7 @@ namespace ValteMex.Netflow.Reporting
 			query.AppendFormat(" {0} AS DT, SUM(TotalBytes) AS TotalBytes, SUM(TotalPackets) AS TotalPackets, ", 
                 groupByFlowStatDateFieldSkeleton);
 			// Hostname comes from an outer join, so addresses with no correlation row give a NULL
-			// hostname, which Pivot turns into an empty column name.
+			// hostname.
 			query.Append(" FlowStats.IPSort AS IPSort, FlowCorrelation.FullHostname AS Hostname FROM ( ");
             query.Append(TimePeriodSettingsHelper.TransformSimpleSQLForSummary(subquery.ToString(), filters));
 			query.Append(" ) AS FlowStats ");
