@@ -43,7 +43,7 @@ namespace ValteMex.Netflow.Web
             }
             if (timeSpan.TotalDays <= 3)
             {
-                return "1H";
+                return "2H";
             }
             if (timeSpan.TotalDays <= 7)
             {
