@@ -28,8 +28,8 @@ namespace ValteMex.Netflow.Web.DAL
 
             foreach (DataRow row in dataSet.Tables[0].Rows)
             {
-                string name = row[1].ToString();
-                string direction = row[2].ToString();
+                string name = row["PolicyName"].ToString();
+                string direction = row["Direction"].ToString();
 
                 CBQoSPolicy policy;
                 if (!policies.TryGetValue(name, out policy))
@@ -38,15 +38,15 @@ namespace ValteMex.Netflow.Web.DAL
                     policies.Add(name, policy);
                 }
 
-                // Columns are read by position, so the query's column order must stay fixed; only
-                // PolicyID is read by name and is stored as the class ID.
-                policy.Classes.Add(new CBQoSClass(row[4].ToString())
+                // Columns are read by name. PolicyID is the ID of the class map's row in its
+                // policy, so it is stored as the class ID.
+                policy.Classes.Add(new CBQoSClass(row["ClassMapName"].ToString())
                 {
                     ClassId = Convert.ToInt32(row["PolicyID"]),
-                    LastHourRate = new ValteMex.Orion.Web.DisplayTypes.BitsPerSecond(Convert.ToDouble(row[9])),
-                    LastDayRate = new ValteMex.Orion.Web.DisplayTypes.BitsPerSecond(Convert.ToDouble(row[10])),
-                    LastHourRatePerc = Convert.ToDouble(row[11]),
-                    LastDayRatePerc = Convert.ToDouble(row[12])
+                    LastHourRate = new ValteMex.Orion.Web.DisplayTypes.BitsPerSecond(Convert.ToDouble(row["LastHourRate"])),
+                    LastDayRate = new ValteMex.Orion.Web.DisplayTypes.BitsPerSecond(Convert.ToDouble(row["LastDayRate"])),
+                    LastHourRatePerc = Convert.ToDouble(row["LastHourRatePerc"]),
+                    LastDayRatePerc = Convert.ToDouble(row["LastDayRatePerc"])
                 });
             }
 
