@@ -138,8 +138,8 @@ namespace ValteMex.Orion.NetFlow
             // the current map.
             if (lastMonitoredPortsProtocolsUpdate < lastUpdate)
             {
-                lastMonitoredPortsProtocolsUpdate = lastUpdate;
                 Load();
+                lastMonitoredPortsProtocolsUpdate = lastUpdate;
             }
         }
 

@@ -53,8 +53,8 @@ namespace ValteMex.Orion.NetFlow
 			// set.
 			if (this.lastMonitoredProtocolUpdate < temp)
 			{
-				this.lastMonitoredProtocolUpdate = temp;
 				this.Load ();
+				this.lastMonitoredProtocolUpdate = temp;
 			}
 		}
 

@@ -34,8 +34,8 @@ namespace ValteMex.Orion.NetFlow
             DateTime lastUpdate = FlowEnginesDAL.LastToSUpdate(AppContext.HostName);
             if (_lastUpdate < lastUpdate)
             {
-                _lastUpdate = lastUpdate;
                 Load();
+                _lastUpdate = lastUpdate;
             }
         }
     }
