@@ -10,6 +10,12 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
     /// class runs the query and loads the results.
     /// </summary>
     public abstract class ReportingDALBase {
+        /// <summary>
+        /// Held while TimePeriod.OriginalEndTime is set and read back, so a report on another
+        /// thread cannot change it in between.
+        /// </summary>
+        private static readonly object originalEndTimeLock = new object();
+
         public static object GetSingleParameter(string query) {
             using (SqlCommand cmd = SqlHelper.GetTextCommand(query))
                 return SqlHelper.ExecuteScalar(cmd);
@@ -70,7 +76,8 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
             filters.PeriodFilter.Interval = filters.Period.IntervalsCount;
             // OriginalEndTime is static, so this value is shared by every report in the process
             // and is overwritten by each call.
-            TimePeriod.OriginalEndTime = filters.Period.EndTime;
+            lock (originalEndTimeLock)
+                TimePeriod.OriginalEndTime = filters.Period.EndTime;
 
             // Without area chart data, only the ranked list is queried and no detail set is
             // produced.
@@ -145,10 +152,13 @@ namespace ValteMex.Netflow.Reporting.ReportingDAL {
 
             // The original end time is captured only on the last interval, which the builders
             // treat as the first load, and later intervals rebuild the period from it.
-            if (interval == filters.PeriodFilter.Period.IntervalsCount)
-                TimePeriod.OriginalEndTime = filters.Period.EndTime;
+            lock (originalEndTimeLock)
+            {
+                if (interval == filters.PeriodFilter.Period.IntervalsCount)
+                    TimePeriod.OriginalEndTime = filters.Period.EndTime;
 
-            filters.PeriodFilter.Period.ReinitializeFromOriginalTime();
+                filters.PeriodFilter.Period.ReinitializeFromOriginalTime();
+            }
 
             // Calculate the time difference from the start of the period up to the current minute
             DateTime time = DateTime.Now;
