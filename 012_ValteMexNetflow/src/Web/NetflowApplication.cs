@@ -212,9 +212,9 @@ namespace ValteMex.Netflow.Web
             innerQuery.Append(" FROM {0}").Append(" ");
             if (this._filters.RequiresCorrelationJoin) innerQuery.Append(this._filters.GetCorrelationJoin());
 
-            // For port -1 no port condition is added here, unlike the byte and packet queries, so
-            // other-traffic visitors are limited only by protocol and filters.
-            innerQuery.Append(String.Format(" WHERE {0} ", (this._appID.Port == -1) ? String.Empty : String.Format("(DestPort={0}) AND ", this._appID.Port)));
+            // For port -1, as in the byte and packet queries, only ports of no enabled service port
+            // or multi-port app count.
+            innerQuery.Append(String.Format(" WHERE {0} ", (this._appID.Port == -1) ? "DestPort NOT IN (SELECT Port FROM ServicePorts WHERE Enabled=1 UNION SELECT AppID FROM MultiPortApps WHERE Enabled=1) AND " : String.Format("(DestPort={0}) AND ", this._appID.Port)));
             innerQuery.Append(String.Format("(Protocol = {0} OR Protocol = {1}) AND ", Convert.ToInt32(this._appID.TCP) * 6, Convert.ToInt32(this._appID.UDP) * 17));
             innerQuery.Append(this._filters.FilterSQL);
             
